@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CallRepeatButton : MonoBehaviour 
+{
+	public CallRepeatType repeatType;
+	public int repeatMinute;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Abstract base with no members; PlayMainManager derives from it.
+/// </summary>
+public abstract class PlaySubMenuOld : MonoBehaviour {
+
+}

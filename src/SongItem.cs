@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to PlayItem.
+/// </summary>
+public class SongItem : PlayItem {
+
+    
+
+}

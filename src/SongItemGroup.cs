@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to PlayItemGroup.
+/// </summary>
+public class SongItemGroup : PlayItemGroup {
+
+
+    
+}

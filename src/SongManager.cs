@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to PlaySubMenu.
+/// </summary>
+public class SongManager : PlaySubMenu {
+
+}
