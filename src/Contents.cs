@@ -29,6 +29,7 @@ public enum FileType
 	KakaoDownload,      // 11.카카오 다운로드
     MarketPromotion,    // 12.마켓 홍보
 	Unknown,
+	Init, Cache, Provider = PororoPhone,
 }
 
 public interface IFreeCall

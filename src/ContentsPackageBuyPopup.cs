@@ -65,7 +65,7 @@ public class ContentsPackageBuyPopup : BaseBuyPopup {
     }
 
     public void PackageDownload() {
-        manager.BradevioPackageDownload(mainCategory, package);
+        manager.PororoPackageDownload(mainCategory, package);
         Close();
     }
 

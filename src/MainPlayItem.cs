@@ -117,7 +117,7 @@ public class MainPlayItem : MonoBehaviour, IDownloader {
     }
 
     private void AddContentsManagementData() {
-        ContentsManagement.AddContentsList(GetContents() as CTBradevioPhone);
+        ContentsManagement.AddContentsList(GetContents() as CTPororoPhone);
     }
 
     private IEnumerator DeleteFile() {

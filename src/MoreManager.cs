@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public enum MoreType
 {
+	None				= -1,
+	AlarmType			= AlarmSelectType,
 	Main 				= 0,
 	AlarmSetup_Notice 	= 1,
 	FAQ               	= 2,

@@ -51,7 +51,7 @@ public class PlaySubMenu : BasePanelManager {
         titleMenu.SetDeleteMode(playItemManager.IsDeleteCheck());
     }
 
-    public override void BradevioCall(CTBradevioPhone character) {}
+    public override void PororoCall(CTPororoPhone character) {}
 
     public override void PickUp() { }
 

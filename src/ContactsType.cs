@@ -1,0 +1,5 @@
+namespace pororo {
+	public enum ContactsType {
+		Contacts
+	}
+}

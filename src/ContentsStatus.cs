@@ -1,0 +1,3 @@
+public enum ContentsStatus {
+	None, Purchase, Download, DownloadCancel, Play, AllDownload
+}

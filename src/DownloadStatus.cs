@@ -1,0 +1,3 @@
+public enum DownloadStatus {
+	None, Wait, Downloading, Complete, Success, Fail, Cancel
+}

@@ -1,0 +1,3 @@
+public enum EditMode {
+	Normal, Edit, Cancel, Delete
+}

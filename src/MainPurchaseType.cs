@@ -1,0 +1,3 @@
+public enum MainPurchaseType {
+	Period, Point, Payment, Restore
+}

@@ -1,0 +1,3 @@
+public enum PointRewardType {
+	Review, Facebook, Twitter, Kakaotalk
+}

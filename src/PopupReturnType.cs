@@ -1,0 +1,3 @@
+public enum PopupReturnType {
+	None, Ok, Cancel
+}

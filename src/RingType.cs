@@ -1,0 +1,6 @@
+/// <summary>
+/// The int value indexes SoundManager.ringList.
+/// </summary>
+public enum RingType {
+	Send, HangUp
+}

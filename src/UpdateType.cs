@@ -1,0 +1,3 @@
+public enum UpdateType {
+	None, CheckStart, ForceUpdate, OrUpdate, Recommnend
+}

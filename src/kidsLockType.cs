@@ -1,0 +1,3 @@
+public enum kidsLockType {
+	login, logout, openapp, purchase, regist
+}

@@ -1,0 +1,108 @@
+// Stands in for Unity's WWW (file:// and http:// read in the background), AssetBundle and Resources.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public sealed class WWW : IDisposable
+	{
+		static readonly HttpClient http = new HttpClient();
+		readonly string url;
+		byte[] data;
+		string err;
+		volatile bool done;
+		AssetBundle bundle;
+
+		public WWW(string url)
+		{
+			this.url = url;
+			Task.Run(async () =>
+			{
+				try
+				{
+					if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) data = File.ReadAllBytes(url.Substring(7));
+					else
+						using (HttpResponseMessage r = await http.GetAsync(url))
+						{
+							data = await r.Content.ReadAsByteArrayAsync();
+							if (!r.IsSuccessStatusCode) err = (int)r.StatusCode + " " + r.ReasonPhrase;
+						}
+				}
+				catch (Exception e) { err = e.Message; }
+				done = true;
+			});
+		}
+
+		public bool isDone { get { return done; } }
+		public string error { get { return done ? err : null; } }
+		public byte[] bytes { get { return data ?? new byte[0]; } }
+		public string text { get { return Engine.Text(bytes); } }
+		public Texture2D texture { get { Texture2D t = new Texture2D(0, 0); t.LoadImage(bytes); return t; } }
+		public AssetBundle assetBundle { get { return bundle ?? (bundle = new AssetBundle(bytes, FileName())); } }
+		public AudioClip audioClip { get { return new AudioClip { name = FileName() }; } }
+		string FileName() { return Path.GetFileNameWithoutExtension(url.Split('?')[0]); }
+		public void Dispose() { }
+	}
+
+	// The bundle's bytes, read as text, list its asset names one a line; otherwise it holds one asset named after the file.
+	public sealed class AssetBundle : Object
+	{
+		readonly string[] names;
+		readonly List<Object> loaded = new List<Object>();
+		bool gone;
+
+		internal AssetBundle(byte[] b, string name)
+		{
+			nm = name;
+			string s = Engine.Text(b);
+			names = s.Any(c => c == '\uFFFD' || c < ' ' && c != '\n' && c != '\r' && c != '\t') ? new string[0]
+				: s.Split('\n').Select(x => x.Trim()).Where(x => x.Length > 0).ToArray();
+			if (names.Length == 0) names = new[] { name };
+		}
+
+		public Object Load(string name, Type type) { return gone ? null : Keep(Engine.Blank(type, name)); }
+		public Object[] LoadAll(Type type) { return gone ? new Object[0] : names.Select(n => Keep(Engine.Blank(type, n))).ToArray(); }
+
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+			gone = true;
+			if (unloadAllLoadedObjects) foreach (Object o in loaded) Engine.Destroy(o, true);
+		}
+
+		Object Keep(Object o) { loaded.Add(o); return o; }
+	}
+
+	public static class Resources
+	{
+		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+		// A text file ResourcesFolder/path(.txt|.bytes) gives a TextAsset; otherwise a blank asset: a prefab object
+		// named after the path (its component of the asked type) or a placeholder of the asked type. One per path.
+		public static Object Load(string path, Type type)
+		{
+			string name = Path.GetFileName(path), file = null;
+			if (type.IsAssignableFrom(typeof(TextAsset)))
+				file = new[] { ".txt", ".bytes" }.Select(x => Path.Combine(Engine.ResourcesFolder, path + x)).FirstOrDefault(File.Exists);
+			bool prefab = file == null && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type));
+			string key = (file != null ? "text:" : prefab ? "prefab:" : type.FullName + ":") + path;
+			Object o;
+			if (!cache.TryGetValue(key, out o) || o == null)
+				cache[key] = o = file != null ? new TextAsset { nm = name, data = File.ReadAllBytes(file) }
+					: prefab ? new GameObject(name, true) : Engine.Blank(type, name);
+			if (!prefab || !typeof(Component).IsAssignableFrom(type)) return o;
+			GameObject g = (GameObject)o;
+			return g.GetComponent(type) ?? (type.IsAbstract ? null : g.AddComponent(type));
+		}
+
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+		internal static void Forget() { cache.Clear(); }
+	}
+}
