@@ -45,7 +45,7 @@ public class UIAtlas : MonoBehaviour
 
 public class UISprite : UIWidget
 {
-	[SerializeField] UIAtlas mAtlas;
+	[HideInInspector] UIAtlas mAtlas;
 	[SerializeField] string mSpriteName = "";
 
 	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
