@@ -120,24 +120,18 @@ public static class Scenes
 		root.AddComponent<UIRoot>();
 		Obj("Camera", null).AddComponent<Camera>();
 		Obj("Models", null);
-		GameObject appObj = Obj("AppManager", root);
-		appObj.AddComponent<AudioSource>();
-		appObj.AddComponent<ContentsPlayer>();
-		AppManager app = appObj.AddComponent<AppManager>();
-		app.bgmList = new List<AudioClip> { new AudioClip(), new AudioClip(), new AudioClip() };
-		Make<NativeManager>("NativeManager", null).appManager = app;
+		// Managers first: their Awake runs before AppManager's, which uses them.
 		Make<PopupManager>("PopupManager", root);
 		SoundManager sound = Make<SoundManager>("SoundManager", root);
 		sound.ringList = new List<AudioClip>();
 		foreach (RingType r in Enum.GetValues(typeof(RingType))) sound.ringList.Add(new AudioClip());
 		Make<CoinManager>("CoinManager", root);
-		Make<VodIndicator>("VodIndicator", root, false);
-		app.vodIndicator = GameObject.Find("VodIndicator");
-		app.pororoTVBtn = Obj("pororoTVBtn", root);
-		app.pororoTVBtn.AddComponent<Collider>();
-		app.coinPurchaseBtn = Obj("coinPurchaseBtn", root);
-		app.coinPurchaseBtn.AddComponent<Collider>();
-		app.coinPurchaseBtn.AddComponent<CoinPurchase>();
+		GameObject vod = Make<VodIndicator>("VodIndicator", root, false).gameObject;
+		GameObject tvBtn = Obj("pororoTVBtn", root);
+		tvBtn.AddComponent<Collider>();
+		GameObject coinBtn = Obj("coinPurchaseBtn", root);
+		coinBtn.AddComponent<Collider>();
+		coinBtn.AddComponent<CoinPurchase>();
 
 		ContactsManager contacts = Make<ContactsManager>("ContactsManager", root);
 		contacts.subPanels.Add(Make<MainManager>("MainManager", contacts.gameObject));
@@ -156,7 +150,7 @@ public static class Scenes
 		AddMore<AlarmTypeManager>(more, MoreType.AlarmSelectType);
 		AddMore<CallSetupManager>(more, MoreType.TalkSetup);
 		AddMore<CallRepeatManager>(more, MoreType.AlarmSetup_Notice);
-		app.baseManagers = new List<BasePanelManager> {
+		List<BasePanelManager> panels = new List<BasePanelManager> {
 			Make<MainUIManager>("MainUIManager", root),
 			contacts,
 			Make<KeypadManager>("KeypadManager", root, false),
@@ -171,6 +165,17 @@ public static class Scenes
 			MenuButton b = Make<MenuButton>("Menu" + m, menu);
 			b.menuType = m;
 		}
+
+		GameObject appObj = Obj("AppManager", root);
+		appObj.AddComponent<AudioSource>();
+		appObj.AddComponent<ContentsPlayer>();
+		AppManager app = appObj.AddComponent<AppManager>();
+		app.bgmList = new List<AudioClip> { new AudioClip(), new AudioClip(), new AudioClip() };
+		app.baseManagers = panels;
+		app.vodIndicator = vod;
+		app.pororoTVBtn = tvBtn;
+		app.coinPurchaseBtn = coinBtn;
+		Make<NativeManager>("NativeManager", null).appManager = app;
 	}
 
 	static void AddMore<T>(MoreManager more, MoreType type) where T : MoreSub

@@ -38,9 +38,9 @@ static class Server
 
 	static void Main(string[] args)
 	{
-		for (int i = 0; i + 1 < args.Length; i += 2)
+		for (int i = 0; i < args.Length; i += 2)
 		{
-			switch (args[i])
+			switch (i + 1 < args.Length ? args[i] : "")
 			{
 				case "--port": port = int.Parse(args[i + 1]); break;
 				case "--data": dataDir = args[i + 1]; break;
@@ -201,7 +201,7 @@ static class Server
 				if (n == 5 && seg[4] == "freeCallList") return FreeInfo(Acc(seg[3]), new JsonObject());   // E13
 				if (n == 5) return Call(Acc(seg[4]), q);                                // E12 call/pororo/{m}/{subType}/{d}
 				break;
-			case "buy": if (n == 7) return Buy(Acc(seg[5]), seg[2], seg[6]); break;   // E14 buy/package/{id}/pororo/{m}/{d}/{type}
+			case "buy": if (n >= 6) return Buy(Acc(seg[5]), seg[2]); break;          // E14 buy/package/{id}/pororo/{m}/{d}/{POROROPHONE|pkgType}
 			case "point":
 				if (n == 6 && seg[2] == "recommend")                                    // E17 point/reward/recommend/app/pororo/{d}
 					return Acc(seg[5]).Rewards.Keys.Where(k => k.StartsWith("RECOMMEND_APP/")).Select(k => new { recommendAppId = k.Substring(14) }).ToArray();
@@ -362,10 +362,10 @@ static class Server
 		return new { status = 0, point = a.Points };
 	}
 
-	// E14: buys a content (type POROROPHONE) or a package with points; a package also owns its contents.
-	static object Buy(Account a, string id, string type)
+	// E14: buys a package or a content with points; a package also owns its contents.
+	static object Buy(Account a, string id)
 	{
-		JsonNode item = Find(type == "POROROPHONE" ? catalog["contents"] : catalog["packages"], id);
+		JsonNode item = Find(catalog["packages"], id) ?? Find(catalog["contents"], id);
 		if (item == null) return null;
 		if (a.Bought.Contains(id)) return new { status = 0, point = a.Points };
 		int price = (int)item["price"];
