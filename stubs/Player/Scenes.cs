@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	/// <summary>Prefab fields: "DeclaringType.field" -> the component the code takes from its clone.</summary>
 	static readonly Dictionary<string, Type> Prefabs = new Dictionary<string, Type> {
@@ -176,7 +176,19 @@ public static class Scenes
 		app.pororoTVBtn = tvBtn;
 		app.coinPurchaseBtn = coinBtn;
 		Make<NativeManager>("NativeManager", null).appManager = app;
+		MainCalls(root, app);
+		MainContents(root, app);
+		MainStore(root, app);
+		MainMenus(root, app);
+		MainNews(root, app);
 	}
+
+	// Each job area adds the scene objects it needs in its own file (Scenes.<Area>.cs).
+	static partial void MainCalls(GameObject root, AppManager app);
+	static partial void MainContents(GameObject root, AppManager app);
+	static partial void MainStore(GameObject root, AppManager app);
+	static partial void MainMenus(GameObject root, AppManager app);
+	static partial void MainNews(GameObject root, AppManager app);
 
 	static void AddMore<T>(MoreManager more, MoreType type) where T : MoreSub
 	{
