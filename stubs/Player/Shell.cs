@@ -17,8 +17,12 @@ public static class Shell
 		switch (words[0]) {
 		case "show": Show(output); break;
 		case "tap":
-			if (words.Length < 3) { output.WriteLine("usage: tap NAME METHOD [ARG]"); break; }
-			output.WriteLine(Tap(words[1], words[2], words.Length > 3 ? words[3] : null));
+			// NAME may hold spaces ("UI Root/..."): the longest active name the line starts with.
+			string rest = line.Trim().Substring(3).Trim();
+			string name = Named().Keys.Where(k => rest.StartsWith(k + " ")).OrderByDescending(k => k.Length).FirstOrDefault() ?? (words.Length > 1 ? words[1] : "");
+			words = rest.Substring(Math.Min(name.Length, rest.Length)).Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length < 1) { output.WriteLine("usage: tap NAME METHOD [ARG]"); break; }
+			output.WriteLine(Tap(name, words[0], words.Length > 1 ? words[1] : null));
 			break;
 		case "back": Engine.PressKey(KeyCode.Escape); output.WriteLine("ok"); break;
 		case "wait":
@@ -75,6 +79,7 @@ public static class Shell
 		if (c is UISprite) return string.IsNullOrEmpty(((UISprite)c).spriteName) ? null : "sprite=" + ((UISprite)c).spriteName;
 		if (c is UITexture) return ((UITexture)c).mainTexture == null ? null : "texture=" + ((UITexture)c).mainTexture.name;
 		if (c is UIToggle) return "toggle=" + ((UIToggle)c).value;
+		if (c is AudioSource) return ((AudioSource)c).isPlaying && ((AudioSource)c).clip != null ? "playing=" + ((AudioSource)c).clip.name : null;
 		if (c is UISlider) return "slider=" + ((UISlider)c).value.ToString("0.##", CultureInfo.InvariantCulture);
 		if (c is MonoBehaviour && c.GetType().Assembly == typeof(AppManager).Assembly && !c.GetType().Name.StartsWith("UI")) return "[" + c.GetType().Name + "]";
 		return null;
@@ -84,11 +89,21 @@ public static class Shell
 	public static string Tap(string name, string method, string arg)
 	{
 		GameObject go;
-		if (!Named().TryGetValue(name, out go)) return "no active object " + name;
+		Dictionary<string, GameObject> named = Named();
+		// A name may leave out its parents when its ending is unique.
+		List<GameObject> ends = named.Where(n => n.Key.EndsWith("/" + name)).Select(n => n.Value).ToList();
+		if (!named.TryGetValue(name, out go) && ends.Count == 1) go = ends[0];
+		if (go == null) return "no active object " + name;
 		foreach (Component c in go.GetComponents<Component>()) {
 			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
-				if (t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null) {
-					if (arg == null) go.SendMessage(method); else go.SendMessage(method, arg);
+				MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(x => x.Name == method).OrderBy(x => x.GetParameters().Length == (arg == null ? 0 : 1) ? 0 : 1).FirstOrDefault();
+				if (m != null) {
+					// A one-value message gets ARG as its type: a bool (OnPress), a number, or the object it names (a button's sender).
+					Type pt = m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : typeof(string);
+					GameObject pressed;
+					if (arg == null) go.SendMessage(method);
+					else if (pt == typeof(GameObject) && named.TryGetValue(arg, out pressed)) go.SendMessage(method, pressed);
+					else go.SendMessage(method, pt == typeof(string) || pt == typeof(object) ? arg : Convert.ChangeType(arg, pt, CultureInfo.InvariantCulture));
 					return "ok";
 				}
 				PropertyInfo p = t.GetProperty(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
