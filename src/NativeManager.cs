@@ -132,6 +132,7 @@ public class NativeManager : MonoBehaviour {
 	
 	public void PurchaseRestore(String receipt)
 	{
+		if (introManager == null) appManager.PurchaseRestore(receipt); else
 		introManager.PurchaseRestore(receipt);
 	}
 

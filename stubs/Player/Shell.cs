@@ -84,11 +84,18 @@ public static class Shell
 	public static string Tap(string name, string method, string arg)
 	{
 		GameObject go;
-		if (!Named().TryGetValue(name, out go)) return "no active object " + name;
+		Dictionary<string, GameObject> named = Named();
+		// A name may leave out its parents ("UI Root/..." holds a space) when its ending is unique.
+		List<GameObject> ends = named.Where(n => n.Key.EndsWith("/" + name)).Select(n => n.Value).ToList();
+		if (!named.TryGetValue(name, out go) && ends.Count == 1) go = ends[0];
+		if (go == null) return "no active object " + name;
 		foreach (Component c in go.GetComponents<Component>()) {
 			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
-				if (t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null) {
-					if (arg == null) go.SendMessage(method); else go.SendMessage(method, arg);
+				MethodInfo m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (m != null) {
+					// A one-value message of another type (OnPress(bool) for a press and a release) gets ARG converted.
+					Type pt = m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : typeof(string);
+					if (arg == null) go.SendMessage(method); else go.SendMessage(method, pt == typeof(string) ? arg : Convert.ChangeType(arg, pt, CultureInfo.InvariantCulture));
 					return "ok";
 				}
 				PropertyInfo p = t.GetProperty(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);

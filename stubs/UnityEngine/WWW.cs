@@ -42,7 +42,7 @@ namespace UnityEngine
 		public string error { get { return done ? err : null; } }
 		public byte[] bytes { get { return data ?? new byte[0]; } }
 		public string text { get { return Engine.Text(bytes); } }
-		public Texture2D texture { get { Texture2D t = new Texture2D(0, 0); t.LoadImage(bytes); return t; } }
+		public Texture2D texture { get { Texture2D t = new Texture2D(0, 0) { name = FileName() }; t.LoadImage(bytes); return t; } }
 		public AssetBundle assetBundle { get { return bundle ?? (bundle = new AssetBundle(bytes, FileName())); } }
 		public AudioClip audioClip { get { return new AudioClip { name = FileName() }; } }
 		string FileName() { return Path.GetFileNameWithoutExtension(url.Split('?')[0]); }

@@ -1,0 +1,162 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The store, the kids lock, payment history, restore and the subscription cancel (jobs 9-12 and 16).</summary>
+public class StoreTests
+{
+	static void OpenStore(Harness h)
+	{
+		h.Tap("coinPurchaseBtn", "OnClick");
+		Assert.True(h.Until(() => h.Screen().Contains("pointItem(Clone)#2"), 10), h.Log());
+	}
+
+	static int Payments()
+	{
+		return Phone.Calls.Count(c => c.StartsWith("Payment "));
+	}
+
+	// The row's purchase goes to the phone's billing, which answers unpaid (PurchaseCancel).
+	static void Pay(Harness h, string row)
+	{
+		int n = Payments();
+		h.Tap(row, "PurchaseMenu");
+		Assert.True(h.Until(() => Payments() > n, 10), h.Log());
+		h.Wait(0.5f);
+	}
+
+	// The phone's billing answer a test gives itself: the paid receipt.
+	static void PaidBy(Harness h, string receipt, System.Func<bool> done)
+	{
+		GameObject.Find("NativeManager").SendMessage("OnSuccessPayment", receipt);
+		Assert.True(h.Until(done, 20), h.Log());
+	}
+
+	static string Label(string path)
+	{
+		return GameObject.Find(path).GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void CoinButtonOpensTheStoreWithTheServersProductsOnlyOnline()
+	{
+		using (Harness h = new Harness()) {
+			h.StartToMain();
+			AppData.IsOfflineMode = true;
+			h.Tap("coinPurchaseBtn", "OnClick");
+			Assert.Contains("ShowMessage " + InfoMessage.Instance.OFFLINE_PURCHASE_WARNING, Phone.Calls);
+			Assert.DoesNotContain("[MainPurchasePopup]", h.Screen());
+			AppData.IsOfflineMode = false;
+			OpenStore(h);
+			Assert.Contains("texture=point_30_on", h.Screen());
+			h.Tap("tabPeriod", "Select");
+			Assert.True(h.Until(() => h.Screen().Contains("pass_7/texture  texture=pass_7_on"), 10), h.Log());
+		}
+	}
+
+	[Fact]
+	public void KidsLockRefusesTheWrongBallAndTheAskedOneEndsUnpaid()
+	{
+		using (Harness h = new Harness()) {
+			h.StartToMain();
+			Phone.GlobalId = "SG";
+			PlayerPrefs.SetInt("pLockOnOff", 1);
+			OpenStore(h);
+			h.Tap("pointItem(Clone)", "PurchaseMenu");
+			Assert.True(h.Until(() => GameObject.Find("kidsLockPopup(Clone)/question") != null, 10), h.Log());
+			string asked = GameObject.Find("kidsLockPopup(Clone)/question").GetComponent<UISprite>().spriteName;
+			string wrong = asked == "q_red" ? "Blue" : "Red";
+			h.Tap("ball" + wrong, "OnPress", "true");
+			h.Wait(3.5f);
+			Assert.Equal(0, Payments());
+			Assert.NotNull(GameObject.Find("kidsLockPopup(Clone)"));
+			h.Tap("ball" + wrong, "OnPress", "false");
+			h.Tap("ball" + char.ToUpper(asked[2]) + asked.Substring(3), "OnPress", "true");
+			Assert.True(h.Until(() => Payments() == 1, 10), h.Log());
+			Assert.Contains("Payment toyphone.point_30%point_30%30 points%1100%N", Phone.Calls);
+			h.Wait(1);
+			Assert.Equal(30, AppData.Instance.Coin);
+			Assert.Equal("30", Label("CoinManager/label"));
+			Assert.False(AppData.Instance.IsPeriodService);
+			OpenStore(h);
+		}
+	}
+
+	[Fact]
+	public void PaidReceiptsAddPointsAndPassAndTheHistoryListsThem()
+	{
+		using (Harness h = new Harness()) {
+			h.StartToMain();
+			Phone.GlobalId = "SG";
+			OpenStore(h);
+			Pay(h, "pointItem(Clone)#2");
+			PaidBy(h, "receipt-100", () => AppData.Instance.Coin == 130 && Label("CoinManager/label") == "130");
+			OpenStore(h);
+			h.Tap("tabPeriod", "Select");
+			Assert.True(h.Until(() => h.Screen().Contains("pass_7  [MainPurchaseFreePassItem]"), 10), h.Log());
+			Pay(h, "pass_7");
+			PaidBy(h, "receipt-pass", () => AppData.Instance.PeriodDayCount == 7 && AppData.Instance.IsPeriod);
+			h.Tap("coinPurchaseBtn", "OnClick");
+			Assert.True(h.Until(() => h.Screen().Contains("[MainPurchasePopup]"), 10));
+			h.Tap("tabPayment", "Select");
+			Assert.True(h.Until(() => h.Screen().Contains("paymentItem(Clone)#2"), 10), h.Log());
+			string screen = h.Screen();
+			Assert.Contains("label=\"100 points\"", screen);
+			Assert.Contains("label=\"7-day pass\"", screen);
+		}
+	}
+
+	[Fact]
+	public void FailedReceiptIsKeptAndSentAgainAtTheNextStart()
+	{
+		using (Harness h = new Harness()) {
+			h.StartToMain();
+			Phone.GlobalId = "SG";
+			OpenStore(h);
+			Pay(h, "pointItem(Clone)");
+			string kept = Path.Combine(Application.temporaryCachePath, "pur.dat");
+			h.StopServer();
+			PaidBy(h, "receipt-30", () => File.Exists(kept));
+			Assert.Equal(30, AppData.Instance.Coin);
+			h.StartServer();
+			h.StartToMain();
+			Assert.True(h.Until(() => AppData.Instance.Coin == 60 && !File.Exists(kept), 20), h.Log());
+		}
+	}
+
+	[Fact]
+	public void CancelledSubscriptionEndsThePeriodWhenTheServerSaysToday()
+	{
+		using (Harness h = new Harness()) {
+			h.StartToMain();
+			Phone.Market = "T";
+			Phone.LoggedIn = true;
+			OpenStore(h);
+			h.Tap("tabPeriod", "Select");
+			Assert.True(h.Until(() => h.Screen().Contains("pass_7  [MainPurchaseFreePassItem]"), 10), h.Log());
+			Pay(h, "pass_7");
+			PaidBy(h, "receipt-pass", () => AppData.Instance.PeriodDayCount == 7);
+			h.Tap("coinPurchaseBtn", "OnClick");
+			h.Tap("tabPeriod", "Select");
+			Assert.True(h.Until(() => h.Screen().Contains("cancelSubs  [CancelSubsItem]"), 10), h.Log());
+			h.Tap("cancelSubs", "CancelSubscription");
+			h.Tap("cancelSubsPopup(Clone)", "CancelSubscription");
+			Assert.True(h.Until(() => AppData.Instance.PeriodDayCount == -1, 10), h.Log());
+			Assert.Contains("cancelSubscription toyphone.pass_7%pass_7%7-day pass%2200", Phone.Calls);
+		}
+	}
+
+	[Fact]
+	public void RestoreTabSendsThePhonesRestoreToTheServer()
+	{
+		using (Harness h = new Harness()) {
+			h.StartToMain();
+			Phone.GlobalId = "CN";
+			OpenStore(h);
+			h.Tap("tabRestore", "Select");
+			h.Tap("MainPurchaseRestoreItemMenu", "Restore");
+			Assert.True(h.Until(() => h.Log().Contains("GETAPIRESTORE : {\"status\":1}"), 10), h.Log());
+		}
+	}
+}
