@@ -6,10 +6,22 @@ using Xunit;
 /// <summary>The store, the kids lock, payment history, restore and the subscription cancel (jobs 9-12 and 16).</summary>
 public class StoreTests
 {
+	// The shown name of the one active object whose name ends so.
+	static string Name(string end)
+	{
+		return Shell.Named().Keys.Single(k => k == end || k.EndsWith("/" + end));
+	}
+
+	static string Tap(Harness h, string end, string method, string arg = null)
+	{
+		return h.Tap(Name(end), method, arg);
+	}
+
+	// The popup opens on its Point tab once the server's products (E9) are in.
 	static void OpenStore(Harness h)
 	{
-		h.Tap("coinPurchaseBtn", "OnClick");
-		Assert.True(h.Until(() => h.Screen().Contains("pointItem(Clone)#2"), 10), h.Log());
+		Tap(h, "coinPurchaseBtn", "OnClick");
+		Assert.True(h.Until(() => h.Screen().Contains("pointItem(Clone)#2  [MainPurchasePointItem]"), 10), h.Log());
 	}
 
 	static int Payments()
@@ -21,7 +33,7 @@ public class StoreTests
 	static void Pay(Harness h, string row)
 	{
 		int n = Payments();
-		h.Tap(row, "PurchaseMenu");
+		Tap(h, row, "PurchaseMenu");
 		Assert.True(h.Until(() => Payments() > n, 10), h.Log());
 		h.Wait(0.5f);
 	}
@@ -44,13 +56,13 @@ public class StoreTests
 		using (Harness h = new Harness()) {
 			h.StartToMain();
 			AppData.IsOfflineMode = true;
-			h.Tap("coinPurchaseBtn", "OnClick");
+			Tap(h, "coinPurchaseBtn", "OnClick");
 			Assert.Contains("ShowMessage " + InfoMessage.Instance.OFFLINE_PURCHASE_WARNING, Phone.Calls);
 			Assert.DoesNotContain("[MainPurchasePopup]", h.Screen());
 			AppData.IsOfflineMode = false;
 			OpenStore(h);
-			Assert.Contains("texture=point_30_on", h.Screen());
-			h.Tap("tabPeriod", "Select");
+			Assert.True(h.Until(() => h.Screen().Contains("pointItem(Clone)/texture  texture=point_30_on"), 10), h.Log());
+			Tap(h, "tabPeriod", "Select");
 			Assert.True(h.Until(() => h.Screen().Contains("pass_7/texture  texture=pass_7_on"), 10), h.Log());
 		}
 	}
@@ -63,16 +75,19 @@ public class StoreTests
 			Phone.GlobalId = "SG";
 			PlayerPrefs.SetInt("pLockOnOff", 1);
 			OpenStore(h);
-			h.Tap("pointItem(Clone)", "PurchaseMenu");
-			Assert.True(h.Until(() => GameObject.Find("kidsLockPopup(Clone)/question") != null, 10), h.Log());
-			string asked = GameObject.Find("kidsLockPopup(Clone)/question").GetComponent<UISprite>().spriteName;
+			Tap(h, "pointItem(Clone)", "PurchaseMenu");
+			string asked = "";
+			Assert.True(h.Until(() => {
+				GameObject q = GameObject.Find("kidsLockPopup(Clone)/question");
+				return q != null && (asked = q.GetComponent<UISprite>().spriteName ?? "") != "";
+			}, 10), h.Log());
 			string wrong = asked == "q_red" ? "Blue" : "Red";
-			h.Tap("ball" + wrong, "OnPress", "true");
+			Tap(h, "ball" + wrong, "OnPress", "true");
 			h.Wait(3.5f);
 			Assert.Equal(0, Payments());
 			Assert.NotNull(GameObject.Find("kidsLockPopup(Clone)"));
-			h.Tap("ball" + wrong, "OnPress", "false");
-			h.Tap("ball" + char.ToUpper(asked[2]) + asked.Substring(3), "OnPress", "true");
+			Tap(h, "ball" + wrong, "OnPress", "false");
+			Tap(h, "ball" + char.ToUpper(asked[2]) + asked.Substring(3), "OnPress", "true");
 			Assert.True(h.Until(() => Payments() == 1, 10), h.Log());
 			Assert.Contains("Payment toyphone.point_30%point_30%30 points%1100%N", Phone.Calls);
 			h.Wait(1);
@@ -93,13 +108,12 @@ public class StoreTests
 			Pay(h, "pointItem(Clone)#2");
 			PaidBy(h, "receipt-100", () => AppData.Instance.Coin == 130 && Label("CoinManager/label") == "130");
 			OpenStore(h);
-			h.Tap("tabPeriod", "Select");
+			Tap(h, "tabPeriod", "Select");
 			Assert.True(h.Until(() => h.Screen().Contains("pass_7  [MainPurchaseFreePassItem]"), 10), h.Log());
 			Pay(h, "pass_7");
 			PaidBy(h, "receipt-pass", () => AppData.Instance.PeriodDayCount == 7 && AppData.Instance.IsPeriod);
-			h.Tap("coinPurchaseBtn", "OnClick");
-			Assert.True(h.Until(() => h.Screen().Contains("[MainPurchasePopup]"), 10));
-			h.Tap("tabPayment", "Select");
+			OpenStore(h);
+			Tap(h, "tabPayment", "Select");
 			Assert.True(h.Until(() => h.Screen().Contains("paymentItem(Clone)#2"), 10), h.Log());
 			string screen = h.Screen();
 			Assert.Contains("label=\"100 points\"", screen);
@@ -133,15 +147,15 @@ public class StoreTests
 			Phone.Market = "T";
 			Phone.LoggedIn = true;
 			OpenStore(h);
-			h.Tap("tabPeriod", "Select");
+			Tap(h, "tabPeriod", "Select");
 			Assert.True(h.Until(() => h.Screen().Contains("pass_7  [MainPurchaseFreePassItem]"), 10), h.Log());
 			Pay(h, "pass_7");
 			PaidBy(h, "receipt-pass", () => AppData.Instance.PeriodDayCount == 7);
-			h.Tap("coinPurchaseBtn", "OnClick");
-			h.Tap("tabPeriod", "Select");
+			OpenStore(h);
+			Tap(h, "tabPeriod", "Select");
 			Assert.True(h.Until(() => h.Screen().Contains("cancelSubs  [CancelSubsItem]"), 10), h.Log());
-			h.Tap("cancelSubs", "CancelSubscription");
-			h.Tap("cancelSubsPopup(Clone)", "CancelSubscription");
+			Tap(h, "cancelSubs", "CancelSubscription");
+			Tap(h, "cancelSubsPopup(Clone)", "CancelSubscription");
 			Assert.True(h.Until(() => AppData.Instance.PeriodDayCount == -1, 10), h.Log());
 			Assert.Contains("cancelSubscription toyphone.pass_7%pass_7%7-day pass%2200", Phone.Calls);
 		}
@@ -154,8 +168,8 @@ public class StoreTests
 			h.StartToMain();
 			Phone.GlobalId = "CN";
 			OpenStore(h);
-			h.Tap("tabRestore", "Select");
-			h.Tap("MainPurchaseRestoreItemMenu", "Restore");
+			Tap(h, "tabRestore", "Select");
+			Tap(h, "MainPurchaseRestoreItemMenu", "Restore");
 			Assert.True(h.Until(() => h.Log().Contains("GETAPIRESTORE : {\"status\":1}"), 10), h.Log());
 		}
 	}
