@@ -135,7 +135,10 @@ public class StoreTests
 			Assert.Equal(30, AppData.Instance.Coin);
 			h.StartServer();
 			h.StartToMain();
-			Assert.True(h.Until(() => AppData.Instance.Coin == 60 && !File.Exists(kept), 20), h.Log());
+			Assert.True(h.Until(() => !File.Exists(kept), 20), h.Log());
+			// The account read at the start may answer before the resent receipt: back to the app, it reads it again.
+			GameObject.Find("CoinManager").SendMessage("OnApplicationPause", false);
+			Assert.True(h.Until(() => AppData.Instance.Coin == 60, 10), h.Log());
 		}
 	}
 
