@@ -95,7 +95,7 @@ public static class Shell
 				if (m != null) {
 					// A one-value message of another type (OnPress(bool) for a press and a release) gets ARG converted.
 					Type pt = m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : typeof(string);
-					if (arg == null) go.SendMessage(method); else go.SendMessage(method, pt == typeof(string) ? arg : Convert.ChangeType(arg, pt, CultureInfo.InvariantCulture));
+					if (arg == null) go.SendMessage(method); else go.SendMessage(method, pt.IsPrimitive ? Convert.ChangeType(arg, pt, CultureInfo.InvariantCulture) : arg);
 					return "ok";
 				}
 				PropertyInfo p = t.GetProperty(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
