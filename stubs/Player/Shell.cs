@@ -18,6 +18,12 @@ public static class Shell
 		case "show": Show(output); break;
 		case "tap":
 			if (words.Length < 3) { output.WriteLine("usage: tap NAME METHOD [ARG]"); break; }
+			// A name may hold spaces ("UI Root/..."): the longest run of words naming an active object.
+			Dictionary<string, GameObject> named = Named();
+			for (int k = 2; !named.ContainsKey(words[1]) && k < line.Split(' ').Length; k++) {
+				string[] w = line.Trim().Split(new[] { ' ' }, k + 3, StringSplitOptions.RemoveEmptyEntries);
+				if (w.Length > k + 1 && named.ContainsKey(string.Join(" ", w, 1, k))) words = new[] { "tap", string.Join(" ", w, 1, k) }.Concat(w.Skip(k + 1)).ToArray();
+			}
 			output.WriteLine(Tap(words[1], words[2], words.Length > 3 ? words[3] : null));
 			break;
 		case "back": Engine.PressKey(KeyCode.Escape); output.WriteLine("ok"); break;
@@ -87,7 +93,7 @@ public static class Shell
 		if (!Named().TryGetValue(name, out go)) return "no active object " + name;
 		foreach (Component c in go.GetComponents<Component>()) {
 			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
-				if (t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null) {
+				if (t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Any(m => m.Name == method)) {
 					if (arg == null) go.SendMessage(method); else go.SendMessage(method, arg);
 					return "ok";
 				}

@@ -152,6 +152,10 @@ public class UIImageButton : MonoBehaviour
 
 public class UIPlayTween : MonoBehaviour
 {
-	// Plays the tweens on this object; no tween classes exist in this stand-in, so there is nothing to run.
-	public void Play(bool forward) { }
+	public GameObject tweenTarget;
+
+	// Set up as a list's open/close button (OnClick, Toggle, EnableThenPlay, DisableAfterReverse); no tween
+	// classes exist in this stand-in, so each play ends at once, showing or hiding the target.
+	void OnClick() { Play(true); }
+	public void Play(bool forward) { if (tweenTarget != null) NGUITools.SetActive(tweenTarget, !tweenTarget.activeSelf); }
 }
