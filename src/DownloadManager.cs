@@ -258,6 +258,7 @@ public class DownloadManager : MonoBehaviour
 	public void NativeDownloadFail()
 	{
 		DownloadInfo downInfo = downInfos[0];
+		downInfo.DownloadStatus = DownloadStatus.Fail;
 		DownloadFail(downInfo);
 	}
 }

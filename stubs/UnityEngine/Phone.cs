@@ -22,7 +22,6 @@ namespace UnityEngine
 		internal static readonly AndroidJavaObject Activity = new AndroidJavaObject(Answer);
 
 		const string Native = "NativeManager";
-		static readonly HttpClient http = new HttpClient();
 		static CancellationTokenSource download;   // the running download; only the main thread changes it
 
 		static object Answer(string name, string arg)
@@ -79,6 +78,8 @@ namespace UnityEngine
 				try
 				{
 					Directory.CreateDirectory(p[n - 1]);
+					// A client per download, so it takes the proxy set at that time (tests start a server each).
+					using (HttpClient http = new HttpClient())
 					using (HttpResponseMessage r = await http.GetAsync(url, HttpCompletionOption.ResponseHeadersRead, c.Token))
 					{
 						r.EnsureSuccessStatusCode();
