@@ -61,6 +61,23 @@ public class ContentsTests
 	}
 
 	[Fact]
+	public void AnOwnedPackageDownloadsWithoutBuying()
+	{
+		using (Harness h = new Harness())
+		using (System.Net.Http.HttpClient web = new System.Net.Http.HttpClient()) {
+			web.PutAsync("http://127.0.0.1:" + h.Port + "/buy/package/daily_pack/pororo/G/device_1/PACKAGE", null).Result.EnsureSuccessStatusCode();
+			h.StartToMain();
+			string row = Open(h, "03daily");
+			Assert.Equal(ContentsStatus.AllDownload, Row(row).status);
+			h.Tap(row, "Execute");
+			Assert.False(Shown(Popups + "contentsPackageBuyPopup(Clone)"));
+			Assert.True(h.Until(() => Row(row + "#4").status == ContentsStatus.Play, 10), h.Log());
+			Assert.True(Directory.Exists(Folder("DAILY", "daily_4_1")));
+			Assert.Equal(10, AppData.Instance.Coin);
+		}
+	}
+
+	[Fact]
 	public void BuyingIsRefusedForTooFewCoins()
 	{
 		using (Harness h = new Harness("--points 10")) {
