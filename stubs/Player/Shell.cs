@@ -18,7 +18,7 @@ public static class Shell
 		case "show": Show(output); break;
 		case "tap":
 			if (words.Length < 3) { output.WriteLine("usage: tap NAME METHOD [ARG]"); break; }
-			// A name may hold spaces ("UI Root/..."): the longest run of words naming an active object.
+			// A name may hold spaces ("UI Root/..."): the first run of words that names an active object.
 			Dictionary<string, GameObject> named = Named();
 			for (int k = 2; !named.ContainsKey(words[1]) && k < line.Split(' ').Length; k++) {
 				string[] w = line.Trim().Split(new[] { ' ' }, k + 3, StringSplitOptions.RemoveEmptyEntries);
