@@ -44,7 +44,7 @@ public static class Program
 				if (waitLeft <= 0) Console.WriteLine("ok");
 			} else {
 				string cmd;
-				while (waitLeft <= 0 && lines.TryTake(out cmd)) {
+				if (lines.TryTake(out cmd)) {   // one command a frame, as taps come
 					waitLeft = Shell.Run(cmd, Console.Out);
 					if (Engine.QuitRequested) break;
 				}

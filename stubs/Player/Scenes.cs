@@ -148,8 +148,8 @@ public static partial class Scenes
 		AddMore<AlarmSetup>(more, MoreType.AlarmSetup);
 		AddMore<AlarmAdd>(more, MoreType.AlarmAdd);
 		AddMore<AlarmTypeManager>(more, MoreType.AlarmSelectType);
-		AddMore<CallSetupManager>(more, MoreType.TalkSetup);
-		AddMore<CallRepeatManager>(more, MoreType.AlarmSetup_Notice);
+		AddMore<CallSetupManager>(more, MoreType.AlarmSetup);
+		AddMore<CallRepeatManager>(more, MoreType.AlarmAdd);
 		List<BasePanelManager> panels = new List<BasePanelManager> {
 			Make<MainUIManager>("MainUIManager", root),
 			contacts,

@@ -17,8 +17,12 @@ public static class Shell
 		switch (words[0]) {
 		case "show": Show(output); break;
 		case "tap":
+			// A name may hold spaces ("UI Root/..."): the shortest run of words naming an active object.
+			words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			int k = 2;
+			while (k + 1 < words.Length && !Named().ContainsKey(string.Join(" ", words, 1, k - 1))) k++;
 			if (words.Length < 3) { output.WriteLine("usage: tap NAME METHOD [ARG]"); break; }
-			output.WriteLine(Tap(words[1], words[2], words.Length > 3 ? words[3] : null));
+			output.WriteLine(Tap(string.Join(" ", words, 1, k - 1), words[k], words.Length > k + 1 ? string.Join(" ", words, k + 1, words.Length - k - 1) : null));
 			break;
 		case "back": Engine.PressKey(KeyCode.Escape); output.WriteLine("ok"); break;
 		case "wait":
@@ -75,6 +79,7 @@ public static class Shell
 		if (c is UISprite) return string.IsNullOrEmpty(((UISprite)c).spriteName) ? null : "sprite=" + ((UISprite)c).spriteName;
 		if (c is UITexture) return ((UITexture)c).mainTexture == null ? null : "texture=" + ((UITexture)c).mainTexture.name;
 		if (c is UIToggle) return "toggle=" + ((UIToggle)c).value;
+		if (c is AudioSource) return ((AudioSource)c).isPlaying ? "playing=" + ((AudioSource)c).clip.name : null;
 		if (c is UISlider) return "slider=" + ((UISlider)c).value.ToString("0.##", CultureInfo.InvariantCulture);
 		if (c is MonoBehaviour && c.GetType().Assembly == typeof(AppManager).Assembly && !c.GetType().Name.StartsWith("UI")) return "[" + c.GetType().Name + "]";
 		return null;
@@ -87,8 +92,12 @@ public static class Shell
 		if (!Named().TryGetValue(name, out go)) return "no active object " + name;
 		foreach (Component c in go.GetComponents<Component>()) {
 			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
-				if (t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null) {
-					if (arg == null) go.SendMessage(method); else go.SendMessage(method, arg);
+				MethodInfo m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (m != null) {
+					// NGUI's button message hands over the pressed object: ARG names it.
+					GameObject pressed;
+					if (arg != null && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(GameObject) && Named().TryGetValue(arg, out pressed)) go.SendMessage(method, pressed);
+					else if (arg == null) go.SendMessage(method); else go.SendMessage(method, arg);
 					return "ok";
 				}
 				PropertyInfo p = t.GetProperty(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
