@@ -76,7 +76,7 @@ public static partial class Scenes
 		repeat.repeatGrid = Obj("repeatGrid", repeat.gameObject).transform;
 		foreach (CallRepeatType t in Enum.GetValues(typeof(CallRepeatType))) {
 			GameObject b = Obj(t.ToString(), repeat.repeatGrid.gameObject);
-			b.AddComponent<UISprite>().spriteName = "bt_repeat_" + (int)t + "_on";
+			b.AddComponent<UISprite>().spriteName = "bt_repeat_" + ((int)t + 1) + "_on";
 			CallRepeatButton rb = b.AddComponent<CallRepeatButton>();
 			rb.repeatType = t;
 			rb.repeatMinute = (int)t * 5;

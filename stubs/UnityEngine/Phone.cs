@@ -39,6 +39,7 @@ namespace UnityEngine
 				case "localeInfo": return string.IsNullOrEmpty(arg) ? GlobalId : arg;
 				case "isLogin": return LoggedIn;
 				case "logOut": LoggedIn = false; break;
+				case "loadLogin": LoggedIn = true; Send("LoginSuccessForPurchase", ""); break;   // the login screen, answered as signed in
 				case "isDownloading": return download != null;
 				case "Payment": Send("PurchaseCancel", ""); break;
 				case "openDialog": Send("NativePopupOk", ""); break;
