@@ -22,7 +22,6 @@ namespace UnityEngine
 		internal static readonly AndroidJavaObject Activity = new AndroidJavaObject(Answer);
 
 		const string Native = "NativeManager";
-		static readonly HttpClient http = new HttpClient();
 		static CancellationTokenSource download;   // the running download; only the main thread changes it
 
 		static object Answer(string name, string arg)
@@ -80,6 +79,7 @@ namespace UnityEngine
 				try
 				{
 					Directory.CreateDirectory(p[n - 1]);
+					using (HttpClient http = new HttpClient())   // the proxy set now
 					using (HttpResponseMessage r = await http.GetAsync(url, HttpCompletionOption.ResponseHeadersRead, c.Token))
 					{
 						r.EnsureSuccessStatusCode();
