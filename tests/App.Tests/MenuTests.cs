@@ -68,8 +68,12 @@ public class MenuTests
 			h.Tap(Add + "alarmTimeItem", "SetMinutes");
 			h.Tap(Add + "alarmTimeItem", "SetAmPm");
 			h.Tap(Add + "FRI", "SetWeekType");
+			h.Tap(More + "AlarmAdd", "SetContents");
+			string pororo = More + "AlarmTypeManager/mainTable/alarmTypeItem(Clone)/tweenItem/alarmContentsItem(Clone)";
+			Assert.True(h.Until(() => h.Screen().Contains(pororo), 5));
+			h.Tap(pororo, "SetContentsName");
 			h.Tap(More + "AlarmAdd", "Save");
-			const string saved = "true^daily_4_1^09:10^pm^MON,FRI^daily";
+			const string saved = "true^pororo_1_1^09:10^pm^MON,FRI^PORORO";
 			Assert.Equal(saved, PlayerPrefs.GetString("alarmInfo_0"));
 			Assert.Contains("SendSetting alarmInfo_0^" + saved, Phone.Calls);
 
@@ -79,7 +83,7 @@ public class MenuTests
 			Assert.Contains(Item + "/alarmTime  label=\"09  10\"", s);
 			Assert.Contains(Item + "/alarmAmPm  label=\"PM\"", s);
 			Assert.Contains(Item + "/alarmDate  label=\"월, 금\"", s);
-			Assert.Contains(Item + "/alarmType  label=\"Good morning\"", s);
+			Assert.Contains(Item + "/alarmType  label=\"Hello Pororo\"", s);
 			Assert.Contains("SendSetting alarmInfo_0^" + saved, Phone.Calls);
 		}
 	}
