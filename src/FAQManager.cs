@@ -59,12 +59,8 @@ public class FAQManager : MoreSub
 	                maxSize = json.GetField ("noticeCount").ToString();
 					foreach (JSONObject notice in list.list) 
 					{
-						string title= notice.GetField("title").ToString();
-						string contents= notice.GetField("body").ToString();
-						int id = int.Parse(notice.GetField("id").ToString());
-						
-						titleLabel.text = title;
-						NGUITools.AddChild(faqGrid.gameObject, faqItem);
+						GameObject NoticeItem = NGUITools.AddChild(faqGrid.gameObject, faqItem);
+						NoticeItem.GetComponent<FAQItem>().SetInfos(this, new FAQInfo(notice));
 				    }
 			
 					faqGrid.Reposition();
