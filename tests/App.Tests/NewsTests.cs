@@ -57,15 +57,18 @@ public class NewsTests
 	}
 
 	[Fact]
-	public void FaqListOpensAnEntry()
+	public void FaqNextPageRowsOpenTheirEntries()
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
 			More(h, "OpenFaq");
 			string grid = "UI Root/MoreManager/FAQManager/faqGrid";
-			Assert.True(h.Until(() => Rows(h, grid) == 4, 10), h.Screen());
-			h.Tap(grid + "/faqItem(Clone)#2", "OpenFAQPopup");
-			Assert.Contains("faqPopup(Clone)/body  label=\"A call costs 5 or 10 points.\"", h.Screen());
+			Assert.True(h.Until(() => Rows(h, grid) == 10, 10), h.Screen());
+			h.Tap("UI Root/MoreManager/FAQManager", "ShowMore");
+			Assert.True(h.Until(() => Rows(h, grid) == 11, 10));
+			Assert.Contains("faqItem(Clone)#11/title  label=\"Who can I ask?\"", h.Screen());
+			h.Tap(grid + "/faqItem(Clone)#11", "OpenFAQPopup");
+			Assert.Contains("faqPopup(Clone)/body  label=\"Write to the address in the store.\"", h.Screen());
 		}
 	}
 
