@@ -19,7 +19,7 @@ public class NewsTests
 
 	static int Rows(Harness h, string grid)
 	{
-		return h.Screen().Split('\n').Count(l => l.Contains(grid + "/") && l.Contains("  [") && !l.Substring(l.IndexOf(grid) + grid.Length + 1).Split(' ')[0].Contains("/"));
+		return Shell.Named().Keys.Count(k => k.StartsWith(grid + "/") && k.IndexOf('/', grid.Length + 1) < 0);
 	}
 
 	static bool Said(string message)
