@@ -1,6 +1,6 @@
 using UnityEngine;
 /// <summary>
-/// Update notice shown at startup; both answers quit the app.
+/// Update notice shown at startup; the ok answer goes to the store and quits the app.
 /// </summary>
 public class UpdateInfoPopup : CommonPopup {
 
@@ -41,11 +41,10 @@ public class UpdateInfoPopup : CommonPopup {
 	}
 
 	/// <summary>
-	/// Allows the intro to continue, then still quits the app.
+	/// Allows the intro to continue.
 	/// </summary>
 	public void Close () {
 		introManager.SetContinue (true);
-		Application.Quit ();
 	}
 
 }

@@ -143,7 +143,7 @@ public class WebAsync {
 		if (url.StartsWith("http://"))
 			return url;
 
-		if (devSsl == string.Empty)
+		if (devSsl == string.Empty && releaseSsl == string.Empty)
             LoadUrl();
 
 		string urlpath = devSsl;

@@ -134,7 +134,13 @@ public static partial class Scenes
 		coinBtn.AddComponent<CoinPurchase>();
 
 		ContactsManager contacts = Make<ContactsManager>("ContactsManager", root);
-		contacts.subPanels.Add(Make<MainManager>("MainManager", contacts.gameObject));
+		MainManager main = Make<MainManager>("MainManager", contacts.gameObject);
+		contacts.subPanels.Add(main);
+		// A contact's rows sit in its tweenItem, folded until its plus button plays the tween that opens it.
+		main.mainItem = Engine.Prefab<MainItem>("mainItem").GetComponent<MainItem>();
+		main.mainItem.tweenItem = Obj("tweenItem", main.mainItem.gameObject, false);
+		main.mainItem.plusBtn = Make<UISprite>("plusBtn", main.mainItem.gameObject);
+		main.mainItem.plusBtn.gameObject.AddComponent<UIPlayTween>().tweenTarget = main.mainItem.tweenItem;
 		contacts.subPanels.Add(Make<RecentManager>("RecentManager", contacts.gameObject, false));
 		MoreManager more = Make<MoreManager>("MoreManager", root, false);
 		more.subList = new List<MoreSub>();

@@ -17,8 +17,12 @@ public static class Shell
 		switch (words[0]) {
 		case "show": Show(output); break;
 		case "tap":
-			if (words.Length < 3) { output.WriteLine("usage: tap NAME METHOD [ARG]"); break; }
-			output.WriteLine(Tap(words[1], words[2], words.Length > 3 ? words[3] : null));
+			// A name may hold spaces ("UI Root/..."): the longest shown name the line starts with.
+			string rest = line.Trim().Substring(3).Trim(), name = words.Length > 1 ? words[1] : "";
+			foreach (string n in Named().Keys) if (rest.StartsWith(n + " ") && n.Length > name.Length) name = n;
+			string[] ma = rest.Substring(Math.Min(name.Length, rest.Length)).Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			if (ma.Length < 1) { output.WriteLine("usage: tap NAME METHOD [ARG]"); break; }
+			output.WriteLine(Tap(name, ma[0], ma.Length > 1 ? ma[1] : null));
 			break;
 		case "back": Engine.PressKey(KeyCode.Escape); output.WriteLine("ok"); break;
 		case "wait":

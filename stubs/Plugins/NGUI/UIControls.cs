@@ -152,6 +152,10 @@ public class UIImageButton : MonoBehaviour
 
 public class UIPlayTween : MonoBehaviour
 {
-	// Plays the tweens on this object; no tween classes exist in this stand-in, so there is nothing to run.
-	public void Play(bool forward) { }
+	public GameObject tweenTarget;
+
+	void OnClick() { Play(true); }
+
+	// No tween classes exist in this stand-in: playing shows a hidden target (enable, then play) and hides a shown one (toggle, disable after reverse).
+	public void Play(bool forward) { if (tweenTarget != null) NGUITools.SetActive(tweenTarget, !tweenTarget.activeSelf); }
 }
