@@ -173,7 +173,7 @@ public static partial class Scenes
 		}
 
 		GameObject appObj = Obj("AppManager", root);
-		appObj.AddComponent<AudioSource>();
+		appObj.AddComponent<AudioSource>().loop = true;   // the BGM source loops
 		appObj.AddComponent<ContentsPlayer>();
 		AppManager app = appObj.AddComponent<AppManager>();
 		app.bgmList = new List<AudioClip> { new AudioClip(), new AudioClip(), new AudioClip() };

@@ -22,7 +22,7 @@ namespace UnityEngine
 		internal static readonly AndroidJavaObject Activity = new AndroidJavaObject(Answer);
 
 		const string Native = "NativeManager";
-		static readonly HttpClient http = new HttpClient();
+		static HttpClient http { get { return new HttpClient(); } }   // a new client reads the proxy in force now
 		static CancellationTokenSource download;   // the running download; only the main thread changes it
 
 		static object Answer(string name, string arg)

@@ -11,7 +11,7 @@ namespace UnityEngine
 {
 	public sealed class WWW : IDisposable
 	{
-		static readonly HttpClient http = new HttpClient();
+		static HttpClient http { get { return new HttpClient(); } }   // a new client reads the proxy in force now
 		readonly string url;
 		byte[] data;
 		string err;

@@ -4,6 +4,8 @@ using Xunit;
 
 public class StartTests
 {
+	const string Daily = "UI Root/ContactsManager/MainManager/mainTable/03daily";
+
 	[Fact]
 	public void IntroReachesMainWithTheServersData()
 	{
@@ -11,7 +13,74 @@ public class StartTests
 			h.StartToMain();
 			Assert.True(h.Until(() => AppData.Instance.Coin == 30, 20));
 			Assert.True(Directory.Exists(Path.Combine(Application.persistentDataPath, "pororo", ".cache")));
-			Assert.Contains("[MainItem]", h.Screen());
+			Assert.StartsWith("http://127.0.0.1:" + h.Port + "/", WebAsync.GetUrl(false, "x"));
+			AppManager app = Object.FindObjectOfType<AppManager>();
+			Assert.True(app.audio.isPlaying);
+			Assert.True(h.Until(() => app.fg.mainTexture != null && app.bg.mainTexture != null, 5));
+			string screen = h.Screen();
+			Assert.Contains("CoinManager/label  label=\"30\"", screen);
+			Assert.Contains("[EventPopup]", screen);
+			Assert.Contains("[GitfJarPopup]", screen);
+			// A contact's rows open under its plus button, each with its price from E4/E5.
+			Assert.DoesNotContain(Daily + "/tweenItem", screen);
+			Assert.Equal("ok", h.Tap(Daily + "/plusBtn", "OnClick"));
+			h.Wait(2);
+			Assert.Contains(Daily + "/tweenItem/mainContentsItem(Clone)#2/itemTag/price  label=\"10\"", h.Screen());
+			Assert.DoesNotContain("Exception", h.Log());
+			// Push registration waits for the event popup to close, then runs once.
+			h.Tap("UI Root/PopupManager/parentPopup/eventPopup(Clone)", "Close");
+			Assert.True(h.Until(() => PlayerPrefs.GetInt("pushRegist", 0) == 1, 10));
+		}
+	}
+
+	[Theory]
+	[InlineData("Y", false)]
+	[InlineData("O", true)]
+	public void UpdateShowsThePopupAndOnlyAnOptionalOneGoesOn(string force, bool reachesMain)
+	{
+		using (Harness h = new Harness("--update " + force)) {
+			h.Start();
+			Assert.True(h.Until(() => h.Screen().Contains("[UpdateInfoPopup]"), 20));
+			h.Tap("UI Root/UpdateInfoPopup", "Close");
+			Assert.Equal(reachesMain, h.Until(h.InMain, 20) && !Engine.QuitRequested);
+		}
+	}
+
+	[Fact]
+	public void OfflineStartUsesTheSavedCopies()
+	{
+		using (Harness h = new Harness()) {
+			h.StartToMain();
+			h.StopServer();
+			h.StartToMain();
+			Assert.True(AppData.IsOfflineMode);
+			Assert.Contains(Daily + "  [MainItem]", h.Screen());
+		}
+	}
+
+	[Fact]
+	public void FirstStartWithoutServerShowsTheNetworkWarning()
+	{
+		using (Harness h = new Harness(serverUp: false)) {
+			h.Start();
+			Assert.True(h.Until(() => h.Screen().Contains("[NetworkWarningPopup]"), 30));
+			Assert.False(h.Until(h.InMain, 5));
+		}
+	}
+
+	[Fact]
+	public void InstallIsSkippedAtTheSameVersionOnly()
+	{
+		using (Harness h = new Harness()) {
+			h.StartToMain();
+			string file = Path.Combine(Application.persistentDataPath, "pororo", ".cache", "non_contents.png");
+			File.Delete(file);
+			h.StartToMain();
+			Assert.False(File.Exists(file));
+			PlayerPrefs.SetString("PororoVersion", "0");
+			PlayerPrefs.Save();
+			h.StartToMain();
+			Assert.True(File.Exists(file));
 		}
 	}
 }
