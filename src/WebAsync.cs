@@ -677,6 +677,7 @@ public class WebAsync {
 			if (value == null || value == string.Empty || value == "error")
 			{
 				Util.Log("Network Failed");
+                isLoadedUrlInfo();
                 LoadUrl();
 			}
 			else

@@ -54,6 +54,7 @@ public class StartTests
 			h.StopServer();
 			h.StartToMain();
 			Assert.True(AppData.IsOfflineMode);
+			Assert.StartsWith("http://api.service.example:7010/", WebAsync.GetUrl(false, "x"));   // the UrlInfo table
 			Assert.Contains(Daily + "  [MainItem]", h.Screen());
 		}
 	}
