@@ -1,5 +1,4 @@
 // Main scene objects for buying, downloading and managing contents.
-using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -18,9 +17,6 @@ public static partial class Scenes
 		GameObject row = Engine.Prefab<MainContentsItem>("mainContentsItem");
 		row.GetComponent<MainContentsItem>().progressbar = Make<UISlider>("progressbar", row, false);
 		manager.mainContentsItem = row.GetComponent<MainContentsItem>();
-		// The tab buttons are the menu's sprites (ContentsManagement is reached through the More tab).
-		MenuManager menu = root.GetComponentInChildren<MenuManager>();
-		menu.sprites = menu.GetComponentsInChildren<MenuButton>().Select(b => b.gameObject.AddComponent<UISprite>()).ToArray();
 		Obj("DownloadManager", root).AddComponent<DownloadManager>();
 	}
 }

@@ -39,7 +39,6 @@ public static partial class Scenes
 		{ "PopupManager.eventZoneWinPopup", typeof(EventZoneWin) },
 		{ "PopupManager.eventZoneInfoPopup", typeof(EventZoneInfo) },
 		{ "PopupManager.eventInfoCheckPopup", typeof(EventInfoCheckPopup) },
-		{ "MainManager.mainItem", typeof(MainItem) },
 		{ "MainManager.mainContentsItem", typeof(MainContentsItem) },
 		{ "MainManager.mainPackageItem", typeof(MainPackageItem) },
 		{ "AlarmSetup.alarmItem", typeof(AlarmItem) },
