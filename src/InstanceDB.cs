@@ -127,7 +127,7 @@ public class InstanceDB : MonoBehaviour
 
 	private DirectoryInfo[] GetCharacterDirectorys(CTPororoPhone pororoPhone)
 	{
-		DirectoryInfo di = new DirectoryInfo(CalnovexConfig.GetPororoPhoneFolder(pororoPhone.Id));
+		DirectoryInfo di = new DirectoryInfo(CalnovexConfig.GetPororoPhoneFolder(pororoPhone.Id.ToUpper()));
 		
 		if (!di.Exists)
 		{

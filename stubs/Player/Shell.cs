@@ -17,8 +17,12 @@ public static class Shell
 		switch (words[0]) {
 		case "show": Show(output); break;
 		case "tap":
-			if (words.Length < 3) { output.WriteLine("usage: tap NAME METHOD [ARG]"); break; }
-			output.WriteLine(Tap(words[1], words[2], words.Length > 3 ? words[3] : null));
+			// NAME may hold spaces ("UI Root/..."): the longest active name the line starts with.
+			string rest = line.Trim().Substring(3).Trim();
+			string name = Named().Keys.Where(k => rest.StartsWith(k + " ")).OrderByDescending(k => k.Length).FirstOrDefault();
+			if (name == null) { output.WriteLine("usage: tap NAME METHOD [ARG]"); break; }
+			words = rest.Substring(name.Length).Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			output.WriteLine(Tap(name, words[0], words.Length > 1 ? words[1] : null));
 			break;
 		case "back": Engine.PressKey(KeyCode.Escape); output.WriteLine("ok"); break;
 		case "wait":

@@ -50,9 +50,11 @@ namespace UnityEngine
 	}
 
 	// The bundle's bytes, read as text, list its asset names one a line; otherwise it holds one asset named after the file.
+	// A line "NAME SECONDS" is a clip of that length; a model (GameObject) carries an Animation with the bundle's clips.
 	public sealed class AssetBundle : Object
 	{
 		readonly string[] names;
+		readonly Dictionary<string, float> lengths = new Dictionary<string, float>();
 		readonly List<Object> loaded = new List<Object>();
 		bool gone;
 
@@ -63,10 +65,27 @@ namespace UnityEngine
 			names = s.Any(c => c == '\uFFFD' || c < ' ' && c != '\n' && c != '\r' && c != '\t') ? new string[0]
 				: s.Split('\n').Select(x => x.Trim()).Where(x => x.Length > 0).ToArray();
 			if (names.Length == 0) names = new[] { name };
+			float f;
+			for (int i = 0; i < names.Length; i++) {
+				int sp = names[i].LastIndexOf(' ');
+				if (sp > 0 && float.TryParse(names[i].Substring(sp + 1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f)) lengths[names[i] = names[i].Substring(0, sp)] = f;
+			}
 		}
 
-		public Object Load(string name, Type type) { return gone ? null : Keep(Engine.Blank(type, name)); }
-		public Object[] LoadAll(Type type) { return gone ? new Object[0] : names.Select(n => Keep(Engine.Blank(type, n))).ToArray(); }
+		public Object Load(string name, Type type) { return gone ? null : Keep(Make(type, name)); }
+		public Object[] LoadAll(Type type) { return gone ? new Object[0] : names.Select(n => Keep(Make(type, n))).ToArray(); }
+
+		Object Make(Type type, string n)
+		{
+			Object o = Engine.Blank(type, n);
+			float f;
+			if (lengths.TryGetValue(n, out f)) { if (o is AnimationClip) ((AnimationClip)o).length = f; if (o is AudioClip) ((AudioClip)o).length = f; }
+			if (o is GameObject && lengths.Count > 0) {
+				Animation a = ((GameObject)o).AddComponent<Animation>();
+				foreach (KeyValuePair<string, float> c in lengths) a.AddClip(new AnimationClip { nm = c.Key, length = c.Value }, c.Key);
+			}
+			return o;
+		}
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{
