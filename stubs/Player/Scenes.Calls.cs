@@ -1,4 +1,5 @@
-// Stand-in for the Main scene's call objects: the sound and call-background objects, the lyrics viewer, the popup after a call.
+// Stand-in for the Main scene's call objects: the sound and call-background objects, the lyrics viewer, the popup after a call, the
+// character row's folded contents list.
 using UnityEngine;
 
 public static partial class Scenes
@@ -16,5 +17,12 @@ public static partial class Scenes
 		subs.GetComponent<SubsEventPopup>().purchaseButton = Make<UISprite>("purchaseButton", subs);
 		subs.GetComponent<SubsEventPopup>().purchaseButton.gameObject.AddComponent<Collider>();
 		root.GetComponentInChildren<PopupManager>().subsEventPopup = subs;
+		// A character row's contents list stays folded until its plus button opens it.
+		GameObject row = Engine.Prefab<MainItem>("mainItem");
+		MainItem item = row.GetComponent<MainItem>();
+		item.tweenItem = Obj("tweenItem", row, false);
+		item.plusBtn = Make<UISprite>("plusBtn", row);
+		item.plusBtn.gameObject.AddComponent<UIPlayTween>().tweenTarget = item.tweenItem;
+		root.GetComponentInChildren<MainManager>().mainItem = item;
 	}
 }

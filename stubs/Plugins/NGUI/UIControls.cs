@@ -152,6 +152,9 @@ public class UIImageButton : MonoBehaviour
 
 public class UIPlayTween : MonoBehaviour
 {
-	// Plays the tweens on this object; no tween classes exist in this stand-in, so there is nothing to run.
-	public void Play(bool forward) { }
+	// No tween classes exist in this stand-in: playing forward enables the target, backward disables it (EnableThenPlay,
+	// DisableAfterReverse); a click toggles it.
+	[System.NonSerialized] public GameObject tweenTarget;
+	public void Play(bool forward) { if (tweenTarget != null) tweenTarget.SetActive(forward); }
+	void OnClick() { Play(tweenTarget != null && !tweenTarget.activeSelf); }
 }
