@@ -24,5 +24,9 @@ public static partial class Scenes
 		item.plusBtn = Make<UISprite>("plusBtn", row);
 		item.plusBtn.gameObject.AddComponent<UIPlayTween>().tweenTarget = item.tweenItem;
 		root.GetComponentInChildren<MainManager>().mainItem = item;
+		// A contents row's free tag shows only for a free call.
+		MainContentsItem contents = Engine.Prefab<MainContentsItem>("mainContentsItem").GetComponent<MainContentsItem>();
+		contents.freeTag = Make<UITexture>("freeTag", contents.gameObject, false);
+		root.GetComponentInChildren<MainManager>().mainContentsItem = contents;
 	}
 }
