@@ -17,12 +17,13 @@ public sealed class Harness : IDisposable
 	public static readonly string Root = FindRoot();
 	public readonly string Data = Path.Combine(Path.GetTempPath(), "apptest-" + Guid.NewGuid().ToString("N"));
 	public int Port { get; private set; }
+	static readonly int SharedPort = FreePort();
 	Process server;
 
 	public Harness(string serverArgs = "", bool serverUp = true)
 	{
 		Directory.CreateDirectory(Data);
-		Port = FreePort();
+		Port = SharedPort;   // one port for the process: the phone's HttpClient keeps the first proxy it saw
 		if (serverUp) StartServer(serverArgs);
 		WebProxy proxy = new WebProxy("http://127.0.0.1:" + Port);
 		HttpClient.DefaultProxy = proxy;

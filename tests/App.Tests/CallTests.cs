@@ -1,0 +1,162 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class CallTests
+{
+	const string Rows = "UI Root/ContactsManager/MainManager/mainTable/", Popups = "UI Root/PopupManager/parentPopup/", Tip = Popups + "simpleTipPopup(Clone)";
+	const string CallScreen = "UI Root/CalnovexManager";
+
+	static bool Shown(string path) { return Shell.Named().ContainsKey(path); }
+
+	/// <summary>Opens a character's contents list and taps its first row until the row shows the icon.</summary>
+	static string OpenRow(Harness h, string character, string icon)
+	{
+		string row = Rows + character + "/tweenItem/mainContentsItem(Clone)";
+		h.Tap(Rows + character + "/plusBtn", "OnClick");
+		if (!h.Until(() => Shown(row + "/extraButton") && Shell.Named()[row + "/extraButton"].GetComponent<UISprite>().spriteName == icon, 5)) {
+			h.Tap(row, "Execute");
+			Assert.True(h.Until(() => Shell.Named()[row + "/extraButton"].GetComponent<UISprite>().spriteName == icon, 20), h.Log());
+		}
+		return row;
+	}
+
+	[Fact]
+	public void RowCallChargesPlaysTheTablesAndHangsUpAtTheEnd()
+	{
+		using (Harness h = new Harness()) {
+			h.StartToMain();
+			Assert.True(h.Until(() => AppData.Instance.Coin == 30, 20));
+			h.Tap(OpenRow(h, "01pororo", "ico_play_pororo"), "Execute");
+			Assert.True(Shown(Tip));
+			h.Tap(Tip, "CommonOk");
+			Assert.True(h.Until(() => Shown(CallScreen), 10), h.Log());
+			Assert.Equal(25, AppData.Instance.Coin);
+			Transform cam = Object.FindObjectOfType<Camera>().transform;
+			Assert.True(h.Until(() => cam.localPosition.z < -13.9f && Shown("UI Root/AppManager/callTexture"), 10));
+			Assert.True(h.Until(() => !Shown(CallScreen), 20));
+			h.Wait(0.1f);
+			Assert.Equal(0, GameObject.Find("Models").transform.childCount);
+			Assert.Equal("25", Shell.Named()["UI Root/CoinManager/label"].GetComponent<UILabel>().text);
+		}
+	}
+
+	[Fact]
+	public void RandomCallHangsUpByTheButtonAndByBackTwice()
+	{
+		using (Harness h = new Harness()) {
+			h.StartToMain();
+			PlayerPrefs.SetInt(SimpleTipPopup.SIMPLE_TIP_KEY, SimpleTipPopup.SIMPLE_TIP_SHOW);
+			h.Tap(Rows + "01pororo", "RandomPlay");
+			Assert.True(h.Until(() => Shown(CallScreen), 10), h.Log());
+			h.Tap(CallScreen, "CallEnd");
+			Assert.False(Shown(CallScreen));
+			Assert.False(AppData.Instance.IsPlayContents);
+			h.Tap(Rows + "01pororo", "RandomPlay");
+			Assert.True(h.Until(() => Shown(CallScreen), 10));
+			Engine.PressKey(KeyCode.Escape);
+			h.Wait(0.3f);
+			Assert.True(Shown(CallScreen));
+			Engine.PressKey(KeyCode.Escape);
+			h.Wait(0.3f);
+			Assert.False(Shown(CallScreen));
+			Assert.Equal(20, AppData.Instance.Coin);
+		}
+	}
+
+	[Fact]
+	public void AlarmCallDialsAtStartAndOnThePhonesCall()
+	{
+		using (Harness h = new Harness()) {
+			h.Start();
+			Phone.CallType = "pororo_1_1";
+			Assert.True(h.Until(() => Shown(Tip), 60), h.Log());
+			h.Tap(Tip, "CommonOk");
+			Assert.True(h.Until(() => Shown(CallScreen), 10));
+			h.Tap(CallScreen, "CallEnd");
+			h.Tap("NativeManager", "OnCall", "pororo_1_1");
+			Assert.True(h.Until(() => Shown(CallScreen), 10));
+			Assert.Equal(20, AppData.Instance.Coin);
+		}
+	}
+
+	[Fact]
+	public void SongPlaysThroughThePhonesPlayerAndReturnsToTheList()
+	{
+		using (Harness h = new Harness()) {
+			h.StartToMain();
+			Phone.PlaySeconds = 0.5f;
+			h.Tap(OpenRow(h, "04song", "ico_play_song"), "Execute");
+			h.Tap(Tip, "CommonOk");
+			Assert.True(h.Until(() => Phone.Calls.Any(c => c.StartsWith("angelPlayerStart ") && c.EndsWith("/.pororoPhone/SONG/song_1_1/song_1_1.mp4")), 20), h.Log());
+			Assert.True(AppManager.UnuseMenu);
+			Assert.True(h.Until(() => !AppManager.UnuseMenu && !Shown("UI Root/VodIndicator"), 20));
+			Assert.Equal(25, AppData.Instance.Coin);
+		}
+	}
+
+	[Fact]
+	public void FreeCallFromE13ShowsTheTagAndCostsNothing()
+	{
+		using (Harness h = new Harness()) {
+			h.StartToMain();
+			Assert.True(h.Until(() => AppData.Instance.Coin == 30, 20));
+			string row = OpenRow(h, "02loopy", "ico_play_loopy");
+			Assert.True(Shown(row + "/freeTag"));
+			Assert.False(Shown(Rows + "02loopy/tweenItem/mainContentsItem(Clone)#2/freeTag"));
+			h.Tap(row, "Execute");
+			Assert.True(h.Until(() => Shown(CallScreen), 10), h.Log());
+			Assert.Equal(30, AppData.Instance.Coin);
+		}
+	}
+
+	/// <summary>Calls with these coins, the popups closed first.</summary>
+	static void Call(Harness h, int coins, string id)
+	{
+		foreach (Transform t in GameObject.Find("parentPopup").transform) Object.Destroy(t.gameObject);
+		h.Wait(0.1f);
+		AppData.Instance.Coin = coins;
+		Object.FindObjectOfType<AppManager>().CallPororoPhone((CTPororoPhone)InstanceDB.Instance.GetPhoneContents(id));
+		h.Wait(0.1f);
+	}
+
+	/// <summary>The parent id (the id cut 2 characters before its last '_') picks the price: loopy 10, pororo and daily 5.</summary>
+	[Fact]
+	public void CoinRuleByTheParentsCallPointAndPeriod()
+	{
+		using (Harness h = new Harness()) {
+			h.StartToMain();
+			foreach (object[] c in new[] { new object[] { 4, "pororo_1_1", true }, new object[] { 5, "pororo_1_1", false },
+				new object[] { 9, "daily_4_2", false }, new object[] { 9, "loopy_1_2", true }, new object[] { 10, "loopy_1_2", false } }) {
+				Call(h, (int)c[0], (string)c[1]);
+				Assert.Equal((bool)c[2], Shown(Popups + "pointPurchasePopup(Clone)"));
+				Assert.Equal(!(bool)c[2], Shown(Tip));
+				Assert.False(AppManager.UnuseMenu);
+			}
+			AppData.Instance.PeriodDayCount = 3;
+			Call(h, 0, "pororo_1_1");
+			Assert.True(AppManager.UnuseMenu);
+			Assert.False(Shown(Popups + "pointPurchasePopup(Clone)") || Shown(Tip));
+		}
+	}
+
+	[Fact]
+	public void OfflineCallIsChargedLocallyAndReplayedAtTheNextStart()
+	{
+		using (Harness h = new Harness()) {
+			h.StartToMain();
+			Assert.True(h.Until(() => AppData.Instance.Coin == 30, 20));
+			PlayerPrefs.SetInt(SimpleTipPopup.SIMPLE_TIP_KEY, SimpleTipPopup.SIMPLE_TIP_SHOW);
+			h.StopServer();
+			h.Tap(Rows + "01pororo", "RandomPlay");
+			Assert.True(h.Until(() => Shown(CallScreen), 20), h.Log());
+			Assert.Equal(25, AppData.Instance.Coin);
+			Assert.True(AppData.IsOfflineMode);
+			Assert.Matches("^call,PORORO,pororo_1_1,\\d{17}%NL$", OfflineManager.GetCallHistoryList()[0]);
+			h.Tap(CallScreen, "CallEnd");
+			h.StartServer();
+			h.StartToMain();
+			Assert.True(h.Until(() => OfflineManager.GetCallHistoryList().All(r => r == string.Empty), 20), h.Log());
+		}
+	}
+}
