@@ -1,5 +1,5 @@
-// Stand-in for the Main scene's call objects: the sound and call-background objects, the lyrics viewer, the popup after a call, the
-// character row's folded contents list.
+// Stand-in for the Main scene's call objects: the sound and call-background objects, the lyrics viewer, the popup
+// after a call, and the character row's folded contents list.
 using UnityEngine;
 
 public static partial class Scenes
