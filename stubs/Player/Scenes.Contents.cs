@@ -16,6 +16,8 @@ public static partial class Scenes
 		// A content row's progress bar shows only while it downloads.
 		GameObject row = Engine.Prefab<MainContentsItem>("mainContentsItem");
 		row.GetComponent<MainContentsItem>().progressbar = Make<UISlider>("progressbar", row, false);
+		// Its free tag shows only for a free call.
+		row.GetComponent<MainContentsItem>().freeTag = Make<UITexture>("freeTag", row, false);
 		manager.mainContentsItem = row.GetComponent<MainContentsItem>();
 		Obj("DownloadManager", root).AddComponent<DownloadManager>();
 	}
