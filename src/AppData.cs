@@ -8,6 +8,7 @@ using UnityEngine;
 /// </summary>
 public class AppData {
 	private const string REG_PERIOD_DAY = "regPeriodDay";
+	private const string REG_COIN = "regCoin";
 	private const string REG_PERIOD_DATE = "regPeriodDate";
 	private const string DATE_FORMAT = "yyyyMMdd";
 
@@ -25,6 +26,7 @@ public class AppData {
 	public static bool IsOfflineMode { get; set; }
 
 	private int periodDayCount = -1;
+	private int coin;
 	private Dictionary<string, Contents> callContentsDic = new Dictionary<string, Contents>();
 
 	private AppData() {
@@ -44,7 +46,20 @@ public class AppData {
 	public string MarketUrl { get; set; }
 	public string CdnUrl { get; set; }
 	public string AdYn { get; set; }
-	public int Coin { get; set; }
+	/// <summary>
+	/// Each known coin count is saved as well, for GetRegCoin.
+	/// </summary>
+	public int Coin {
+		get {
+			return coin;
+		}
+		set {
+			coin = value;
+			if (value >= 0) {
+				PlayerPrefs.SetInt(REG_COIN, value);
+			}
+		}
+	}
 	public int CallCoin { get; set; }
 	public int PororoFreePoint { get; set; }
 	public bool IsPeriod { get; set; }
@@ -94,10 +109,10 @@ public class AppData {
 	}
 
 	/// <summary>
-	/// The last coins saved by CoinManager, for offline start.
+	/// The last known coins, for offline start.
 	/// </summary>
 	public int GetRegCoin() {
-		return PlayerPrefs.GetInt(CoinManager.LAST_COIN, 0);
+		return PlayerPrefs.GetInt(REG_COIN, 0);
 	}
 
 	/// <summary>

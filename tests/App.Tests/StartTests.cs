@@ -56,6 +56,7 @@ public class StartTests
 			h.StopServer();
 			h.StartToMain();
 			Assert.True(AppData.IsOfflineMode);
+			Assert.Equal(30, AppData.Instance.Coin);   // the last known coins
 			Assert.StartsWith("http://api.service.example:7010/", WebAsync.GetUrl(false, "x"));   // the UrlInfo table
 			Assert.Contains(Daily + "  [MainItem]", h.Screen());
 		}
