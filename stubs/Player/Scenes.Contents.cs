@@ -1,4 +1,4 @@
-// Main scene objects for buying, downloading and managing contents.
+// Stand-in for the Main scene's objects for buying, downloading and managing contents.
 using UnityEngine;
 
 public static partial class Scenes

@@ -1,4 +1,4 @@
-// The Main scene's tabs, alarms, call settings, options and keypad: the objects, lists and shared
+// Stand-in for the Main scene's tabs, alarms, call settings, options and keypad: the objects, lists and shared
 // references a scene file would hold for them.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Main scene objects for notices, FAQ, coupons, the gift jar, promo popups and recommended apps.
+// Stand-in for the Main scene's objects for notices, FAQ, coupons, the gift jar, promo popups and recommended apps.
 using System.Collections.Generic;
 using UnityEngine;
 
