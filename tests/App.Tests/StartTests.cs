@@ -53,6 +53,7 @@ public class StartTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
+			Assert.True(h.Until(() => AppData.Instance.Coin == 30, 20));
 			h.StopServer();
 			h.StartToMain();
 			Assert.True(AppData.IsOfflineMode);
