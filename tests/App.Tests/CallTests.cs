@@ -14,7 +14,8 @@ public class CallTests
 	{
 		string row = Rows + character + "/tweenItem/mainContentsItem(Clone)";
 		h.Tap(Rows + character + "/plusBtn", "OnClick");
-		if (!h.Until(() => Shown(row + "/extraButton") && Shell.Named()[row + "/extraButton"].GetComponent<UISprite>().spriteName == icon, 5)) {
+		Assert.True(h.Until(() => Shown(row) && Shell.Named()[row].GetComponent<MainContentsItem>().status != ContentsStatus.None, 20));
+		if (Shell.Named()[row].GetComponent<MainContentsItem>().status != ContentsStatus.Play) {
 			h.Tap(row, "Execute");
 			Assert.True(h.Until(() => Shell.Named()[row + "/extraButton"].GetComponent<UISprite>().spriteName == icon, 20), h.Log());
 		}

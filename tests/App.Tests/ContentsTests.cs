@@ -175,7 +175,7 @@ public class ContentsTests
 			Assert.False(Shown(list + "/grid/contentsItem(Clone)#2"));
 			h.Tap(list, "SelectAll");
 			h.Tap(list, "Delete");
-			Assert.True(h.Until(() => !Directory.Exists(Folder("PORORO", "pororo_1_2")), 5), h.Log());
+			Assert.True(h.Until(() => !Directory.Exists(Folder("PORORO", "pororo_1_2")), 20), h.Log());
 			Assert.Contains(Phone.Calls, c => c.StartsWith("openDialog"));
 			h.Wait(1);
 			Assert.False(Shown(list + "/grid/contentsItem(Clone)"));

@@ -83,7 +83,7 @@ public sealed class Harness : IDisposable
 	public void StartToMain()
 	{
 		Start();
-		Assert.True(Until(InMain, 60), "the app did not reach the Main scene: " + Log());
+		Assert.True(Until(() => InMain() && AppData.Instance.Coin > -1, 60), "the app did not reach the Main scene: " + Log());
 		Wait(3);
 	}
 

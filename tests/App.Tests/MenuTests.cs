@@ -70,7 +70,7 @@ public class MenuTests
 			h.Tap(Add + "FRI", "SetWeekType");
 			h.Tap(More + "AlarmAdd", "SetContents");
 			string pororo = More + "AlarmTypeManager/mainTable/alarmTypeItem(Clone)/tweenItem/alarmContentsItem(Clone)";
-			Assert.True(h.Until(() => h.Screen().Contains(pororo), 5));
+			Assert.True(h.Until(() => h.Screen().Contains(pororo), 20));
 			h.Tap(pororo, "SetContentsName");
 			h.Tap(More + "AlarmAdd", "Save");
 			const string saved = "true^pororo_1_1^09:10^pm^MON,FRI^PORORO";

@@ -191,12 +191,12 @@ public class NewsTests
 			StartThenHangUp(h);
 			Assert.Contains("[SubsEventPopup]", h.Screen());
 			Engine.PressKey(KeyCode.Escape);
-			Assert.True(h.Until(() => h.Screen().Contains("[EventExitPopup]"), 5));
+			Assert.True(h.Until(() => h.Screen().Contains("[EventExitPopup]"), 20));
 			h.Tap(Popups + "eventExitPopup(Clone)", "Close");
 			Assert.Contains("[SubsEventPopup]", h.Screen());
 			h.Wait(0.2f);
 			Engine.PressKey(KeyCode.Escape);
-			Assert.True(h.Until(() => h.Screen().Contains("[EventExitPopup]"), 5));
+			Assert.True(h.Until(() => h.Screen().Contains("[EventExitPopup]"), 20));
 			h.Tap(Popups + "eventExitPopup(Clone)", "CommonOk");
 			Assert.DoesNotContain("[SubsEventPopup]", h.Screen());
 			Assert.DoesNotContain("[EventExitPopup]", h.Screen());

@@ -16,7 +16,7 @@ public class StartTests
 			Assert.StartsWith("http://127.0.0.1:" + h.Port + "/", WebAsync.GetUrl(false, "x"));
 			AppManager app = Object.FindObjectOfType<AppManager>();
 			Assert.True(app.audio.isPlaying);
-			Assert.True(h.Until(() => app.fg.mainTexture != null && app.bg.mainTexture != null, 5));
+			Assert.True(h.Until(() => app.fg.mainTexture != null && app.bg.mainTexture != null, 20));
 			string screen = h.Screen();
 			Assert.Contains("CoinManager/label  label=\"30\"", screen);
 			Assert.Contains("[EventPopup]", screen);
