@@ -8,7 +8,6 @@ using UnityEngine;
 /// </summary>
 public class AppData {
 	private const string REG_PERIOD_DAY = "regPeriodDay";
-	private const string REG_COIN = "regCoin";
 	private const string REG_PERIOD_DATE = "regPeriodDate";
 	private const string DATE_FORMAT = "yyyyMMdd";
 
@@ -56,7 +55,7 @@ public class AppData {
 		set {
 			coin = value;
 			if (value >= 0) {
-				PlayerPrefs.SetInt(REG_COIN, value);
+				PlayerPrefs.SetInt(CoinManager.LAST_COIN, value);
 			}
 		}
 	}
@@ -77,11 +76,11 @@ public class AppData {
 	public bool IsContentsSelect { get; set; }
 	public string RecommendAppPackage { get; set; }
 	public string RecommendAppMarketLink { get; set; }
-	public int KakaoCount { get; private set; }
-	public int KakaoMax { get; private set; }
-	public int JoinPoint { get; private set; }
-	public bool UseRecommendFacebook { get; private set; }
-	public bool UseRecommendTwitter { get; private set; }
+	public int KakaoCount { get; }
+	public int KakaoMax { get; }
+	public int JoinPoint { get; }
+	public bool UseRecommendFacebook { get; }
+	public bool UseRecommendTwitter { get; }
 
 	/// <summary>
 	/// Days left of a period pass or subscription; -1 when none. Saved with the date it was set, for
@@ -112,7 +111,7 @@ public class AppData {
 	/// The last known coins, for offline start.
 	/// </summary>
 	public int GetRegCoin() {
-		return PlayerPrefs.GetInt(REG_COIN, 0);
+		return PlayerPrefs.GetInt(CoinManager.LAST_COIN, 0);
 	}
 
 	/// <summary>

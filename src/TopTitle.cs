@@ -6,6 +6,9 @@ using UnityEngine;
 /// </summary>
 public class TopTitle : MonoBehaviour {
 
+	enum EditMode {
+		Normal, Edit, Cancel, Delete
+	}
 	
 	public UISprite editButton;
 	public UISprite title;

@@ -48,7 +48,6 @@ namespace UnityEngine
 	{
 		static readonly System.Random rng = new System.Random(Environment.TickCount);
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 	}
 
 	public static class PlayerPrefs

@@ -29,13 +29,7 @@ namespace UnityEngine
 		public int height { get; set; }
 	}
 
-	public class Texture2D : Texture
-	{
-		internal byte[] data;
-		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public bool LoadImage(byte[] data) { this.data = data; return data != null && data.Length > 0; }
-	}
+	public class Texture2D : Texture { }
 
 	public class TextAsset : Object
 	{
@@ -78,13 +72,10 @@ namespace UnityEngine
 	public sealed class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
-		AnimationClip current;
-		double start;
 		public void AddClip(AnimationClip clip, string newName) { clips[newName] = clip; }
 		public AnimationClip GetClip(string name) { AnimationClip c; clips.TryGetValue(name, out c); return c; }
-		public bool Play(string animation) { current = GetClip(animation); start = Engine.now; return current != null; }
-		public void Stop() { current = null; }
-		public bool isPlaying { get { return current != null && Engine.now - start < current.length; } }
+		public bool Play(string animation) { return GetClip(animation) != null; }
+		public void Stop() { }
 	}
 
 	public sealed class Camera : Behaviour { }
@@ -98,10 +89,9 @@ namespace UnityEngine
 	public sealed class WebCamTexture : Texture
 	{
 		public string deviceName { get; set; }
-		public bool isPlaying { get; private set; }
 		public static WebCamDevice[] devices { get { return new WebCamDevice[0]; } }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	// Immediate-mode GUI draws nothing here; no button is ever pressed.

@@ -14,8 +14,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
@@ -23,8 +21,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 		public AudioSource audio { get { return go.audio; } }
 		public Collider collider { get { return go.collider; } }
-		public Renderer renderer { get { return go.renderer; } }
-		public Animation animation { get { return go.animation; } }
 	}
 
 	public abstract class Behaviour : Component
@@ -61,30 +57,16 @@ namespace UnityEngine
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
 
-		// Setting parent keeps the world position, rotation and scale, as in Unity.
-		public Transform parent { get { return par; } set { SetParent(value, true); } }
+		// Setting parent keeps the local values (every caller sets them after, or parents at the origin).
+		public Transform parent { get { return par; } set { SetParent(value); } }
 
-		internal void SetParent(Transform p, bool keepWorld)
+		internal void SetParent(Transform p)
 		{
 			if (ReferenceEquals(p, par)) return;
-			Vector3 pos = position, sc = lossyScale;
-			Quaternion rot = rotation;
 			if (par != null) par.kids.Remove(this);
 			par = p;
 			if (p != null) p.kids.Add(this);
-			if (keepWorld)
-			{
-				position = pos;
-				rotation = rot;
-				localScale = p == null ? sc : Div(sc, p.lossyScale);
-			}
 			Engine.Sync(go);
-		}
-
-		public Vector3 position
-		{
-			get { return par == null ? localPosition : par.TransformPoint(localPosition); }
-			set { localPosition = par == null ? value : par.InverseTransformPoint(value); }
 		}
 
 		public Quaternion rotation
@@ -93,41 +75,11 @@ namespace UnityEngine
 			set { localRotation = par == null ? value : Quaternion.Inverse(par.rotation) * value; }
 		}
 
-		public Vector3 lossyScale { get { return par == null ? localScale : Vector3.Scale(par.lossyScale, localScale); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
 
-		public Vector3 TransformPoint(Vector3 p)
-		{
-			Vector3 v = localPosition + localRotation * Vector3.Scale(localScale, p);
-			return par == null ? v : par.TransformPoint(v);
-		}
-
-		public Vector3 InverseTransformPoint(Vector3 p)
-		{
-			Vector3 v = par == null ? p : par.InverseTransformPoint(p);
-			return Div(Quaternion.Inverse(localRotation) * (v - localPosition), localScale);
-		}
-
-		static Vector3 Div(Vector3 a, Vector3 b)
-		{
-			return new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
-		}
-
 		public int childCount { get { return kids.Count; } }
 		public Transform GetChild(int index) { return kids[index]; }
-
-		public Transform Find(string name)
-		{
-			Transform t = this;
-			foreach (string s in name.Split('/'))
-			{
-				t = t.kids.FirstOrDefault(k => k.go.nm == s);
-				if (t == null) return null;
-			}
-			return t;
-		}
 
 		public IEnumerator GetEnumerator() { return kids.ToArray().GetEnumerator(); }
 	}

@@ -375,7 +375,7 @@ namespace UnityEngine
 			t.localPosition = st.localPosition;
 			t.localRotation = st.localRotation;
 			t.localScale = st.localScale;
-			if (parent != null) t.SetParent(parent, false);
+			if (parent != null) t.SetParent(parent);
 			foreach (Component c in s.comps)
 			{
 				if (c is Transform) continue;
@@ -497,13 +497,7 @@ namespace UnityEngine
 				Component e = comps.FirstOrDefault(x => x != c && ft.IsInstanceOfType(x) && (!Root(x.go).asset || Root(x.go) == root));
 				return e != null || !comp || ft.IsAbstract ? e : Child(c, f.Name).AddComponent(ft);
 			}
-			if (typeof(Object).IsAssignableFrom(ft) && !ft.IsAbstract)
-			{
-				Object a = (Object)Activator.CreateInstance(ft, true);
-				a.nm = f.Name;
-				return a;
-			}
-			return null;
+			return typeof(Object).IsAssignableFrom(ft) && !ft.IsAbstract ? Blank(ft, f.Name) : null;
 		}
 
 		static GameObject Root(GameObject g) { return g.transform.parent == null ? g : Root(g.transform.parent.go); }
@@ -511,7 +505,7 @@ namespace UnityEngine
 		static GameObject Child(Component c, string name)
 		{
 			GameObject g = new GameObject(name);
-			g.transform.SetParent(c.transform, false);
+			g.transform.SetParent(c.transform);
 			return g;
 		}
 

@@ -13,7 +13,7 @@ namespace UnityEngine
 		// Settings (the player sets them from its options).
 		public static string Version = "1.2.0", Market = "G", DeviceId = "device_1", GlobalId = "KR", GlobalMarket = "";
 		public static string CallType = "";     // an alarm call id waiting in the phone, handed out once by GetCallType
-		public static bool HasCamera = false, LoggedIn = false;
+		public static bool LoggedIn = false;
 		public static float PlaySeconds = 3f;   // how long the song player / video player plays before it returns
 
 		// Every method handed to the phone, as "name arg" (just "name" when the argument is empty).

@@ -11,7 +11,6 @@ namespace UnityEngine
 {
 	public sealed class WWW : IDisposable
 	{
-		static HttpClient http { get { return new HttpClient(); } }   // a new client reads the proxy in force now
 		readonly string url;
 		byte[] data;
 		string err;
@@ -27,6 +26,7 @@ namespace UnityEngine
 				{
 					if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) data = File.ReadAllBytes(url.Substring(7));
 					else
+						using (HttpClient http = new HttpClient())   // a new client reads the proxy in force now
 						using (HttpResponseMessage r = await http.GetAsync(url))
 						{
 							data = await r.Content.ReadAsByteArrayAsync();
@@ -42,7 +42,7 @@ namespace UnityEngine
 		public string error { get { return done ? err : null; } }
 		public byte[] bytes { get { return data ?? new byte[0]; } }
 		public string text { get { return Engine.Text(bytes); } }
-		public Texture2D texture { get { Texture2D t = new Texture2D(0, 0) { name = FileName() }; t.LoadImage(bytes); return t; } }
+		public Texture2D texture { get { return new Texture2D { name = FileName() }; } }
 		public AssetBundle assetBundle { get { return bundle ?? (bundle = new AssetBundle(bytes, FileName())); } }
 		public AudioClip audioClip { get { return new AudioClip { name = FileName() }; } }
 		string FileName() { return Path.GetFileNameWithoutExtension(url.Split('?')[0]); }
@@ -55,7 +55,6 @@ namespace UnityEngine
 	{
 		readonly string[] names;
 		readonly Dictionary<string, float> lengths = new Dictionary<string, float>();
-		readonly List<Object> loaded = new List<Object>();
 		bool gone;
 
 		internal AssetBundle(byte[] b, string name)
@@ -72,8 +71,8 @@ namespace UnityEngine
 			}
 		}
 
-		public Object Load(string name, Type type) { return gone ? null : Keep(Make(type, name)); }
-		public Object[] LoadAll(Type type) { return gone ? new Object[0] : names.Select(n => Keep(Make(type, n))).ToArray(); }
+		public Object Load(string name, Type type) { return gone ? null : Make(type, name); }
+		public Object[] LoadAll(Type type) { return gone ? new Object[0] : names.Select(n => Make(type, n)).ToArray(); }
 
 		Object Make(Type type, string n)
 		{
@@ -90,10 +89,8 @@ namespace UnityEngine
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			gone = true;
-			if (unloadAllLoadedObjects) foreach (Object o in loaded) Engine.Destroy(o, true);
 		}
 
-		Object Keep(Object o) { loaded.Add(o); return o; }
 	}
 
 	public static class Resources
