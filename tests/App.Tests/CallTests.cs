@@ -4,10 +4,10 @@ using Xunit;
 
 public class CallTests
 {
-	const string Rows = "UI Root/ContactsManager/MainManager/mainTable/", Popups = "UI Root/PopupManager/parentPopup/", Tip = Popups + "simpleTipPopup(Clone)";
+	const string Rows = Harness.Table, Popups = Harness.Popups, Tip = Popups + "simpleTipPopup(Clone)";
 	const string CallScreen = "UI Root/CalnovexManager";
 
-	static bool Shown(string path) { return Shell.Named().ContainsKey(path); }
+	static bool Shown(string path) { return Harness.Shown(path); }
 
 	/// <summary>Opens a character's contents list and taps its first row until the row shows the icon.</summary>
 	static string OpenRow(Harness h, string character, string icon)

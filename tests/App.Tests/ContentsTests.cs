@@ -4,8 +4,7 @@ using Xunit;
 
 public class ContentsTests
 {
-	const string Table = "UI Root/ContactsManager/MainManager/mainTable/";
-	const string Popups = "UI Root/PopupManager/parentPopup/";
+	const string Table = Harness.Table, Popups = Harness.Popups;
 
 	/// <summary>Opens a character's contents list with its more button; row n of it (1 = first).</summary>
 	static string Open(Harness h, string character)
@@ -27,7 +26,7 @@ public class ContentsTests
 
 	static bool Shown(string path)
 	{
-		return Shell.Named().ContainsKey(path);
+		return Harness.Shown(path);
 	}
 
 	[Fact]
@@ -167,8 +166,7 @@ public class ContentsTests
 			string row = Open(h, "01pororo") + "#2";
 			h.Tap(row, "Execute");
 			Assert.True(h.Until(() => Row(row).status == ContentsStatus.Play, 10), h.Log());
-			h.Tap("UI Root/MenuManager/MenuMore", "Select");
-			h.Tap("UI Root/MoreManager/MoreSubMain", "OpenContentsManagement");
+			h.OpenMore("OpenContentsManagement");
 			h.Wait(1);
 			const string list = "UI Root/MoreManager/ContentsManagement";
 			Assert.True(Shown(list + "/grid/contentsItem(Clone)"));

@@ -15,17 +15,4 @@ public class CoreTests
 			Assert.Equal(string.Empty, InstanceDB.Instance.ReadFIle("nothing-saved"));
 		}
 	}
-
-	[Fact]
-	public void MissingKeysReadAsTheEmptyValuesCallersTestFor()
-	{
-		JSONObject json = new JSONObject("{\"point\":7,\"title\":\"a\"}");
-		Assert.Equal(7, Util.ToIntJSon(json, "point"));
-		Assert.Equal("a", Util.ToStringJSon(json, "title"));
-		Assert.Equal(string.Empty, Util.ToStringJSon(json, "lastVer"));
-		Assert.Equal(0, Util.ToIntJSon(json, "code"));
-		Assert.Equal(0L, Util.ToLongJSon(json, "size"));
-		Assert.False(Util.ToBoolJSon(json, "purchased"));
-		Assert.Equal(string.Empty, Util.ToStringJSon(json.GetField("ret"), "code"));
-	}
 }

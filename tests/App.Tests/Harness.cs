@@ -74,6 +74,27 @@ public sealed class Harness : IDisposable
 		for (float t = 0; t < gameSeconds; t += 0.05f) { Engine.Step(0.05f); Thread.Sleep(1); }
 	}
 
+	public const string Popups = "UI Root/PopupManager/parentPopup/", Table = "UI Root/ContactsManager/MainManager/mainTable/";
+
+	public static bool Shown(string path)
+	{
+		return Shell.Named().ContainsKey(path);
+	}
+
+	/// <summary>The More tab, then a More menu button.</summary>
+	public void OpenMore(string menu)
+	{
+		Tap("UI Root/MenuManager/MenuMore", "Select");
+		Assert.Equal("ok", Tap("UI Root/MoreManager/MoreSubMain", menu));
+		Wait(0.2f);
+	}
+
+	public void Back()
+	{
+		Engine.PressKey(KeyCode.Escape);
+		Wait(0.2f);
+	}
+
 	public bool InMain()
 	{
 		return Application.loadedLevelName == "Main" && UnityEngine.Object.FindObjectOfType<AppManager>() != null;

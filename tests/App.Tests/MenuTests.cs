@@ -8,19 +8,6 @@ public class MenuTests
 	const string Add = More + "AlarmAdd/";
 	const string Item = More + "AlarmSetup/grid/alarmItem(Clone)";
 
-	static void OpenMore(Harness h, string open)
-	{
-		h.Tap("UI Root/MenuManager/MenuMore", "Select");
-		h.Tap(More + "MoreSubMain", open);
-		h.Wait(0.2f);
-	}
-
-	static void Back(Harness h)
-	{
-		Engine.PressKey(KeyCode.Escape);
-		h.Wait(0.2f);
-	}
-
 	/// <summary>A new alarm at the default time with the given days toggled (Monday starts on).</summary>
 	static void AddAlarm(Harness h, params string[] days)
 	{
@@ -41,18 +28,18 @@ public class MenuTests
 			Assert.DoesNotContain("UI Root/ContactsManager", s);
 			Assert.Contains("UI Root/MenuManager/keypadBg  sprite=effect_tab_keypad", s);
 			Assert.Contains("playing=KR_Keypad", s);
-			OpenMore(h, "OpenSetup");
+			h.OpenMore("OpenSetup");
 			Assert.DoesNotContain("[KeypadManager]", h.Screen());
 			PopupManager popups = Object.FindObjectOfType<PopupManager>();
 			Assert.True(h.Until(() => popups.OpenedPopupCount > 0, 10));
-			for (int i = 0; i < 5 && popups.OpenedPopupCount > 0; i++) Back(h);
+			for (int i = 0; i < 5 && popups.OpenedPopupCount > 0; i++) h.Back();
 			Assert.Equal(0, popups.OpenedPopupCount);
 			Assert.Contains(More + "SetupManager  [SetupManager]", h.Screen());
-			Back(h);
+			h.Back();
 			Assert.Contains(More + "MoreSubMain  [MoreSubMain]", h.Screen());
 			Assert.DoesNotContain("EscapeKeyDown", Phone.Calls);
-			Back(h);
-			Back(h);
+			h.Back();
+			h.Back();
 			Assert.Contains("EscapeKeyDown", Phone.Calls);
 		}
 	}
@@ -62,7 +49,7 @@ public class MenuTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			OpenMore(h, "OpenAlarmSetup");
+			h.OpenMore("OpenAlarmSetup");
 			h.Tap(More + "AlarmSetup", "AddAlarm");
 			h.Tap(Add + "alarmTimeItem", "SetHours");
 			h.Tap(Add + "alarmTimeItem", "SetMinutes");
@@ -78,7 +65,7 @@ public class MenuTests
 			Assert.Contains("SendSetting alarmInfo_0^" + saved, Phone.Calls);
 
 			h.StartToMain();
-			OpenMore(h, "OpenAlarmSetup");
+			h.OpenMore("OpenAlarmSetup");
 			string s = h.Screen();
 			Assert.Contains(Item + "/alarmTime  label=\"09  10\"", s);
 			Assert.Contains(Item + "/alarmAmPm  label=\"PM\"", s);
@@ -93,7 +80,7 @@ public class MenuTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			OpenMore(h, "OpenAlarmSetup");
+			h.OpenMore("OpenAlarmSetup");
 			AddAlarm(h, "MON");
 			Assert.Equal("", PlayerPrefs.GetString("alarmInfo_0"));
 			Assert.Contains(More + "AlarmAdd  [AlarmAdd]", h.Screen());
@@ -109,7 +96,7 @@ public class MenuTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			OpenMore(h, "OpenAlarmSetup");
+			h.OpenMore("OpenAlarmSetup");
 			AddAlarm(h);
 			AddAlarm(h, "MON", "TUE");
 			AddAlarm(h, "MON", "WED");
@@ -131,7 +118,7 @@ public class MenuTests
 			Assert.Contains(Item + "#2/alarmDate  label=\"수, 목\"", h.Screen());
 
 			h.StartToMain();
-			OpenMore(h, "OpenAlarmSetup");
+			h.OpenMore("OpenAlarmSetup");
 			string s = h.Screen();
 			Assert.Contains(Item + "/alarmDate  label=\"월\"", s);
 			Assert.DoesNotContain(Item + "#2", s);
@@ -145,7 +132,7 @@ public class MenuTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			OpenMore(h, "OpenAlarmSetup");
+			h.OpenMore("OpenAlarmSetup");
 			h.Tap(More + "CallSetupManager/receiveSetup", "PushOnOff");
 			Assert.Equal(0, PlayerPrefs.GetInt("MakeACall"));
 			Assert.Equal("SendSetting", Phone.Calls.Last());
@@ -167,7 +154,7 @@ public class MenuTests
 			Assert.Equal(calls, Phone.Calls.Count);
 
 			h.StartToMain();
-			OpenMore(h, "OpenAlarmSetup");
+			h.OpenMore("OpenAlarmSetup");
 			h.Tap(More + "CallSetupManager", "CallRepeat");
 			Assert.Contains(grid + "alarm1/checkMark", h.Screen());
 		}
@@ -180,7 +167,7 @@ public class MenuTests
 			h.StartToMain();
 			AudioSource music = Object.FindObjectOfType<AppManager>().GetComponent<AudioSource>();
 			Assert.True(music.isPlaying);
-			OpenMore(h, "OpenSetup");
+			h.OpenMore("OpenSetup");
 			h.Tap(More + "SetupManager/bgmOptionSetup", "BtnOnClick");
 			Assert.False(music.isPlaying);
 			Assert.Contains("bgmOptionSetup/character  sprite=obj_bgm_off_3", h.Screen());
@@ -189,7 +176,7 @@ public class MenuTests
 
 			h.StartToMain();
 			Assert.False(Object.FindObjectOfType<AppManager>().GetComponent<AudioSource>().isPlaying);
-			OpenMore(h, "OpenSetup");
+			h.OpenMore("OpenSetup");
 			Assert.Contains("pLockOptionSetup/character  sprite=obj_lock_on_2", h.Screen());
 			h.Tap(More + "SetupManager/bgmOptionSetup", "BtnOnClick");
 			Assert.True(Object.FindObjectOfType<AppManager>().GetComponent<AudioSource>().isPlaying);
@@ -224,14 +211,14 @@ public class MenuTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			OpenMore(h, "OpenLoginLogout");
+			h.OpenMore("OpenLoginLogout");
 			const string account = More + "AccountManager";
 			Assert.Contains(account + "/accountText  sprite=txt_login", h.Screen());
 			h.Tap(account, "LoginLogout");
 			h.Wait(0.1f);
 			Assert.True(Phone.LoggedIn);
 			Assert.Contains("loadLogin", Phone.Calls);
-			OpenMore(h, "OpenLoginLogout");
+			h.OpenMore("OpenLoginLogout");
 			Assert.Contains(account + "/accountText  sprite=txt_logout", h.Screen());
 			h.Tap(account, "LoginLogout");
 			Assert.False(Phone.LoggedIn);
@@ -257,14 +244,14 @@ public class MenuTests
 			h.StartToMain();
 			PopupManager popups = Object.FindObjectOfType<PopupManager>();
 			Assert.True(h.Until(() => popups.OpenedPopupCount > 0, 10));
-			for (int i = 0; i < 5 && popups.OpenedPopupCount > 0; i++) Back(h);
+			for (int i = 0; i < 5 && popups.OpenedPopupCount > 0; i++) h.Back();
 			Assert.True(h.Until(() => PlayerPrefs.GetInt("pushRegist") == 1, 10));
 			Assert.Equal(1, Phone.Calls.Count(c => c == "RegPush"));
 			Assert.Equal(1, PlayerPrefs.GetInt("PushOnOff"));
 
 			h.StartToMain();
 			popups = Object.FindObjectOfType<PopupManager>();
-			for (int i = 0; i < 5 && (popups.OpenedPopupCount > 0 || i == 0); i++) Back(h);
+			for (int i = 0; i < 5 && (popups.OpenedPopupCount > 0 || i == 0); i++) h.Back();
 			h.Wait(2);
 			Assert.DoesNotContain("RegPush", Phone.Calls);
 		}

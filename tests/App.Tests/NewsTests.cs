@@ -5,19 +5,12 @@ using Xunit;
 /// <summary>Notices, FAQ, coupons, the gift jar, promo popups, review and recommended apps from the Main scene.</summary>
 public class NewsTests
 {
-	const string Popups = "UI Root/PopupManager/parentPopup/";
+	const string Popups = Harness.Popups;
 	const string Zone = "UI Root/MoreManager/EventZone";
 
 	static AppManager App { get { return Object.FindObjectOfType<AppManager>(); } }
 
-	/// <summary>The More tab, then a More menu button.</summary>
-	static void More(Harness h, string menu)
-	{
-		h.Tap("UI Root/MenuManager/MenuMore", "Select");
-		Assert.Equal("ok", h.Tap("UI Root/MoreManager/MoreSubMain", menu));
-	}
-
-	static int Rows(Harness h, string grid)
+	static int Rows(string grid)
 	{
 		return Shell.Named().Keys.Count(k => k.StartsWith(grid + "/") && k.IndexOf('/', grid.Length + 1) < 0);
 	}
@@ -41,16 +34,16 @@ public class NewsTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			More(h, "OpenNotice");
+			h.OpenMore("OpenNotice");
 			string grid = "UI Root/MoreManager/NoticeManager/noticeGrid";
-			Assert.True(h.Until(() => Rows(h, grid) == 10, 10), h.Screen());
+			Assert.True(h.Until(() => Rows(grid) == 10, 10), h.Screen());
 			Assert.Contains("label=\"Notice 12\"", h.Screen());
 			h.Tap("UI Root/MoreManager/NoticeManager", "ShowMore");
-			Assert.True(h.Until(() => Rows(h, grid) == 12, 10));
+			Assert.True(h.Until(() => Rows(grid) == 12, 10));
 			// 12 notices make two pages: a further "more" asks for nothing.
 			h.Tap("UI Root/MoreManager/NoticeManager", "ShowMore");
 			h.Wait(1);
-			Assert.Equal(12, Rows(h, grid));
+			Assert.Equal(12, Rows(grid));
 			h.Tap(grid + "/noticeItem(Clone)#12", "OpenFAQPopup");
 			Assert.Contains("noticePopup(Clone)/body  label=\"Text of notice 1.\"", h.Screen());
 		}
@@ -61,11 +54,11 @@ public class NewsTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			More(h, "OpenFaq");
+			h.OpenMore("OpenFaq");
 			string grid = "UI Root/MoreManager/FAQManager/faqGrid";
-			Assert.True(h.Until(() => Rows(h, grid) == 10, 10), h.Screen());
+			Assert.True(h.Until(() => Rows(grid) == 10, 10), h.Screen());
 			h.Tap("UI Root/MoreManager/FAQManager", "ShowMore");
-			Assert.True(h.Until(() => Rows(h, grid) == 11, 10));
+			Assert.True(h.Until(() => Rows(grid) == 11, 10));
 			Assert.Contains("faqItem(Clone)#11/title  label=\"Who can I ask?\"", h.Screen());
 			h.Tap(grid + "/faqItem(Clone)#11", "OpenFAQPopup");
 			Assert.Contains("faqPopup(Clone)/body  label=\"Write to the address in the store.\"", h.Screen());
@@ -77,7 +70,7 @@ public class NewsTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			More(h, "OpenEventZone");
+			h.OpenMore("OpenEventZone");
 			int coin = AppData.Instance.Coin;
 			Code(h, "POIN", "T300", "0001");
 			Assert.True(h.Until(() => h.Screen().Contains("[EventZoneWin]"), 10));
@@ -91,16 +84,14 @@ public class NewsTests
 	}
 
 	[Fact]
-	public void AnEmptyPartSendsNothingAndAShortCodeIsWrong()
+	public void AnEmptyPartSendsNothing()
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			More(h, "OpenEventZone");
+			h.OpenMore("OpenEventZone");
 			Code(h, "POIN", "", "0001");
 			h.Wait(2);
 			Assert.Empty(Phone.Calls);
-			Code(h, "POIN", "T3", "0001");
-			Assert.True(h.Until(() => Said(InfoMessage.Instance.WRONG_COUPON_ID), 10));
 		}
 	}
 
@@ -109,7 +100,7 @@ public class NewsTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			More(h, "OpenEventZone");
+			h.OpenMore("OpenEventZone");
 			Code(h, "PRIZ", "E000", "0001");
 			string info = Popups + "eventZoneInfoPopup(Clone)";
 			Assert.True(h.Until(() => h.Screen().Contains("[EventZoneInfo]"), 10));

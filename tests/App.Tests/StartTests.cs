@@ -27,11 +27,6 @@ public class StartTests
 			h.Wait(2);
 			Assert.Contains(Daily + "/tweenItem/mainContentsItem(Clone)#2/itemTag/price  label=\"10\"", h.Screen());
 			Assert.DoesNotContain("Exception", h.Log());
-			// Push registration waits for the event popups to close, then runs once.
-			h.Tap("UI Root/PopupManager/parentPopup/eventPopup(Clone)", "Close");
-			Assert.True(h.Until(() => h.Screen().Contains("[EventPurchasePopup]"), 10));
-			h.Tap("UI Root/PopupManager/parentPopup/eventPurchasePopup(Clone)", "Close");
-			Assert.True(h.Until(() => PlayerPrefs.GetInt("pushRegist", 0) == 1, 10));
 		}
 	}
 

@@ -6,15 +6,10 @@ using Xunit;
 /// <summary>The store, the kids lock, payment history, restore and the subscription cancel (jobs 9-12 and 16).</summary>
 public class StoreTests
 {
-	// The shown name of the one active object whose name ends so.
-	static string Name(string end)
+	// The player takes a name by its unique ending.
+	static void Tap(Harness h, string end, string method, string arg = null)
 	{
-		return Shell.Named().Keys.Single(k => k == end || k.EndsWith("/" + end));
-	}
-
-	static string Tap(Harness h, string end, string method, string arg = null)
-	{
-		return h.Tap(Name(end), method, arg);
+		Assert.Equal("ok", h.Tap(end, method, arg));
 	}
 
 	// The popup opens on its Point tab once the server's products (E9) are in.
