@@ -24,7 +24,7 @@ public static class Program
 			default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
 			}
 		}
-		Scenes.Start(Path.GetFullPath(data), Path.Combine(Path.GetFullPath(data), "log.txt"));
+		Scenes.Start(Path.GetFullPath(data));
 		BlockingCollection<string> lines = new BlockingCollection<string>();
 		new Thread(() => {
 			string line;
@@ -46,7 +46,6 @@ public static class Program
 				string cmd;
 				if (lines.TryTake(out cmd)) {   // one command a frame, as taps come
 					waitLeft = Shell.Run(cmd, Console.Out);
-					if (Engine.QuitRequested) break;
 				}
 			}
 			Thread.Sleep(16);

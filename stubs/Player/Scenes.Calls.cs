@@ -8,7 +8,6 @@ public static partial class Scenes
 	{
 		SoundManager sound = root.GetComponentInChildren<SoundManager>();
 		sound.gameObject.AddComponent<AudioSource>();
-		foreach (AudioClip ring in sound.ringList) ring.length = 2;
 		app.gameObject.AddComponent<LyricsViewer>();
 		app.callTexture = Obj("callTexture", app.gameObject, false);
 		app.callTexture.AddComponent<Renderer>();

@@ -18,7 +18,6 @@ public static partial class Scenes
 		app.GetComponent<AudioSource>().loop = true;
 		for (int i = 0; i < app.bgmList.Count; i++) app.bgmList[i].name = "bgm_xmas_" + i;
 		SoundManager sound = root.GetComponentInChildren<SoundManager>();
-		if (sound.GetComponent<AudioSource>() == null) sound.gameObject.AddComponent<AudioSource>();
 		foreach (string locale in new[] { "KR", "EN", "JP", "CN" }) {
 			GameObject l = Obj(locale, sound.gameObject);
 			l.AddComponent<HellySound>().SoundList = Clips(locale + "_", Enum.GetNames(typeof(CharacterSound.SoundType)));

@@ -50,11 +50,11 @@ public static partial class Scenes
 	/// <summary>Fields a scene leaves empty.</summary>
 	static readonly string[] Unfilled = { "NativeManager.introManager", "NativeManager.appManager" };
 
-	public static void Start(string dataFolder, string logFile)
+	public static void Start(string dataFolder)
 	{
 		Engine.Reset();
 		Engine.DataFolder = dataFolder;
-		if (logFile != null) Engine.Log = new StreamWriter(logFile, true) { AutoFlush = true };
+		Engine.Log = new StreamWriter(Path.Combine(dataFolder, "log.txt"), true) { AutoFlush = true };
 		foreach (KeyValuePair<string, Type> p in Prefabs) Engine.PrefabFields[p.Key] = p.Value;
 		foreach (string f in Unfilled) Engine.UnfilledFields.Add(f);
 		Engine.LevelLoader = Load;
@@ -89,8 +89,9 @@ public static partial class Scenes
 		IntroManager intro = introObj.AddComponent<IntroManager>();
 		introObj.AddComponent<PopupManager>();
 		Make<NativeManager>("NativeManager", null).introManager = intro;
-		Obj("Splash", root).AddComponent<UISprite>();
-		GameObject.Find("Splash").AddComponent<Splash>();
+		GameObject splash = Obj("Splash", root);
+		splash.AddComponent<UISprite>();
+		splash.AddComponent<Splash>();
 		GameObject text = Obj("IntroText", root);
 		text.AddComponent<UISprite>();
 		text.AddComponent<IntroText>();
@@ -111,7 +112,7 @@ public static partial class Scenes
 		Make<PopupManager>("PopupManager", root);
 		SoundManager sound = Make<SoundManager>("SoundManager", root);
 		sound.ringList = new List<AudioClip>();
-		foreach (RingType r in Enum.GetValues(typeof(RingType))) sound.ringList.Add(new AudioClip());
+		foreach (RingType r in Enum.GetValues(typeof(RingType))) sound.ringList.Add(new AudioClip { length = 2 });
 		Make<CoinManager>("CoinManager", root);
 		GameObject vod = Make<VodIndicator>("VodIndicator", root, false).gameObject;
 		GameObject tvBtn = Obj("pororoTVBtn", root);

@@ -63,13 +63,7 @@ public class JSONObject
 	{
 		JSONObject v = new JSONObject();
 		v.type = Type.STRING; v.str = val;
-		if (type != Type.OBJECT)
-		{
-			if (keys == null) keys = new List<string>();
-			if (type == Type.ARRAY) for (int i = 0; i < list.Count; i++) keys.Add(i.ToString());
-			else if (list == null) list = new List<JSONObject>();
-			type = Type.OBJECT;
-		}
+		if (type != Type.OBJECT) { type = Type.OBJECT; keys = new List<string>(); list = new List<JSONObject>(); }
 		keys.Add(name);
 		list.Add(v);
 	}

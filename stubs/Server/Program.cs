@@ -16,7 +16,7 @@ class Account
 {
 	public int Points;
 	public DateTime? PassEnd;                                   // last day of the pass or period, null when none
-	public string SubsType = "", PurchaseDate = "", RegId = "";
+	public string SubsType = "", PurchaseDate = "";
 	public HashSet<string> Bought = new HashSet<string>();      // content and package ids
 	public HashSet<string> Done = new HashSet<string>();        // calls and purchases already counted (id|time)
 	public HashSet<string> Coupons = new HashSet<string>(), Prizes = new HashSet<string>();
@@ -184,8 +184,8 @@ static class Server
 			case "app":
 				if (n == 4 && seg[3] == "config") return q.TryGetValue("type", out string t) ? config[t]?.DeepClone() : null;   // E7, E8
 				if (n == 5 && method == "GET") return AppInfo(Acc(seg[4]));             // E2 app/pororo/{v}/{m}/{d}
-				if (n == 6 && seg[4] == "G") { Acc(seg[3]).RegId = seg[5]; return new { status = 0 }; }   // E28 push register
-				if (n == 4 && method == "DELETE") { Acc(seg[3]).RegId = ""; return new { status = 0 }; } // E29 push delete
+				if (n == 6 && seg[4] == "G") return new { status = 0 };   // E28 push register
+				if (n == 4 && method == "DELETE") return new { status = 0 }; // E29 push delete
 				break;
 			case "init":                                                                 // E3 init/pororo/{m}/{d}/{v}
 				return new { initContent = new { id = "pororo_init", file = baseUrl + "files/init.zip", size = Zip("init").Length, fileVersion = (string)app["initVersion"] } };

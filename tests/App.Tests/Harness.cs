@@ -54,7 +54,7 @@ public sealed class Harness : IDisposable
 	public void Start()
 	{
 		RestoreStatics();
-		Scenes.Start(Data, Path.Combine(Data, "log.txt"));
+		Scenes.Start(Data);
 	}
 
 	/// <summary>Runs frames of 0.05 s game time until the condition holds; real time lets HTTP answers arrive.</summary>

@@ -37,10 +37,7 @@ public static class NGUITools
 
 	public static void Destroy(Object obj)
 	{
-		if (obj == null) return;
-		GameObject go = obj as GameObject;
-		if (go != null) go.transform.parent = null;
-		Object.Destroy(obj);
+		if (obj != null) Object.Destroy(obj);
 	}
 
 	public static void Broadcast(string funcName)

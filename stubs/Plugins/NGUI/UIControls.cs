@@ -13,11 +13,7 @@ public class UIPanel : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine = 0;
 	public float cellWidth = 200f;
-	public float cellHeight = 200f;
 	public bool repositionNow = false;
 	bool mStarted;
 
@@ -28,50 +24,36 @@ public class UIGrid : MonoBehaviour
 		if (repositionNow) { repositionNow = false; Reposition(); }
 	}
 
-	// Lays the active children out in cells, row by row (or column by column), maxPerLine to a line.
+	// Lays the active children out in cells, left to right (the default arrangement; no line limit is set).
 	public void Reposition()
 	{
 		if (!mStarted) { repositionNow = true; return; }
-		int x = 0, y = 0;
+		int x = 0;
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Transform t = transform.GetChild(i);
-			if (!t.gameObject.activeSelf) continue;
-			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
-			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
+			if (t.gameObject.activeSelf) t.localPosition = new Vector3(cellWidth * x++, 0f, t.localPosition.z);
 		}
 	}
 }
 
 public class UITable : MonoBehaviour
 {
-	public int columns = 0;
-	public Vector2 padding = new Vector2(0f, 0f);
-
 	void Start() { Reposition(); }
 
-	// Lays the active children out left to right, then top to bottom after each `columns` children;
-	// each cell is as large as the largest active widget inside that child.
+	// Lays the active children out left to right (no column count is set), each as wide as the widest
+	// active widget inside it.
 	public void Reposition()
 	{
-		float x = 0f, y = 0f, rowHeight = 0f;
-		int col = 0;
+		float x = 0f;
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Transform t = transform.GetChild(i);
 			if (!t.gameObject.activeSelf) continue;
-			float w = 0f, h = 0f;
-			foreach (UIWidget wd in t.GetComponentsInChildren<UIWidget>())
-			{
-				w = Math.Max(w, wd.width);
-				h = Math.Max(h, wd.height);
-			}
-			t.localPosition = new Vector3(x + padding.x, -y - padding.y, t.localPosition.z);
-			x += w + padding.x * 2f;
-			rowHeight = Math.Max(rowHeight, h + padding.y * 2f);
-			if (++col >= columns && columns > 0) { col = 0; x = 0f; y += rowHeight; rowHeight = 0f; }
+			float w = 0f;
+			foreach (UIWidget wd in t.GetComponentsInChildren<UIWidget>()) w = Math.Max(w, wd.width);
+			t.localPosition = new Vector3(x, 0f, t.localPosition.z);
+			x += w;
 		}
 	}
 }
