@@ -85,8 +85,6 @@ public class AlarmAdd : MoreSub {
 			i.SetManager(this);
 		}
 		
-		alarmTimeItem.SetAlarmAdd (this);
-
 		// alarmType is set again after SetAlarmType because that call only sets it when the
 		// content is found.
 		SetAlarmType (DEFAULT_ALARM_TYPE);
@@ -96,6 +94,7 @@ public class AlarmAdd : MoreSub {
 		SetWeek(DEFAULT_ALARM_WEEK);
 
 		SetTime(DEFAULT_ALARM_AMPM, DEFAULT_ALARM_TIME);
+		alarmTimeItem.SetAlarmAdd (this);
 		
 		Debug.Log ("weekSetting page");
 		

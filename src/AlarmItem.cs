@@ -169,9 +169,22 @@ public class AlarmItem : MonoBehaviour
 				ExternalInterface.Instance.DeleteCallRepeatSetup("alarmInfo_" + alarmIndex.ToString() + "^" + info.Replace("true", "false"));
 			}
 			Debug.Log("ALARM DELETE : " +  info);
-			// Removing a middle key leaves a gap; the loader stops at the first empty index, so
-			// later alarms are not listed after a restart.
-			PlayerPrefs.DeleteKey("alarmInfo_"+ alarmIndex.ToString());
+			// The later alarms move down one slot, as the loader stops at the first empty index; the
+			// phone drops the last slot and takes each moved alarm under its new one.
+			int last = alarmIndex;
+			for(string next; (next = PlayerPrefs.GetString("alarmInfo_" + (last + 1), string.Empty)) != string.Empty; last++)
+				PlayerPrefs.SetString("alarmInfo_" + last, next);
+			if(last > alarmIndex)
+				ExternalInterface.Instance.DeleteCallRepeatSetup("alarmInfo_" + last + "^" + PlayerPrefs.GetString("alarmInfo_" + last).Replace("true", "false"));
+			PlayerPrefs.DeleteKey("alarmInfo_"+ last.ToString());
+			foreach(AlarmItem item in alarmSetup.grid.GetComponentsInChildren<AlarmItem>())
+			{
+				if(item.alarmIndex > alarmIndex)
+				{
+					string[] moved = PlayerPrefs.GetString("alarmInfo_" + (item.alarmIndex - 1)).Split('^');
+					item.SetInfos(alarmSetup, new AlarmInfo(moved[0], moved[1], moved[2], moved[3], moved[4], item.alarmIndex - 1, moved[5]));
+				}
+			}
 			PlayerPrefs.Save();
 			AlarmGridReposition();
 		}

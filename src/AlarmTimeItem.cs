@@ -41,10 +41,10 @@ public class AlarmTimeItem : MonoBehaviour
 		
 		if(alarmAdd.hours != null && alarmAdd.hours != string.Empty)
 		{
-			// The stored hour string is used directly as the index, so "07" selects hour[7], which
-			// is "08".
-			ho = int.Parse(alarmAdd.hours);
+			// The hour list starts at "01", so "08" is index 7.
+			ho = int.Parse(alarmAdd.hours) - 1;
 		}
+		amPm = false;
 		Debug.Log(hour.Count);
 		
 		SetHoursSprite(hour[ho]);
@@ -67,6 +67,7 @@ public class AlarmTimeItem : MonoBehaviour
 		this.alarmAdd = alarmAdd;
 		string[] time = alarmInfo.AlarmingTime.Split(':');
 		SetAmPmSprite(ampm);
+		amPm = ampm.ToUpper() == PM;
 		SetHoursSprite(time[0]);
 		SetMinutesSprite(time[1]);
 		ho = int.Parse(time[0]) - 1;

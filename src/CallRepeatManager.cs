@@ -72,6 +72,7 @@ public class CallRepeatManager : MoreSub
 		{
 			//상황에 따라 반복 알람을 조절한다.
 			ExternalInterface.Instance.CallRepeatSetup(repeatType.ToString());
+			PlayerPrefs.SetString(CallSetupManager.RECEIVE_CALL_TYPE, repeatType.ToString());
 		}
 	}
 	

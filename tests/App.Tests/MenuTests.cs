@@ -64,9 +64,19 @@ public class MenuTests
 			Assert.Equal(saved, PlayerPrefs.GetString("alarmInfo_0"));
 			Assert.Contains("SendSetting alarmInfo_0^" + saved, Phone.Calls);
 
+			// A second new alarm steps from the 8:00 AM it shows, not from the time saved before.
+			h.Tap(More + "AlarmSetup", "AddAlarm");
+			h.Tap(Add + "alarmTimeItem", "SetHours");
+			h.Tap(Add + "alarmTimeItem", "SetMinutes");
+			h.Tap(Add + "alarmTimeItem", "SetAmPm");
+			string s = h.Screen();
+			Assert.Contains(Add + "alarmTimeItem/hours  sprite=bt_alarm_2_09", s);
+			Assert.Contains(Add + "alarmTimeItem/minutes  sprite=bt_alarm_3_10", s);
+			Assert.Contains(Add + "alarmTimeItem/amPm  sprite=bt_alarm_1_pm", s);
+
 			h.StartToMain();
 			h.OpenMore("OpenAlarmSetup");
-			string s = h.Screen();
+			s = h.Screen();
 			Assert.Contains(Item + "/alarmTime  label=\"09  10\"", s);
 			Assert.Contains(Item + "/alarmAmPm  label=\"PM\"", s);
 			Assert.Contains(Item + "/alarmDate  label=\"월, 금\"", s);
@@ -92,7 +102,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void AlarmsSwitchOffEditAndDeletingAMiddleOneHidesTheLaterOnesAfterARestart()
+	public void AlarmsSwitchOffEditAndDeletingAMiddleOneKeepsTheLaterOnesListedAfterARestart()
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
@@ -113,17 +123,21 @@ public class MenuTests
 			h.Tap(More + "AlarmSetup", "EditAlarm");
 			h.Tap(Item + "#2", "DeleteItem");
 			h.Wait(0.1f);
-			Assert.Equal("", PlayerPrefs.GetString("alarmInfo_1"));
+			const string moved = "true^daily_4_1^08:00^am^WED,THU^daily";
+			Assert.Equal(moved, PlayerPrefs.GetString("alarmInfo_1"));
+			Assert.Equal("", PlayerPrefs.GetString("alarmInfo_2"));
 			Assert.Contains("SendSetting alarmInfo_1^false^daily_4_1^08:00^am^TUE^daily", Phone.Calls);
+			Assert.Contains("SendSetting alarmInfo_2^false^daily_4_1^08:00^am^WED,THU^daily", Phone.Calls);
+			Assert.Equal("SendSetting alarmInfo_1^" + moved, Phone.Calls.Last());
 			Assert.Contains(Item + "#2/alarmDate  label=\"수, 목\"", h.Screen());
 
 			h.StartToMain();
 			h.OpenMore("OpenAlarmSetup");
 			string s = h.Screen();
 			Assert.Contains(Item + "/alarmDate  label=\"월\"", s);
-			Assert.DoesNotContain(Item + "#2", s);
+			Assert.Contains(Item + "#2/alarmDate  label=\"수, 목\"", s);
 			AddAlarm(h, "MON", "SAT");
-			Assert.Equal("true^daily_4_1^08:00^am^SAT^daily", PlayerPrefs.GetString("alarmInfo_1"));
+			Assert.Equal("true^daily_4_1^08:00^am^SAT^daily", PlayerPrefs.GetString("alarmInfo_2"));
 		}
 	}
 
@@ -152,6 +166,10 @@ public class MenuTests
 			Shell.Tap(More + "CallRepeatManager", "Select", grid + "alarm1");
 			Assert.Equal("bt_repeat_1", PlayerPrefs.GetString("CallRepeatPattern"));
 			Assert.Equal(calls, Phone.Calls.Count);
+			h.Tap(More + "CallRepeatManager", "Back");
+			Assert.Equal("ok", h.Tap(More + "CallSetupManager/receiveSetup", "PushOnOff"));
+			h.Tap(More + "CallSetupManager/receiveSetup", "PushOnOff");
+			Assert.Equal("SendSetting alarm3", Phone.Calls.Last());
 
 			h.StartToMain();
 			h.OpenMore("OpenAlarmSetup");
