@@ -343,10 +343,13 @@ public class AppManager : MonoBehaviour
             {
                 isError = false;
                 JSONObject jsonObject = new JSONObject(value);
-                // A non-zero status from the server aborts the call with the purchase popup. The
-                // menus locked above stay locked on this path.
+                // A non-zero status from the server aborts the call with the purchase popup and
+                // unlocks the menus locked above, as a hang-up does.
                 if (Util.ToIntJSon(jsonObject, "status") != 0)
                 {
+                    pororoTVBtn.collider.enabled = true;
+                    coinPurchaseBtn.collider.enabled = true;
+                    unuseMenu = false;
                     OpenPurchaseFreepassAndPointPopup();
                     return;
                 }
@@ -476,6 +479,7 @@ public class AppManager : MonoBehaviour
 
     public void AngelPlayerHangUp()
     {
+        contPlayer.HangUp();
         AngelPlayerLoading(false);
         VodIndicator.isLoadingEnd = false;
         AppData.Instance.IsPlayContents = false;

@@ -206,6 +206,8 @@ public class ContentsPlayer : MonoBehaviour
 		// 앤젤 플레이어 실행을 빠르게 하기 위해 VodIndicator.isAniStart를 여기서 false로 설정
 		VodIndicator.isAniStart = false;
 		ExternalInterface.Instance.AngelPlayerStart(this.GetAssetFileMpu());
+		lyricsViewer.SetLyrics(new DirectoryInfo(CalnovexConfig.GetPororoPhoneFolder(pororoPhone.SubType + "/" + pororoPhone.Id)));
+		lyricsViewer.StartLyricsPlay();
 		Debug.Log("StartAngelPlayer by ContentsPlayer");
 	}
 
@@ -573,14 +575,14 @@ public class ContentsPlayer : MonoBehaviour
 	}
 
 	public void HangUp() {
+		// 동요일 경우 가사를 초기화
+		lyricsViewer.StopLyricsPlay();
 		// Nothing to release when no model is loaded.
 		if (models.transform.childCount == 0) {
 			return;
 		}
 
 		appManager.StopSound();
-		// 동요일 경우 가사를 초기화
-		lyricsViewer.StopLyricsPlay();
 
 		// 먼저 코루틴 중지. 코루틴을 사용 할 경우 generic 타입을 참조하는 과정을 거친다. 이때 오브젝트가 주입되면서 기본 형식을 참조하게 되므로. destroy를 먼저 할 경우 null 참조 에러가 발생한다.
 		StopCoroutine("PlayAsset");

@@ -35,11 +35,11 @@ public class EventInfoCheckPopup : CommonPopup {
 
 
     /// <summary>
-    /// Opens the coupon info popup and destroys itself without the base Close.
+    /// Opens the coupon info popup and closes itself.
     /// </summary>
     void NextProcess()
     {
         manager.OpenCouponInfoPopup(couponId);
-        DestroyObject(gameObject);
+        Close();
     }
 }

@@ -91,7 +91,10 @@ public class CallTests
 			h.Tap(Tip, "CommonOk");
 			Assert.True(h.Until(() => Phone.Calls.Any(c => c.StartsWith("angelPlayerStart ") && c.EndsWith("/.pororoPhone/SONG/song_1_1/song_1_1.mp4")), 20), h.Log());
 			Assert.True(AppManager.UnuseMenu);
+			UILabel lyrics = Shell.Named()["UI Root/AppManager/label"].GetComponent<UILabel>();
+			Assert.True(h.Until(() => h.Screen().Contains("UI Root/AppManager/label  label=\"la la la la\"") && lyrics.enabled, 5));
 			Assert.True(h.Until(() => !AppManager.UnuseMenu && !Shown("UI Root/VodIndicator"), 20));
+			Assert.False(lyrics.enabled);
 			Assert.Equal(25, AppData.Instance.Coin);
 		}
 	}

@@ -104,6 +104,11 @@ public class NewsTests
 			Code(h, "PRIZ", "E000", "0001");
 			string info = Popups + "eventZoneInfoPopup(Clone)";
 			Assert.True(h.Until(() => h.Screen().Contains("[EventZoneInfo]"), 10));
+			// Sent without a name: the check popup leads back to the form.
+			h.Tap(info, "InputComplete");
+			h.Tap(Popups + "eventInfoCheckPopup(Clone)", "NextProcess");
+			h.Wait(0.1f);
+			Assert.DoesNotContain("[EventInfoCheckPopup]", h.Screen());
 			h.Tap(info + "/inputName/label", "text", "Kim");
 			h.Tap(info + "/inputPhone/label", "text", "01012345678");
 			h.Tap(info, "InputComplete");
@@ -111,6 +116,10 @@ public class NewsTests
 			h.Tap(info, "CheckYes");
 			Assert.True(h.Until(() => Said(InfoMessage.Instance.REGIST_COUPON_OKOK), 10));
 			Assert.DoesNotContain("[EventZoneInfo]", h.Screen());
+			GameObject top = Object.FindObjectOfType<PopupManager>().popupList.Last();
+			Assert.True(top != null);
+			h.Back();
+			Assert.True(top == null);
 		}
 	}
 
