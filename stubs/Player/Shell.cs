@@ -30,7 +30,10 @@ public static class Shell
 			if (words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return seconds;
 			output.WriteLine("usage: wait SECONDS"); break;
 		case "quit": Engine.QuitRequested = true; break;
-		case "calls": foreach (string c in Phone.Calls.ToArray()) output.WriteLine(c); break;
+		case "calls":
+			foreach (string c in Phone.Calls.ToArray()) output.WriteLine(c);
+			foreach (string u in Engine.OpenedUrls.ToArray()) output.WriteLine("opened link " + u);
+			break;
 		default: output.WriteLine("commands: show, tap NAME METHOD [ARG], back, wait SECONDS, quit"); break;
 		}
 		return 0;

@@ -290,7 +290,10 @@ static class Server
 		JsonNode r = app["rewards"];
 		o["pororo_pass_guide_max"] = (int)r["PORORO_PASS_GUIDE"]["max"];
 		o["pororo_pass_guide_count"] = Count(a, "PORORO_PASS_GUIDE");
-		o["pororo_free_point"] = Count(a, "PORORO_PASS_GUIDE") < (int)r["PORORO_PASS_GUIDE"]["max"] ? (int)r["PORORO_PASS_GUIDE"]["point"] : 0;
+		// The day's gift jar: added to the account and sent as the free point on the day's first request.
+		bool firstToday = Count(a, "PORORO_GIFTJAR") < (int)r["PORORO_GIFTJAR"]["max"];
+		if (firstToday) Reward(a, "PORORO_GIFTJAR", "0");
+		o["pororo_free_point"] = firstToday ? (int)r["PORORO_GIFTJAR"]["point"] : 0;
 		o["pororo_review_max"] = (int)r["PORORO_REVIEW"]["max"];
 		o["pororo_review_count"] = Count(a, "PORORO_REVIEW");
 		o["giftjar_max"] = (int)r["PORORO_GIFTJAR"]["max"];

@@ -27,18 +27,18 @@ public class CallTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			Assert.True(h.Until(() => AppData.Instance.Coin == 30, 20));
+			Assert.True(h.Until(() => AppData.Instance.Coin == 35, 20));
 			h.Tap(OpenRow(h, "01pororo", "ico_play_pororo"), "Execute");
 			Assert.True(Shown(Tip));
 			h.Tap(Tip, "CommonOk");
 			Assert.True(h.Until(() => Shown(CallScreen), 10), h.Log());
-			Assert.Equal(25, AppData.Instance.Coin);
+			Assert.Equal(30, AppData.Instance.Coin);
 			Transform cam = Object.FindObjectOfType<Camera>().transform;
 			Assert.True(h.Until(() => cam.localPosition.z < -13.9f && Shown("UI Root/AppManager/callTexture"), 10));
 			Assert.True(h.Until(() => !Shown(CallScreen), 20));
 			h.Wait(0.1f);
 			Assert.Equal(0, GameObject.Find("Models").transform.childCount);
-			Assert.Equal("25", Shell.Named()["UI Root/CoinManager/label"].GetComponent<UILabel>().text);
+			Assert.Equal("30", Shell.Named()["UI Root/CoinManager/label"].GetComponent<UILabel>().text);
 		}
 	}
 
@@ -61,7 +61,7 @@ public class CallTests
 			Engine.PressKey(KeyCode.Escape);
 			h.Wait(0.3f);
 			Assert.False(Shown(CallScreen));
-			Assert.Equal(20, AppData.Instance.Coin);
+			Assert.Equal(25, AppData.Instance.Coin);
 		}
 	}
 
@@ -77,7 +77,7 @@ public class CallTests
 			h.Tap(CallScreen, "CallEnd");
 			h.Tap("NativeManager", "OnCall", "pororo_1_1");
 			Assert.True(h.Until(() => Shown(CallScreen), 10));
-			Assert.Equal(20, AppData.Instance.Coin);
+			Assert.Equal(25, AppData.Instance.Coin);
 		}
 	}
 
@@ -95,7 +95,7 @@ public class CallTests
 			Assert.True(h.Until(() => h.Screen().Contains("UI Root/AppManager/label  label=\"la la la la\"") && lyrics.enabled, 5));
 			Assert.True(h.Until(() => !AppManager.UnuseMenu && !Shown("UI Root/VodIndicator"), 20));
 			Assert.False(lyrics.enabled);
-			Assert.Equal(25, AppData.Instance.Coin);
+			Assert.Equal(30, AppData.Instance.Coin);
 		}
 	}
 
@@ -104,13 +104,13 @@ public class CallTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			Assert.True(h.Until(() => AppData.Instance.Coin == 30, 20));
+			Assert.True(h.Until(() => AppData.Instance.Coin == 35, 20));
 			string row = OpenRow(h, "02loopy", "ico_play_loopy");
 			Assert.True(Shown(row + "/freeTag"));
 			Assert.False(Shown(Rows + "02loopy/tweenItem/mainContentsItem(Clone)#2/freeTag"));
 			h.Tap(row, "Execute");
 			Assert.True(h.Until(() => Shown(CallScreen), 10), h.Log());
-			Assert.Equal(30, AppData.Instance.Coin);
+			Assert.Equal(35, AppData.Instance.Coin);
 		}
 	}
 
@@ -149,12 +149,12 @@ public class CallTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			Assert.True(h.Until(() => AppData.Instance.Coin == 30, 20));
+			Assert.True(h.Until(() => AppData.Instance.Coin == 35, 20));
 			PlayerPrefs.SetInt(SimpleTipPopup.SIMPLE_TIP_KEY, SimpleTipPopup.SIMPLE_TIP_SHOW);
 			h.StopServer();
 			h.Tap(Rows + "01pororo", "RandomPlay");
 			Assert.True(h.Until(() => Shown(CallScreen), 20), h.Log());
-			Assert.Equal(25, AppData.Instance.Coin);
+			Assert.Equal(30, AppData.Instance.Coin);
 			Assert.True(AppData.IsOfflineMode);
 			Assert.Matches("^call,PORORO,pororo_1_1,\\d{17}%NL$", OfflineManager.GetCallHistoryList()[0]);
 			h.Tap(CallScreen, "CallEnd");

@@ -39,7 +39,7 @@ public class ContentsTests
 			h.Tap(row, "Execute");
 			Assert.Equal("ok", h.Tap(Popups + "pororoContentsBuyPopup(Clone)", "ContentsPurchase"));
 			Assert.True(h.Until(() => Row(row).status == ContentsStatus.Play, 10), h.Log());
-			Assert.Equal(20, AppData.Instance.Coin);
+			Assert.Equal(25, AppData.Instance.Coin);
 			Assert.True(Directory.Exists(Folder("PORORO", "pororo_1_3")));
 		}
 	}
@@ -53,7 +53,7 @@ public class ContentsTests
 			h.Tap(row, "Execute");
 			Assert.Equal("ok", h.Tap(Popups + "contentsPackageBuyPopup(Clone)", "PackagePurchase"));
 			Assert.True(h.Until(() => Row(row + "#4").status == ContentsStatus.Play, 10), h.Log());
-			Assert.Equal(10, AppData.Instance.Coin);
+			Assert.Equal(15, AppData.Instance.Coin);
 			foreach (string id in new[] { "daily_4_1", "daily_4_2", "daily_4_3" }) Assert.True(Directory.Exists(Folder("DAILY", id)), id);
 			Assert.Equal(ContentsStatus.Play, Row(row + "#2").status);
 		}
@@ -72,14 +72,14 @@ public class ContentsTests
 			Assert.False(Shown(Popups + "contentsPackageBuyPopup(Clone)"));
 			Assert.True(h.Until(() => Row(row + "#4").status == ContentsStatus.Play, 10), h.Log());
 			Assert.True(Directory.Exists(Folder("DAILY", "daily_4_1")));
-			Assert.Equal(10, AppData.Instance.Coin);
+			Assert.Equal(15, AppData.Instance.Coin);
 		}
 	}
 
 	[Fact]
 	public void BuyingIsRefusedForTooFewCoins()
 	{
-		using (Harness h = new Harness("--points 10")) {
+		using (Harness h = new Harness("--points 5")) {
 			h.StartToMain();
 			Assert.Equal(10, AppData.Instance.Coin);
 			// An item needs more coins than its price: 10 coins do not buy a 10-coin item.

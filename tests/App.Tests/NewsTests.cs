@@ -128,15 +128,20 @@ public class NewsTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
+			// The day's gift jar (5) is on top of the account's 30 coins.
+			Assert.True(Said(InfoMessage.Instance.POINT_FOR_YOU));
+			Assert.Contains("CoinManager/label  label=\"35\"", h.Screen());
 			h.Tap(Popups + "giftJarPopup(Clone)", "CommonOk");
-			Assert.True(h.Until(() => AppData.Instance.Coin == 60 && !h.Screen().Contains("[GitfJarPopup]"), 10), h.Screen());
-			Assert.Contains("CoinManager/label  label=\"60\"", h.Screen());
-			// Next start: the pass guide is done, the free point event is still due.
+			Assert.True(h.Until(() => AppData.Instance.Coin == 65 && !h.Screen().Contains("[GitfJarPopup]"), 10), h.Screen());
+			Assert.Contains("CoinManager/label  label=\"65\"", h.Screen());
+			// Next start that day: no day's point; the pass guide is done, the free point event is still due.
 			h.Start();
 			Assert.True(h.Until(() => h.InMain() && h.Screen().Contains("[GitfJarPopup]"), 60));
 			h.Wait(2);
+			Assert.False(Said(InfoMessage.Instance.POINT_FOR_YOU));
+			Assert.Equal(65, AppData.Instance.Coin);
 			h.Tap(Popups + "giftJarPopup(Clone)", "CommonOk");
-			Assert.True(h.Until(() => AppData.Instance.Coin == 70, 10));
+			Assert.True(h.Until(() => AppData.Instance.Coin == 75, 10));
 		}
 	}
 
@@ -177,11 +182,11 @@ public class NewsTests
 		h.Tap(Popups + "giftJarPopup(Clone)", "CommonOk");
 		h.Tap(Popups + "eventPopup(Clone)", "Close");
 		h.Tap(Popups + "eventPurchasePopup(Clone)", "Close");
-		Assert.True(h.Until(() => AppData.Instance.Coin == 60 && !h.Screen().Contains("[GitfJarPopup]"), 10));
+		Assert.True(h.Until(() => AppData.Instance.Coin == 65 && !h.Screen().Contains("[GitfJarPopup]"), 10));
 		App.HangUp();
 		Assert.True(h.Until(() => h.Screen().Contains("[GitfJarPopup]"), 10));
 		h.Tap(Popups + "giftJarPopup(Clone)", "CommonOk");
-		Assert.True(h.Until(() => AppData.Instance.Coin == 70 && !h.Screen().Contains("[GitfJarPopup]"), 10));
+		Assert.True(h.Until(() => AppData.Instance.Coin == 75 && !h.Screen().Contains("[GitfJarPopup]"), 10));
 	}
 
 	[Fact]
@@ -213,7 +218,7 @@ public class NewsTests
 			Assert.Contains("[ReviewPopup]", h.Screen());
 			Phone.Calls.Clear();
 			h.Tap(Popups + "reviewInducePopup(Clone)", "CommonOk");
-			Assert.True(h.Until(() => AppData.Instance.Coin == 80, 10));
+			Assert.True(h.Until(() => AppData.Instance.Coin == 85, 10));
 			Assert.Contains("GoMarketLink market://details?id=com.example.toyphone", Phone.Calls);
 			App.HangUp();
 			Assert.DoesNotContain("[ReviewPopup]", h.Screen());

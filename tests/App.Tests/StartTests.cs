@@ -11,14 +11,15 @@ public class StartTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			Assert.True(h.Until(() => AppData.Instance.Coin == 30, 20));
+			Assert.True(h.Until(() => AppData.Instance.Coin == 35, 20));
+			Assert.Contains("ShowMessage " + InfoMessage.Instance.POINT_FOR_YOU, Phone.Calls);
 			Assert.True(Directory.Exists(Path.Combine(Application.persistentDataPath, "pororo", ".cache")));
 			Assert.StartsWith("http://127.0.0.1:" + h.Port + "/", WebAsync.GetUrl(false, "x"));
 			AppManager app = Object.FindObjectOfType<AppManager>();
 			Assert.True(app.audio.isPlaying);
 			Assert.True(h.Until(() => app.fg.mainTexture != null && app.bg.mainTexture != null, 20));
 			string screen = h.Screen();
-			Assert.Contains("CoinManager/label  label=\"30\"", screen);
+			Assert.Contains("CoinManager/label  label=\"35\"", screen);
 			Assert.Contains("[EventPopup]", screen);
 			Assert.Contains("[GitfJarPopup]", screen);
 			// A contact's rows open under its plus button, each with its price from E4/E5.
@@ -48,11 +49,13 @@ public class StartTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			Assert.True(h.Until(() => AppData.Instance.Coin == 30, 20));
+			h.StartToMain();
+			Assert.True(h.Until(() => AppData.Instance.Coin == 35, 20));
 			h.StopServer();
 			h.StartToMain();
 			Assert.True(AppData.IsOfflineMode);
-			Assert.Equal(30, AppData.Instance.Coin);   // the last known coins
+			Assert.Equal(35, AppData.Instance.Coin);   // the last known coins
+			Assert.Contains("CoinManager/label  label=\"35\"", h.Screen());
 			Assert.StartsWith("http://api.service.example:7010/", WebAsync.GetUrl(false, "x"));   // the UrlInfo table
 			Assert.Contains(Daily + "  [MainItem]", h.Screen());
 		}

@@ -86,8 +86,8 @@ public class StoreTests
 			Assert.True(h.Until(() => Payments() == 1, 10), h.Log());
 			Assert.Contains("Payment toyphone.point_30%point_30%30 points%1100%N", Phone.Calls);
 			h.Wait(1);
-			Assert.Equal(30, AppData.Instance.Coin);
-			Assert.Equal("30", Label("CoinManager/label"));
+			Assert.Equal(35, AppData.Instance.Coin);
+			Assert.Equal("35", Label("CoinManager/label"));
 			Assert.False(AppData.Instance.IsPeriodService);
 			OpenStore(h);
 		}
@@ -101,7 +101,7 @@ public class StoreTests
 			Phone.GlobalId = "SG";
 			OpenStore(h);
 			Pay(h, "pointItem(Clone)#2");
-			PaidBy(h, "receipt-100", () => AppData.Instance.Coin == 130 && Label("CoinManager/label") == "130");
+			PaidBy(h, "receipt-100", () => AppData.Instance.Coin == 135 && Label("CoinManager/label") == "135");
 			OpenStore(h);
 			Tap(h, "tabPeriod", "Select");
 			Assert.True(h.Until(() => h.Screen().Contains("pass_7  [MainPurchaseFreePassItem]"), 10), h.Log());
@@ -127,13 +127,13 @@ public class StoreTests
 			string kept = Path.Combine(Application.temporaryCachePath, "pur.dat");
 			h.StopServer();
 			PaidBy(h, "receipt-30", () => File.Exists(kept));
-			Assert.Equal(30, AppData.Instance.Coin);
+			Assert.Equal(35, AppData.Instance.Coin);
 			h.StartServer();
 			h.StartToMain();
 			Assert.True(h.Until(() => !File.Exists(kept), 20), h.Log());
 			// The account read at the start may answer before the resent receipt: back to the app, it reads it again.
 			GameObject.Find("CoinManager").SendMessage("OnApplicationPause", false);
-			Assert.True(h.Until(() => AppData.Instance.Coin == 60, 10), h.Log());
+			Assert.True(h.Until(() => AppData.Instance.Coin == 65, 10), h.Log());
 		}
 	}
 
