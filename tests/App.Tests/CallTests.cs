@@ -128,7 +128,7 @@ public class CallTests
 	[Fact]
 	public void CoinRuleByTheParentsCallPointAndPeriod()
 	{
-		using (Harness h = new Harness()) {
+		using (Harness h = new Harness("--points 0")) {
 			h.StartToMain();
 			foreach (object[] c in new[] { new object[] { 4, "pororo_1_1", true }, new object[] { 5, "pororo_1_1", false },
 				new object[] { 9, "daily_4_2", false }, new object[] { 9, "loopy_1_2", true }, new object[] { 10, "loopy_1_2", false } }) {
@@ -137,6 +137,14 @@ public class CallTests
 				Assert.Equal(!(bool)c[2], Shown(Tip));
 				Assert.False(AppManager.UnuseMenu);
 			}
+			// The server (the day's 5 coins) refuses a 10-coin call the top bar allows: the menus are as before the call.
+			PlayerPrefs.SetInt(SimpleTipPopup.PREMIUM_TIP_KEY, SimpleTipPopup.PREMIUM_TIP_SHOW);
+			Call(h, 100, "loopy_1_2");
+			Assert.True(h.Until(() => Shown(Popups + "pointPurchasePopup(Clone)"), 10), h.Log());
+			Assert.False(AppManager.UnuseMenu);
+			Assert.True(Object.FindObjectOfType<AppManager>().coinPurchaseBtn.collider.enabled);
+			h.Back();
+			Assert.DoesNotContain("ShowMessage " + InfoMessage.Instance.BACK_BUTTON_DOUBLE_CLICK, Phone.Calls);
 			AppData.Instance.PeriodDayCount = 3;
 			Call(h, 0, "pororo_1_1");
 			Assert.True(AppManager.UnuseMenu);
