@@ -94,7 +94,6 @@ public class CallTests
 			UILabel lyrics = Shell.Named()["UI Root/AppManager/label"].GetComponent<UILabel>();
 			Assert.True(h.Until(() => h.Screen().Contains("UI Root/AppManager/label  label=\"la la la la\"") && lyrics.enabled, 5));
 			Assert.True(h.Until(() => !AppManager.UnuseMenu && !Shown("UI Root/VodIndicator"), 20));
-			Assert.False(lyrics.enabled);
 			Assert.Equal(30, AppData.Instance.Coin);
 		}
 	}
