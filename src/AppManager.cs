@@ -347,6 +347,7 @@ public class AppManager : MonoBehaviour
                 // unlocks the menus locked above, as a hang-up does.
                 if (Util.ToIntJSon(jsonObject, "status") != 0)
                 {
+                    AppData.Instance.IsPlayContents = false;
                     pororoTVBtn.collider.enabled = true;
                     coinPurchaseBtn.collider.enabled = true;
                     unuseMenu = false;

@@ -140,7 +140,7 @@ public class CallTests
 			PlayerPrefs.SetInt(SimpleTipPopup.PREMIUM_TIP_KEY, SimpleTipPopup.PREMIUM_TIP_SHOW);
 			Call(h, 100, "loopy_1_2");
 			Assert.True(h.Until(() => Shown(Popups + "pointPurchasePopup(Clone)"), 10), h.Log());
-			Assert.False(AppManager.UnuseMenu);
+			Assert.False(AppManager.UnuseMenu || AppData.Instance.IsPlayContents);
 			Assert.True(Object.FindObjectOfType<AppManager>().coinPurchaseBtn.collider.enabled);
 			h.Back();
 			Assert.DoesNotContain("ShowMessage " + InfoMessage.Instance.BACK_BUTTON_DOUBLE_CLICK, Phone.Calls);
