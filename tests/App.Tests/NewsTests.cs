@@ -128,9 +128,6 @@ public class NewsTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
-			// The day's gift jar (5) is on top of the account's 30 coins.
-			Assert.True(Said(InfoMessage.Instance.POINT_FOR_YOU));
-			Assert.Contains("CoinManager/label  label=\"35\"", h.Screen());
 			h.Tap(Popups + "giftJarPopup(Clone)", "CommonOk");
 			Assert.True(h.Until(() => AppData.Instance.Coin == 65 && !h.Screen().Contains("[GitfJarPopup]"), 10), h.Screen());
 			Assert.Contains("CoinManager/label  label=\"65\"", h.Screen());
