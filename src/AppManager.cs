@@ -284,6 +284,7 @@ public class AppManager : MonoBehaviour
                 {
                     if (AppData.Instance.Coin < GIFT_MAX_DAY)
                     {
+                        AppData.Instance.IsPlayContents = false;
                         popupManager.OpenPurchaseFreepassAndPointPopup();
                         return;
                     }
@@ -300,6 +301,7 @@ public class AppManager : MonoBehaviour
                 {
                     if (AppData.Instance.Coin < 5)
                     {
+                        AppData.Instance.IsPlayContents = false;
                         popupManager.OpenPurchaseFreepassAndPointPopup();
                         return;
                     }

@@ -134,6 +134,7 @@ public class CallTests
 				Call(h, (int)c[0], (string)c[1]);
 				Assert.Equal((bool)c[2], Shown(Popups + "pointPurchasePopup(Clone)"));
 				Assert.Equal(!(bool)c[2], Shown(Tip));
+				Assert.Equal(!(bool)c[2], AppData.Instance.IsPlayContents);
 				Assert.False(AppManager.UnuseMenu);
 			}
 			// The server (the day's 5 coins) refuses a 10-coin call the top bar allows: the menus are as before the call.
