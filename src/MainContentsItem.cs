@@ -120,11 +120,10 @@ public class MainContentsItem : MainPlayItem, IFreeCall
 		}
 
 		// imageLoad makes the background load at most once per item even though OnEnable runs on
-		// every activation.
+		// every activation; it is set when the load ends, so a row disabled mid-load loads again.
 		if (pororoPhone != null && !imageLoad)
 		{
 			StartCoroutine(SetContTexture(pkgBackGround, pororoPhone.ColorImage));
-			imageLoad = true;
 		}
 
 		if (pororoPkg != null && !imageLoad)
@@ -137,7 +136,6 @@ public class MainContentsItem : MainPlayItem, IFreeCall
 			{
 				StartCoroutine(SetContTexture(pkgBackGround, pororoPkg.MessageImage));
 			}
-			imageLoad = true;
 		}
 
 		// A package row has no pororoPhone, so everything below is for content rows only; package
@@ -752,6 +750,7 @@ public class MainContentsItem : MainPlayItem, IFreeCall
 			// the price tag.
 			itemTag.SetPrice(pororoPkg.Purchased ? -1 : pororoPkg.Price, null);
 		}
+		imageLoad = true;
 	}
 	
 	/**

@@ -17,6 +17,7 @@ public class MenuManager : Toggle {
 	/// </summary>
 	public override void Select(MonoBehaviour m) {
 		BgSelect (m);
+		preM = m;
 		manager.MenuSelect (m.GetComponent<MenuButton> ());
 	}
 
@@ -25,8 +26,7 @@ public class MenuManager : Toggle {
 	}
 
 	/// <summary>
-	/// Re-applies the highlight for preM, which nothing shown here assigns, so BgSelect receives
-	/// whatever preM holds.
+	/// Re-applies the highlight for preM, the tab Select last chose.
 	/// </summary>
 	public void DownCancelSelect() {
 		BgSelect (preM);

@@ -34,7 +34,11 @@ public class ContentsTests
 	{
 		using (Harness h = new Harness()) {
 			h.StartToMain();
+			// A list closed before its rows have loaded loads them when opened again.
+			h.Tap(Table + "01pororo/plusBtn", "OnClick");
+			h.Tap(Table + "01pororo/plusBtn", "OnClick");
 			string row = Open(h, "01pororo") + "#3";
+			h.Until(() => Row(row).status != ContentsStatus.None, 5);
 			Assert.Equal(ContentsStatus.Purchase, Row(row).status);
 			h.Tap(row, "Execute");
 			Assert.Equal("ok", h.Tap(Popups + "pororoContentsBuyPopup(Clone)", "ContentsPurchase"));

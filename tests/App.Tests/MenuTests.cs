@@ -28,6 +28,9 @@ public class MenuTests
 			Assert.DoesNotContain("UI Root/ContactsManager", s);
 			Assert.Contains("UI Root/MenuManager/keypadBg  sprite=effect_tab_keypad", s);
 			Assert.Contains("playing=KR_Keypad", s);
+			// DownCancelSelect puts back the last chosen tab's highlight.
+			h.Tap("UI Root/MenuManager", "DownCancelSelect");
+			Assert.Contains("UI Root/MenuManager/keypadBg  sprite=effect_tab_keypad", h.Screen());
 			h.OpenMore("OpenSetup");
 			Assert.DoesNotContain("[KeypadManager]", h.Screen());
 			PopupManager popups = Object.FindObjectOfType<PopupManager>();
