@@ -253,7 +253,7 @@ public class MainManager : ContactsSubManager
 						break;
 					}
 				}
-				else if(directCount + 1 == ltrrangeContentsRangeVal)
+				else if(directCount == ltrrangeContentsRangeVal)
 				{
 					break;
 				}

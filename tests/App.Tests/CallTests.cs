@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -84,10 +85,18 @@ public class CallTests
 	[Fact]
 	public void SongPlaysThroughThePhonesPlayerAndReturnsToTheList()
 	{
-		using (Harness h = new Harness()) {
+		using (Harness h = new Harness(serverUp: false)) {
+			// Songs released by RANGE 2 from today's, song_1_1: two rows.
+			string src = Path.Combine(Harness.Root, "stubs", "Server", "data"), data = Directory.CreateDirectory(Path.Combine(h.Data, "server")).FullName;
+			foreach (string f in Directory.GetFileSystemEntries(src)) File.CreateSymbolicLink(Path.Combine(data, Path.GetFileName(f)), f);
+			File.Delete(Path.Combine(data, "config.json"));
+			File.WriteAllText(Path.Combine(data, "config.json"), File.ReadAllText(Path.Combine(src, "config.json")).Replace("\"MANY\"", "\"RANGE\"").Replace("song_1_2,song_1_3", "song_1_1,song_1_1"));
+			h.StartServer("--data " + data);
 			h.StartToMain();
 			Phone.PlaySeconds = 0.5f;
-			h.Tap(OpenRow(h, "04song", "ico_play_song"), "Execute");
+			string row = OpenRow(h, "04song", "ico_play_song");
+			Assert.True(Shown(row + "#2") && !Shown(row + "#3"));
+			h.Tap(row, "Execute");
 			h.Tap(Tip, "CommonOk");
 			Assert.True(h.Until(() => Phone.Calls.Any(c => c.StartsWith("angelPlayerStart ") && c.EndsWith("/.pororoPhone/SONG/song_1_1/song_1_1.mp4")), 20), h.Log());
 			Assert.True(AppManager.UnuseMenu);
