@@ -109,10 +109,9 @@ public class BuyPanel : MonoBehaviour {
         restore.SetActive(false);
         status.SetActive(true);
 
-        // This info is not stored in downInfo, so IsDownloading and CancelDownload do not refer to
-        // it.
-        DownloadInfo info = contents.GetDownloadInfo(progress, progressInfo);
-        DownloadManager.Instance.AddDownloadInfo(info);
+        // Kept in downInfo, which IsDownloading and CancelDownload refer to.
+        downInfo = contents.GetDownloadInfo(progress, progressInfo);
+        DownloadManager.Instance.AddDownloadInfo(downInfo);
     }
 
     public bool IsDownloading() {
