@@ -53,6 +53,7 @@ public class MainPackageItem : MainPlayItem
 	 */
 	public void DownloadContents()
 	{
+		downloadStatus = IsDownloading();
 		if (!downloadStatus)
 		{
 			StartDownload();
