@@ -152,7 +152,9 @@ public class PlayItem : MonoBehaviour
 
     public void DownloadCancel()
     {
-        CancelDownload();
+        // Only this item's running package download is cancelled.
+        if (isPackageDownload && DownloadManager.Instance.IsDownloading(downloadInfo))
+            CancelDownload();
     }
 
     public void ZipEnd(bool isSuccess, string id)
