@@ -12,6 +12,7 @@ public class PlayItemGroupManager : MonoBehaviour {
     protected List<PlayItemGroup> itemGroupList = new List<PlayItemGroup>();
 
     private List<string> keyList = new List<string>();
+    private string currentKey;
 
     public void SetItemList(PlaySubMenu playSubManager, Dictionary<string, List<Contents>> contDic) {
         this.playSubManager = playSubManager;
@@ -19,6 +20,7 @@ public class PlayItemGroupManager : MonoBehaviour {
     }
 
     public void SetItems(string key) {
+        currentKey = key;
         StartCoroutine(DelayedSetItem(key));
     }
 
@@ -59,6 +61,8 @@ public class PlayItemGroupManager : MonoBehaviour {
             PlayItemGroup playItemGroup = go.GetComponent<PlayItemGroup>();
             playItemGroup.SetInfos(this, key, GetContentsList(contList, i * 3, 3));
             itemGroupList.Add(playItemGroup);
+            // Groups of a key no longer chosen are added hidden.
+            playItemGroup.SetActive(currentKey);
 
             // Groups are added a tenth of a second apart, so a key with 10 groups takes about a
             // second to fill.
