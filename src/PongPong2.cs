@@ -12,9 +12,19 @@ public class PongPong2 : MonoBehaviour {
     public int loopCount = 2;
 	public float delayTime = 1;
 
+    private Vector3 baseScale;
+
+    void Awake() {
+        baseScale = transform.localScale;
+    }
 
     void OnEnable() {
         StartCoroutine(PongPongAni(0));
+    }
+
+    // Disabling stops the animation, so the scale it had grown is put back.
+    void OnDisable() {
+        transform.localScale = baseScale;
     }
 
    
