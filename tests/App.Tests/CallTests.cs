@@ -86,7 +86,7 @@ public class CallTests
 	public void SongPlaysThroughThePhonesPlayerAndReturnsToTheList()
 	{
 		using (Harness h = new Harness(serverUp: false)) {
-			// Songs released by RANGE 2 from today's, song_1_1: two rows.
+			// RANGE with range 2 from today's song, song_1_1 on every day: two song rows.
 			string src = Path.Combine(Harness.Root, "stubs", "Server", "data"), data = Directory.CreateDirectory(Path.Combine(h.Data, "server")).FullName;
 			foreach (string f in Directory.GetFileSystemEntries(src)) File.CreateSymbolicLink(Path.Combine(data, Path.GetFileName(f)), f);
 			File.Delete(Path.Combine(data, "config.json"));
