@@ -33,7 +33,7 @@ public class ContentsManagement : MoreSub
         LoadData();
         
         // Destroy only takes effect at the end of the frame, so the old rows still count as grid
-        // children while the new ones are added.
+        // children while the new ones are added; the grid is laid out once they are gone.
         Clear();
         
         Debug.Log(contentsList.Count);
@@ -52,8 +52,8 @@ public class ContentsManagement : MoreSub
 			ContentsManageList contList = contentsListItem.GetComponent<ContentsManageList>();
 			contList.SetContentsInfo(pair.Value);
 		}		
-		// The grid repositions on its next update instead of right away, after all the rows exist.
-		grid.repositionNow = true;
+		// The grid repositions a frame later, after the old rows are gone and all the new ones exist.
+		StartCoroutine(GridRefresh());
     }
 
 	protected override void Back ()

@@ -171,6 +171,11 @@ public class ContentsTests
 			const string list = "UI Root/MoreManager/ContentsManagement";
 			Assert.True(Shown(list + "/grid/contentsItem(Clone)"));
 			Assert.False(Shown(list + "/grid/contentsItem(Clone)#2"));
+			// Opened again, the new row takes the first cell, not one after the old row.
+			h.Tap(list, "Back");
+			h.Tap("UI Root/MoreManager/MoreSubMain", "OpenContentsManagement");
+			h.Wait(0.2f);
+			Assert.Equal(0f, Shell.Named()[list + "/grid/contentsItem(Clone)"].transform.localPosition.x);
 			h.Tap(list, "SelectAll");
 			h.Tap(list, "Delete");
 			Assert.True(h.Until(() => !Directory.Exists(Folder("PORORO", "pororo_1_2")), 20), h.Log());
