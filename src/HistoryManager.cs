@@ -33,10 +33,11 @@ public class HistoryManager
 	/// StreamReader throws.
 	/// </summary>
 	private void MakeHistoryList() {
-		StreamReader sr 	= new StreamReader(path);
-		string s				= string.Empty;
-		while((s = sr.ReadLine()) != null) {
-			historyList.Add (s);
+		using (StreamReader sr = new StreamReader(path)) {
+			string s				= string.Empty;
+			while((s = sr.ReadLine()) != null) {
+				historyList.Add (s);
+			}
 		}
 	}
 

@@ -48,7 +48,7 @@ public class InfoMessageCn : InfoMessageKr
 
     public override string PURCHASE_CANCEL { get { return "구매취소"; } }
 
-    public virtual string NETWORK_DOWN_MESSAGE { get { return "网络异常，软件强制关闭。";} }
+    public override string NETWORK_DOWN_MESSAGE { get { return "网络异常，软件强制关闭。";} }
 
     public override string OFFLINE_PURCHASE_WARNING { get { return "没网络没连接，不能进行付款。"; } }
 

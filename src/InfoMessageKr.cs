@@ -112,8 +112,8 @@ public class InfoMessageKr//한국~
         get { return "Off line 상태에서는 결제를 할 수 없습니다."; }
     }
     /// <summary>
-    /// Neither InfoMessageEn nor InfoMessageJp overrides this property, so every locale gets this
-    /// Korean text.
+    /// Neither InfoMessageEn nor InfoMessageJp overrides this property, so every locale but Chinese
+    /// gets this Korean text.
     /// </summary>
     public virtual string NETWORK_DOWN_MESSAGE
     {

@@ -82,17 +82,19 @@ public class PopupManager : MonoBehaviour
 
 		GameObject go = popupList [popupCount];
 
+		// A destroyed entry at the end is dropped before its name is read, without any message
+		// being sent.
+		if (go == null) {
+			popupList.RemoveAt (popupCount);
+			return;
+		}
+
 		Util.Log ("PopupCount : " + popupList.Count + "," + go.name);
 
 		CommonPopup cp = go.GetComponent<CommonPopup> ();
 
 		if (cp == null || cp.isRemovablePopup)
 		    popupList.RemoveAt (popupCount);
-
-		// Checked after the index is read, so a destroyed entry at the end is dropped (when it has
-		// no CommonPopup) without any message being sent.
-		if (go == null)
-			return;
 		
 		// RequireReceiver logs an error if the popup has no Close method.
 		go.SendMessage ("Close", SendMessageOptions.RequireReceiver);
