@@ -220,8 +220,8 @@ public class KidslockManager : MonoBehaviour
 				break;
 			}
 		}
-		// The background stays transparent here while the cached image loads; its alpha is not
-		// raised in the load callback.
+		// The background stays transparent here while the cached image loads; Util.SetImage raises
+		// its alpha in the load callback.
 		background.alpha = 0f;
 		Util.GetCacheImage("file:///" + CalnovexConfig.CacheFolder + "pop_kids_lock.png", delegate(Texture value)
 		{
@@ -388,10 +388,10 @@ public class PaymentItem : MonoBehaviour
 	public UILabel date;
 
 	/// <summary>
-	/// Alternates on each call on the same instance, and the first call picks 2; it selects the
-	/// striped row background.
+	/// Shared by the rows and alternates on each call, so each row takes the other striped row
+	/// background than the row before; the first call picks 2.
 	/// </summary>
-	protected int i = 1;
+	protected static int i = 1;
 
 	public void SetInfos(JSONObject json)
 	{
@@ -458,8 +458,9 @@ public class PaymentItemMenu : PurchaseSubMenu
 
 	private void OnEnable()
 	{
-		// An "error" reply or an empty reply leaves the list unchanged. Otherwise each entry in
-		// the JSON array becomes one row, and the grid is laid out after all rows are added.
+		// An "error" reply or an empty reply leaves the list unchanged. Otherwise the old rows are
+		// dropped, each entry in the JSON array becomes one row, and the grid is laid out on its
+		// next update, once the old rows are gone.
 		HttpInstance.Instance.GetHttpContent(CalnovexConfig.GetApiPurchase(), false, delegate(string value)
 		{
 			if (value == "error" || !(value != string.Empty))
@@ -467,13 +468,17 @@ public class PaymentItemMenu : PurchaseSubMenu
 				return;
 			}
 			JSONObject jSONObject = new JSONObject(value);
+			for (int i = 0; i < grid.transform.childCount; i++)
+			{
+				UnityEngine.Object.Destroy(grid.transform.GetChild(i).gameObject);
+			}
 			foreach (JSONObject item in jSONObject.list)
 			{
 				GameObject obj = NGUITools.AddChild(grid, paymentItem);
 				PaymentItem itemComponent = obj.GetComponent<PaymentItem>();
 				itemComponent.SetInfos(item);
 			}
-			grid.GetComponent<UIGrid>().Reposition();
+			grid.GetComponent<UIGrid>().repositionNow = true;
 		});
 	}
 
@@ -637,13 +642,19 @@ public class PurchaseSubMenu : MonoBehaviour
 				int idx = 0;
 				foreach (JSONObject item in json.list)
 				{
-					// Only entries whose "type" equals uiKey belong to this tab.
+					// Only entries whose "type" equals uiKey belong to this tab; each item's image
+					// goes to the texture slot of its place, and an item past the slots shows none.
 					if (!(uiKey != Util.ToStringJSon(item, "type")))
 					{
 						itemList.Add(new PurchaseItem(item));
+						int slot = idx++;
 						Util.GetCacheImage(Util.ToStringJSon(item, "image"), delegate(Texture value)
 						{
-							UITexture uITexture = textureList[idx];
+							if (slot >= textureList.Count)
+							{
+								return;
+							}
+							UITexture uITexture = textureList[slot];
 							if (uITexture.hasDynamicMaterial)
 							{
 								NGUITools.Destroy((UnityEngine.Object)uITexture.mainTexture);
@@ -652,7 +663,6 @@ public class PurchaseSubMenu : MonoBehaviour
 							Util.SetImage(uITexture);
 							uITexture.MakePixelPerfect();
 							Util.SetActive(uITexture, true);
-							idx++;
 						});
 						dataloadSuccess = true;
 					}
