@@ -78,6 +78,8 @@ public class AlarmSetup : MoreSub
 				ExternalInterface.Instance.ShowMessage(InfoMessage.Instance.NO_EDIT_CONVERSATION);
 			}
 			editBtn.spriteName = "bt_alarm_edit";
+			EditIndicator = false;
+			PlayerPrefs.SetString("EditIndecator", "false");
 			NGUITools.SetActive(editMode, false);
 			return;
 		}

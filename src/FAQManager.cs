@@ -51,6 +51,8 @@ public class FAQManager : MoreSub
 				if (value == "error" || value == string.Empty) 
 				{
 					Debug.Log("FAQMANAGER : " + value);
+					// The page is asked for again by the next ShowMore.
+					currentPage--;
 				} 
 				else 
 				{

@@ -172,8 +172,6 @@ public class MoreSubMain : MoreSub
 		
 		string[] versionSplit = CalnovexConfig.Version.Split('.');
 		
-        Util.SetSprite(AtlasConfig.Instance.AsAlarm, versionBackground, "bg_ver_0");
-		
 		// The version needs at least three numeric parts; "1.2.3" gives num_ver_1, num_ver_2,
 		// num_ver_3, and a part such as 10 gives "num_ver_10".
 		for(int i = 0; i < 3; i++)
@@ -223,7 +221,8 @@ public class MoreSubMain : MoreSub
 	}
 	
 	/// <summary>
-	/// Waits frame by frame until the Alarm atlas has loaded before setting the button sprites.
+	/// Waits frame by frame until the Alarm atlas has loaded before setting the version background
+	/// and the button sprites.
 	/// </summary>
 	private IEnumerator SetImage()
 	{
@@ -232,6 +231,7 @@ public class MoreSubMain : MoreSub
 			yield return null;
 		}
 		
+        Util.SetSprite(AtlasConfig.Instance.AsAlarm, versionBackground, "bg_ver_0");
 		Util.SetSprite(AtlasConfig.Instance.AsAlarm, moreBtFaq, "bt_faq");
 		Util.SetSprite(AtlasConfig.Instance.AsAlarm, moreBtNotice, "bt_info");
 		Util.SetSprite(AtlasConfig.Instance.AsAlarm, moreBtContentsManage, "bt_set_con");
