@@ -181,6 +181,8 @@ public class WebAsync {
         catch (Exception e)
         {
             Debug.Log("URL : " + e.ToString());
+            result("error");
+            yield break;
         }
 
         Util.Log(fullpath);
@@ -279,6 +281,8 @@ public class WebAsync {
 		catch (Exception e)
 		{
             Debug.Log("abc" + e.ToString());
+            result("error");
+            yield break;
 		}
 
 #if (UNITY_IOS || UNITY_ANDROID) && !UNITY_EDITOR
@@ -322,32 +326,42 @@ public class WebAsync {
             if (requestState.errorMessage.Contains("404") ||
                 requestState.errorMessage.Contains("NameResolutionFailure"))
             {
-                result("error");
             }
             else
                 Debug.LogWarning("[WebAsync] Error trying to verify if URL '" + url + "' exists: " + requestState.errorMessage + ":" + DateTime.Now.ToString());
+            result("error");
 		}
 		else
 		{
-			HttpWebRequest res = (HttpWebRequest)requestState.webRequest;
-			HttpWebResponse response = (HttpWebResponse)res.GetResponse();
-
-			Stream resStream = response.GetResponseStream();
-			string tempString = null;
-			int count = 0;
-
-			do
+			try
 			{
-				count = resStream.Read(buf, 0, buf.Length);
-				if (count != 0)
-				{
-					tempString = Encoding.UTF8.GetString(buf, 0, count);
-					sb.Append(tempString);
-				}
-			}
-			while (count > 0); // any more data to read?
+				HttpWebRequest res = (HttpWebRequest)requestState.webRequest;
+				HttpWebResponse response = (HttpWebResponse)res.GetResponse();
 
-			result(sb.ToString());
+				Stream resStream = response.GetResponseStream();
+				string tempString = null;
+				int count = 0;
+
+				do
+				{
+					count = resStream.Read(buf, 0, buf.Length);
+					if (count != 0)
+					{
+						tempString = Encoding.UTF8.GetString(buf, 0, count);
+						sb.Append(tempString);
+					}
+				}
+				while (count > 0); // any more data to read?
+
+				resStream.Close();
+				response.Close();
+
+				result(sb.ToString());
+			}
+			catch
+			{
+				result("error");
+			}
 		}
 	}
 
@@ -374,6 +388,8 @@ public class WebAsync {
 		catch (Exception e)
 		{
 			Debug.Log("abc" + e.ToString());
+			result("error");
+			yield break;
 		}
 
 #if (UNITY_IOS || UNITY_ANDROID) && !UNITY_EDITOR
@@ -421,33 +437,43 @@ public class WebAsync {
             if (requestState.errorMessage.Contains("404") ||
                 requestState.errorMessage.Contains("NameResolutionFailure"))
             {
-                result("error");
             }
             else
                 Debug.LogWarning("[WebAsync] Error trying to verify if URL '" + url + "' exists: " + requestState.errorMessage + ":" + DateTime.Now.ToString());
+            result("error");
 		}
 		else
 		{
-			HttpWebRequest res = (HttpWebRequest)requestState.webRequest;
-			HttpWebResponse response = (HttpWebResponse)res.GetResponse();
-
-			Stream resStream = response.GetResponseStream();
-			string tempString = null;
-			int count = 0;
-
-			do
+			try
 			{
-				count = resStream.Read(buf, 0, buf.Length);
-				if (count != 0)
-				{
-					tempString = Encoding.UTF8.GetString(buf, 0, count);
-					sb.Append(tempString);
-				}
-			}
-			while (count > 0); // any more data to read?
+				HttpWebRequest res = (HttpWebRequest)requestState.webRequest;
+				HttpWebResponse response = (HttpWebResponse)res.GetResponse();
 
-			Debug.Log("this.result(sb.ToString())::" + sb.ToString());
-			result(sb.ToString());
+				Stream resStream = response.GetResponseStream();
+				string tempString = null;
+				int count = 0;
+
+				do
+				{
+					count = resStream.Read(buf, 0, buf.Length);
+					if (count != 0)
+					{
+						tempString = Encoding.UTF8.GetString(buf, 0, count);
+						sb.Append(tempString);
+					}
+				}
+				while (count > 0); // any more data to read?
+
+				resStream.Close();
+				response.Close();
+
+				Debug.Log("this.result(sb.ToString())::" + sb.ToString());
+				result(sb.ToString());
+			}
+			catch
+			{
+				result("error");
+			}
 		}
 	}
 
@@ -467,6 +493,8 @@ public class WebAsync {
         catch (Exception e)
         {
             Debug.Log("abc" + e.ToString());
+            result("error");
+            yield break;
         }
 
 #if (UNITY_IOS || UNITY_ANDROID) && !UNITY_EDITOR
@@ -515,33 +543,43 @@ public class WebAsync {
             if (requestState.errorMessage.Contains("404") ||
                 requestState.errorMessage.Contains("NameResolutionFailure"))
             {
-                result("error");
             }
             else
                 Debug.LogWarning("[WebAsync] Error trying to verify if URL '" + url + "' exists: " + requestState.errorMessage + ":" + DateTime.Now.ToString());
+            result("error");
         }
         else
         {
-            HttpWebRequest res = (HttpWebRequest)requestState.webRequest;
-            HttpWebResponse response = (HttpWebResponse)res.GetResponse();
-
-            Stream resStream = response.GetResponseStream();
-            string tempString = null;
-            int count = 0;
-
-            do
+            try
             {
-                count = resStream.Read(buf, 0, buf.Length);
-                if (count != 0)
-                {
-                    tempString = Encoding.UTF8.GetString(buf, 0, count);
-                    sb.Append(tempString);
-                }
-            }
-            while (count > 0); // any more data to read?
+                HttpWebRequest res = (HttpWebRequest)requestState.webRequest;
+                HttpWebResponse response = (HttpWebResponse)res.GetResponse();
 
-            Debug.Log("this.result(sb.ToString())::" + sb.ToString());
-            result(sb.ToString());
+                Stream resStream = response.GetResponseStream();
+                string tempString = null;
+                int count = 0;
+
+                do
+                {
+                    count = resStream.Read(buf, 0, buf.Length);
+                    if (count != 0)
+                    {
+                        tempString = Encoding.UTF8.GetString(buf, 0, count);
+                        sb.Append(tempString);
+                    }
+                }
+                while (count > 0); // any more data to read?
+
+                resStream.Close();
+                response.Close();
+
+                Debug.Log("this.result(sb.ToString())::" + sb.ToString());
+                result(sb.ToString());
+            }
+            catch
+            {
+                result("error");
+            }
         }
     }
 
@@ -561,6 +599,8 @@ public class WebAsync {
 		catch (Exception e)
 		{
 			Debug.Log("abc" + e.ToString());
+			result("error");
+			yield break;
 		}
 
 #if (UNITY_IOS || UNITY_ANDROID) && !UNITY_EDITOR
@@ -605,26 +645,36 @@ public class WebAsync {
 		}
 		else
 		{
-			HttpWebRequest res = (HttpWebRequest)requestState.webRequest;
-			HttpWebResponse response = (HttpWebResponse)res.GetResponse();
-
-			Stream resStream = response.GetResponseStream();
-			string tempString = null;
-			int count = 0;
-
-			do
+			try
 			{
-				count = resStream.Read(buf, 0, buf.Length);
-				if (count != 0)
-				{
-					tempString = Encoding.UTF8.GetString(buf, 0, count);
-					sb.Append(tempString);
-				}
-			}
-			while (count > 0); // any more data to read?
+				HttpWebRequest res = (HttpWebRequest)requestState.webRequest;
+				HttpWebResponse response = (HttpWebResponse)res.GetResponse();
 
-			Debug.Log("this.result(sb.ToString())::" + sb.ToString());
-			result(sb.ToString());
+				Stream resStream = response.GetResponseStream();
+				string tempString = null;
+				int count = 0;
+
+				do
+				{
+					count = resStream.Read(buf, 0, buf.Length);
+					if (count != 0)
+					{
+						tempString = Encoding.UTF8.GetString(buf, 0, count);
+						sb.Append(tempString);
+					}
+				}
+				while (count > 0); // any more data to read?
+
+				resStream.Close();
+				response.Close();
+
+				Debug.Log("this.result(sb.ToString())::" + sb.ToString());
+				result(sb.ToString());
+			}
+			catch
+			{
+				result("error");
+			}
 		}
 	}
 	#endregion
