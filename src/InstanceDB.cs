@@ -146,7 +146,8 @@ public class InstanceDB : MonoBehaviour
 	
 	/// <summary>
 	/// Reorders characters to match the comma-separated mainitemlist_sort from config. If the entry
-	/// count differs from the character count, the list keeps its load order.
+	/// count differs from the character count, or a character's id is not in it, the list keeps its
+	/// load order.
 	/// </summary>
 	IEnumerator sortList()
 	{
@@ -171,8 +172,11 @@ public class InstanceDB : MonoBehaviour
 		for (int orgIndex = 0; orgIndex < character.Count; orgIndex++)
 		{
 			tempindex = GetListItemIndex(character[orgIndex].Id, mainitem_sortlist);
-			// An id missing from the sort list gets index 0, so it overwrites whatever is already
-			// in slot 0 of tempList.
+			// An id missing from the sort list leaves the order as it came.
+			if (tempindex < 0)
+			{
+				yield break;
+			}
 			tempList[tempindex] = character[orgIndex];
 		}
 
@@ -192,8 +196,7 @@ public class InstanceDB : MonoBehaviour
 			}
 		}
 		
-		// A missing id maps to 0 and not to -1, so the caller never indexes out of range.
-		return 0;
+		return -1;
 	}
 
 	private CTPororoPhone temp;
@@ -725,8 +728,9 @@ public class InstanceDB : MonoBehaviour
 				continue;
 			}
 
-			// Ids without '_' fail in Substring, because IndexOf returns -1.
-			if (package.Id == string.Empty)
+			// Ids without '_' would fail in Substring, because IndexOf returns -1, so they are skipped
+			// as an empty id is.
+			if (package.Id == string.Empty || package.Id.IndexOf('_') < 0)
 			{
 				continue;
 			}
@@ -1190,9 +1194,17 @@ public class InstanceDB : MonoBehaviour
 			PlayerPrefs.SetString("ASSETERROR", assetWWW.error);
 			PlayerPrefs.GetString("ASSETERROR");
 			
-			SaveAssetBundle(assetWWW.bytes);
+			// A failed request leaves the bundle on disk as it was.
+			if (string.IsNullOrEmpty(assetWWW.error))
+			{
+				SaveAssetBundle(assetWWW.bytes);
+			}
+			else
+			{
+				isAtlasLoaded = true;
+			}
 			
-			// configLoadEnd is only set after the bundle has been written to disk.
+			// configLoadEnd is only set after the bundle has been written to disk, or the request failed.
 			while (!isAtlasLoaded)
 			{
 				yield return null;

@@ -72,6 +72,28 @@ public class StartTests
 	}
 
 	[Fact]
+	public void StartTakesAPackageIdWithoutUnderscoreAndKeepsNoFailedBundle()
+	{
+		using (Harness h = new Harness(serverUp: false)) {
+			// The server's data with the package id "daily" and no asset bundle to download.
+			string from = Path.Combine(Harness.Root, "stubs", "Server", "data"), data = Path.Combine(h.Data, "server");
+			foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories)) {
+				string to = Path.Combine(data, Path.GetRelativePath(from, f));
+				Directory.CreateDirectory(Path.GetDirectoryName(to));
+				if (Path.GetFileName(f) != "assetbundle.unity3d") File.Copy(f, to);
+			}
+			string catalog = Path.Combine(data, "catalog.json");
+			File.WriteAllText(catalog, File.ReadAllText(catalog).Replace("\"id\": \"daily_pack\"", "\"id\": \"daily\""));
+			h.StartServer("--data \"" + data + "\"");
+			h.StartToMain();
+			Assert.Equal("ok", h.Tap(Daily + "/plusBtn", "OnClick"));
+			h.Wait(1);
+			Assert.Contains(Daily + "/tweenItem/mainContentsItem(Clone)/itemTag/price  label=\"10\"", h.Screen());
+			Assert.False(File.Exists(CalnovexConfig.GetAssetBundlePath()));
+		}
+	}
+
+	[Fact]
 	public void InstallIsSkippedAtTheSameVersionOnly()
 	{
 		using (Harness h = new Harness()) {
