@@ -411,7 +411,7 @@ public class CalnovexConfig {
 
 	//공지사항 API
 	public static string GetApiNotice(string noticeType){
-		return "/notice/m.htm?app=poli&store=" + market + "&did=" + deviceId + "&type=" + noticeType;
+		return "/notice/m.htm?app=" + appId + "&store=" + market + "&did=" + deviceId + "&type=" + noticeType;
 	}
 
 	//공지사항 API #02
@@ -432,7 +432,7 @@ public class CalnovexConfig {
 	}
 
 	public static string GetApiCouponRegister(string couponId, string inName, string inPhone){
-		return "coupon/register/" + couponId + "/" + appId + "/" + deviceId +"?name=" + inName + "&tel=" + inPhone;
+		return "coupon/register/" + couponId + "/" + appId + "/" + deviceId +"?name=" + System.Uri.EscapeDataString(inName) + "&tel=" + System.Uri.EscapeDataString(inPhone);
 	}
 
 	//패키지 구매 API
@@ -518,7 +518,7 @@ public class CalnovexConfig {
 	//푸시 API
 	public static string GetApiRegPush(string regId){
 		string fcmPushType = "G";
-		if (apiRegPush == string.Empty) {
+		if (apiRegPush == string.Empty || !apiRegPush.EndsWith("/" + regId)) {
 			apiRegPush = "app/" + appId + "/" + market + "/" + deviceId + "/" + fcmPushType + "/" + regId;
 		}
 		

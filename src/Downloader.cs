@@ -42,9 +42,9 @@ public class Downloader : MonoBehaviour
 				+= new AsyncCompletedEventHandler(
 					(object sender, AsyncCompletedEventArgs e) => {
 						status = 0;
-						// A completed but uncancelled transfer is not assumed good;
-						// DownloadSuccess still checks the file.
-						if(!e.Cancelled)
+						// A cancelled or failed transfer fails; a completed one is not assumed
+						// good: DownloadSuccess still checks the file.
+						if(!e.Cancelled && e.Error == null)
 						{
 							DownloadSuccess();
 						}
