@@ -19,7 +19,7 @@ public class AppManager : MonoBehaviour
     public List<AudioClip> bgmList;
     public AudioClip originBGM;
     public TextAsset cert;
-    private RecommendAppPopup recommendApp;
+    public RecommendAppPopup recommendApp;
 
     public GameObject pororoTVBtn;
     public GameObject coinPurchaseBtn;
@@ -346,13 +346,14 @@ public class AppManager : MonoBehaviour
                 isError = false;
                 JSONObject jsonObject = new JSONObject(value);
                 // A non-zero status from the server aborts the call with the purchase popup and
-                // unlocks the menus locked above, as a hang-up does.
+                // unlocks the menus locked above and plays the music again, as a hang-up does.
                 if (Util.ToIntJSon(jsonObject, "status") != 0)
                 {
                     AppData.Instance.IsPlayContents = false;
                     pororoTVBtn.collider.enabled = true;
                     coinPurchaseBtn.collider.enabled = true;
                     unuseMenu = false;
+                    PlayBgm(true);
                     OpenPurchaseFreepassAndPointPopup();
                     return;
                 }

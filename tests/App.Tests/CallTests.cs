@@ -142,7 +142,8 @@ public class CallTests
 			Call(h, 100, "loopy_1_2");
 			Assert.True(h.Until(() => Shown(Popups + "pointPurchasePopup(Clone)"), 10), h.Log());
 			Assert.False(AppManager.UnuseMenu || AppData.Instance.IsPlayContents);
-			Assert.True(Object.FindObjectOfType<AppManager>().coinPurchaseBtn.collider.enabled);
+			AppManager app = Object.FindObjectOfType<AppManager>();
+			Assert.True(app.coinPurchaseBtn.collider.enabled && app.audio.isPlaying);
 			h.Back();
 			Assert.DoesNotContain("ShowMessage " + InfoMessage.Instance.BACK_BUTTON_DOUBLE_CLICK, Phone.Calls);
 			AppData.Instance.PeriodDayCount = 3;

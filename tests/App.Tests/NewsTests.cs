@@ -237,6 +237,10 @@ public class NewsTests
 			h.Tap(menu + "/recommendAppList/grid/RA_00", "GoAppLink");
 			h.Tap("UI Root/MainUIManager/freePointCharge", "OpenPororoTV");
 			Assert.Equal(new[] { "GoMarketLink market://details?id=com.example.tales", "OpenApp kr.co.obsavel.pororotv%market://details?id=kr.co.obsavel.pororotv" }, Phone.Calls.ToArray());
+			// The main screen's own button opens the panel too.
+			Object.FindObjectOfType<RecommendAppPopup>().gameObject.SetActive(false);
+			Assert.Equal("ok", h.Tap("UI Root/MainUIManager", "OpenRecommendPopup"));
+			Assert.True(Harness.Shown("UI Root/RecommendAppPopup"));
 		}
 	}
 }
