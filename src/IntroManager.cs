@@ -165,9 +165,8 @@ public class IntroManager : MonoBehaviour {
 				apiStatus = ApiLoadStatus.Fail;
 			} else {
 				JSONObject json = new JSONObject (value);
-				// Plain string comparison, not numeric: "1.10.0" sorts below "1.9.0", so version
-				// strings compare correctly only when each part has the same digit count.
-				if (version.CompareTo (Util.ToStringJSon (json, "lastVer")) < 0) {
+				// Compared part by part as numbers, so "1.10.0" is above "1.9.0".
+				if (new Version (version).CompareTo (new Version (Util.ToStringJSon (json, "lastVer"))) < 0) {
 					string force = Util.ToStringJSon(json, "force");
 					if (force == "Y") {
 						updateType = UpdateType.ForceUpdate;
@@ -193,6 +192,7 @@ public class IntroManager : MonoBehaviour {
 	}
 
 	void OpenNetworkWarningPopup() {
+		networkCheck = false;
 		networkPopup.Open(GetComponent<PopupManager>());
 	}
 

@@ -45,6 +45,16 @@ public class StartTests
 	}
 
 	[Fact]
+	public void AnInstalledVersionAboveTheLastOneSkipsTheUpdate()
+	{
+		using (Harness h = new Harness("--update Y")) {
+			h.Start();
+			Phone.Version = "100.0.0";
+			Assert.True(h.Until(h.InMain, 30));
+		}
+	}
+
+	[Fact]
 	public void OfflineStartUsesTheSavedCopies()
 	{
 		using (Harness h = new Harness()) {
