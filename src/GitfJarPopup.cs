@@ -13,6 +13,7 @@ public class GitfJarPopup : CommonMessagePopup {
     public UITexture fullStar;
     public UITexture coinThirty;
     private int dayCountPoint;
+    private bool isClosing;
 
     public void SetInfos(PopupManager popupManager)   {
         this.popupManager = popupManager;
@@ -31,9 +32,11 @@ public class GitfJarPopup : CommonMessagePopup {
 
     /// <summary>
     /// Closing is deferred to a coroutine that credits coins and fades out first; the real close
-    /// happens at the end of DelayFreePoint.
+    /// happens at the end of DelayFreePoint. A second OK or Close meanwhile does nothing.
     /// </summary>
     public override void Close()  {
+        if (isClosing) return;
+        isClosing = true;
         StartCoroutine(DelayFreePoint());
     }
 

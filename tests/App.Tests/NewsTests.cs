@@ -129,7 +129,10 @@ public class NewsTests
 		using (Harness h = new Harness()) {
 			h.StartToMain();
 			h.Tap(Popups + "giftJarPopup(Clone)", "CommonOk");
+			h.Tap(Popups + "giftJarPopup(Clone)", "Close");
 			Assert.True(h.Until(() => AppData.Instance.Coin == 65 && !h.Screen().Contains("[GitfJarPopup]"), 10), h.Screen());
+			h.Wait(1);
+			Assert.DoesNotContain("already rewarded", h.Log());
 			Assert.Contains("CoinManager/label  label=\"65\"", h.Screen());
 			// Next start that day: no day's point; the pass guide is done, the free point event is still due.
 			h.Start();
