@@ -35,7 +35,7 @@ public class CalnovexManager : BasePanelManager {
 		if(globalId == "SG"){
 			globalId = "EN";
 		}
-		atlasConnection = Resources.Load("Atlas/Connection_"+globalId) as UIAtlas;
+		atlasConnection = Resources.Load<UIAtlas>("Atlas/Connection_"+globalId);
 		
 		
         callend.target.atlas = atlasConnection;
@@ -130,6 +130,7 @@ public class CalnovexManager : BasePanelManager {
 	
 	public override void HangUp(MenuType menuType)
 	{
+		callend.GetComponentInChildren<UISprite>().alpha = 0f;
 		Util.SetActive(callend, false);
 		isHangUp = true;
 		AnimationPlay(false);

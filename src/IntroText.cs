@@ -13,7 +13,7 @@ public class IntroText : MonoBehaviour {
 			yield return null;
 		}
 		textIntro = GetComponent<UISprite>();
-		textIntro.atlas = Resources.Load("Atlas/Intro2") as UIAtlas;
+		textIntro.atlas = Resources.Load<UIAtlas>("Atlas/Intro2");
 
 		string LocaleInfo = AppData.Instance.LocaleInfo;
 		// SG is mapped to EN, so SG never gets a title sprite of its own.

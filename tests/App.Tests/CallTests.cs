@@ -33,6 +33,7 @@ public class CallTests
 			h.Tap(Tip, "CommonOk");
 			Assert.True(h.Until(() => Shown(CallScreen), 10), h.Log());
 			Assert.Equal(30, AppData.Instance.Coin);
+			Assert.True(Object.FindObjectOfType<CalnovexManager>().callend.target.atlas != null);
 			Transform cam = Object.FindObjectOfType<Camera>().transform;
 			Assert.True(h.Until(() => cam.localPosition.z < -13.9f && Shown("UI Root/AppManager/callTexture"), 10));
 			Assert.True(h.Until(() => !Shown(CallScreen), 20));

@@ -39,6 +39,7 @@ public class StartTests
 		using (Harness h = new Harness("--update " + force)) {
 			h.Start();
 			Assert.True(h.Until(() => h.Screen().Contains("[UpdateInfoPopup]"), 20));
+			Assert.True(Shell.Named()["UI Root/IntroText"].GetComponent<UISprite>().atlas != null);
 			h.Tap("UI Root/UpdateInfoPopup", "Close");
 			Assert.Equal(reachesMain, h.Until(h.InMain, 20) && !Engine.QuitRequested);
 		}
