@@ -119,8 +119,8 @@ public class CoinManager : MonoBehaviour {
 					// With no pass and no coins the saved value is reset to 0 and the panel is
 					// asked to refresh.
 					SetCoin(0);
-					if (appManager != null) {
-						appManager.Refresh();
+					if (this.appManager != null) {
+						this.appManager.Refresh();
 					}
 					isInitPoint = true;
 				}
@@ -236,7 +236,7 @@ public class CoinManager : MonoBehaviour {
 			if (appData.Coin == 0) {
 				SetCoinEnable(false);
 			} else {
-				SetCoinEnable(appData.Coin, true);
+				StartCoroutine(SetCoinEnable(appData.Coin, true));
 			}
 		}
 	}

@@ -114,6 +114,20 @@ public class CallTests
 		}
 	}
 
+	[Fact]
+	public void ACallLeavingTwoCoinsShowsTheCoinIcons()
+	{
+		using (Harness h = new Harness("--points 2")) {
+			h.StartToMain();
+			UISprite icon = new GameObject("coin").AddComponent<UISprite>();
+			icon.gameObject.SetActive(false);
+			Object.FindObjectOfType<CoinManager>().coinStatus.Add(icon);
+			PlayerPrefs.SetInt(SimpleTipPopup.SIMPLE_TIP_KEY, SimpleTipPopup.SIMPLE_TIP_SHOW);
+			h.Tap(Rows + "01pororo", "RandomPlay");
+			Assert.True(h.Until(() => AppData.Instance.Coin == 2 && icon.gameObject.activeSelf, 10), h.Log());
+		}
+	}
+
 	/// <summary>Calls with these coins, the popups closed first.</summary>
 	static void Call(Harness h, int coins, string id)
 	{
