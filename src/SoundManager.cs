@@ -82,13 +82,16 @@ public class SoundManager : MonoBehaviour {
 		return curLocaleTransform.GetComponent<KeySoundList>();
 	}
 
-	HellySound GetMenuSound() {
+	CharacterSound GetMenuSound() {
 		if(curLocaleTransform == null) {
 			curLocaleTransform = GetCurLocaleTransform();
 		}
 		
 		if(curLocaleTransform == null) {
 			return null;
+		}
+		if(characterSoundType == CharacterSoundType.ROY) {
+			return curLocaleTransform.GetComponent<RoySound>();
 		}
 		return curLocaleTransform.GetComponent<HellySound>();
 	}
