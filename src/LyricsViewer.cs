@@ -21,12 +21,14 @@ public class LyricsViewer : MonoBehaviour {
 		if ( files == null || files.Length == 0 ) return;
 		
 		string str = string.Empty;
-		StreamReader sr =files[0].OpenText();
-		// Each line becomes one item. A malformed line throws inside LyricsItem and stops loading
-		// at that point.
-		while ((str = sr.ReadLine()) != null)
+		using (StreamReader sr =files[0].OpenText())
 		{
-			lyricsList.Add(new LyricsItem(str));
+			// Each line becomes one item. A malformed line throws inside LyricsItem and stops loading
+			// at that point.
+			while ((str = sr.ReadLine()) != null)
+			{
+				lyricsList.Add(new LyricsItem(str));
+			}
 		}
 	}
 
@@ -65,10 +67,10 @@ public class LyricsItem
 	public LyricsItem(string infos)
 	{
 		// The line format is delay^text with an optional third field. For example, "2.5^Hello"
-		// shows Hello for 2.5 s. At least one '^' is required or info[1] throws, and float.Parse
-		// uses the current culture.
+		// shows Hello for 2.5 s. At least one '^' is required or info[1] throws, and the delay
+		// always takes a dot as its decimal point, whatever the phone's language.
 		string[] info = infos.Split('^');
-		delay = float.Parse(info[0]);
+		delay = float.Parse(info[0], System.Globalization.CultureInfo.InvariantCulture);
 		lyrics = info[1];
 		if ( info.Length == 2 ) return;
 		// Every case sets None, so the third field has no effect on bgPattern.

@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -88,12 +90,18 @@ public class CallTests
 		using (Harness h = new Harness()) {
 			h.StartToMain();
 			Phone.PlaySeconds = 0.5f;
-			h.Tap(OpenRow(h, "04song", "ico_play_song"), "Execute");
+			string row = OpenRow(h, "04song", "ico_play_song");
+			// A lyrics delay with a decimal point, on a phone whose language writes a decimal comma.
+			File.WriteAllText(Application.persistentDataPath + "/pororo/.pororoPhone/SONG/song_1_1/lyrics.txt", "0.5^la la la\n2^la la la la");
+			CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+			h.Tap(row, "Execute");
 			h.Tap(Tip, "CommonOk");
 			Assert.True(h.Until(() => Phone.Calls.Any(c => c.StartsWith("angelPlayerStart ") && c.EndsWith("/.pororoPhone/SONG/song_1_1/song_1_1.mp4")), 20), h.Log());
 			Assert.True(AppManager.UnuseMenu);
 			UILabel lyrics = Shell.Named()["UI Root/AppManager/label"].GetComponent<UILabel>();
 			Assert.True(h.Until(() => h.Screen().Contains("UI Root/AppManager/label  label=\"la la la la\"") && lyrics.enabled, 5));
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+			Assert.DoesNotContain(Directory.GetFiles("/proc/self/fd"), f => ("" + new FileInfo(f).LinkTarget).EndsWith("lyrics.txt"));
 			Assert.True(h.Until(() => !AppManager.UnuseMenu && !Shown("UI Root/VodIndicator"), 20));
 			Assert.Equal(30, AppData.Instance.Coin);
 		}
