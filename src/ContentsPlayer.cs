@@ -242,7 +242,7 @@ public class ContentsPlayer : MonoBehaviour
 		// possible number is recent.
 		while (true) {
 			if (preCall.IndexOf(callNumber.ToString()) >= 0) {	// 중복된 대화가 있으면
-				callNumber = UnityEngine.Random.Range(0, dir.GetDirectories().Length);
+				callNumber = UnityEngine.Random.Range(0, dir.GetFiles().Length);
 			} else {
 				break;
 			}
@@ -272,9 +272,8 @@ public class ContentsPlayer : MonoBehaviour
 	}
 
 	private string GetAssetFile(DirectoryInfo dir) {
-		// The pick is made from the subfolder count but used as an index into the *.u* files, so
-		// the two counts must agree.
-		int pick = UnityEngine.Random.Range(0, dir.GetDirectories().Length);
+		// One of the folder's *.u* files is picked at random.
+		int pick = UnityEngine.Random.Range(0, dir.GetFiles("*.u*").Length);
 		return GetAssetFile(dir, pick);
 	}
 
@@ -308,7 +307,7 @@ public class ContentsPlayer : MonoBehaviour
 
 	private void Play(bool isHistoryCall) {
 		if (Config.Instance.IsDevMode) {
-			for (int i = 0; i < aniInfoDic.Count - 1; i++) {
+			for (int i = 0; i < aniInfoDic.Count; i++) {
 				AniItemInfo aniInfo = aniInfoDic[i];
 				Debug.Log(aniInfo.ToString());
 			}
