@@ -9,6 +9,8 @@ public class CalnovexAnimator : MonoBehaviour {
 
 	public void Play(bool isForward)
 	{
+		// An earlier play still running is stopped, so only one moves the object.
+		StopAllCoroutines();
 		StartCoroutine(AnimationPlay(isForward));
 	}
 
@@ -31,7 +33,8 @@ public class CalnovexAnimator : MonoBehaviour {
 			{
 				yield return null;
 				target -= v;
-				transform.localPosition = target;
+				// The last step stops at to, whatever the float rounding left.
+				transform.localPosition = target.y < to.y ? target : to;
 			}
 		}
 		else
@@ -41,7 +44,7 @@ public class CalnovexAnimator : MonoBehaviour {
 			{
 				yield return null;
 				target += v;
-				transform.localPosition = target;
+				transform.localPosition = target.y > from.y ? target : from;
 			}
 		}
 	}

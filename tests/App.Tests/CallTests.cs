@@ -32,12 +32,18 @@ public class CallTests
 			Assert.True(h.Until(() => AppData.Instance.Coin == 35, 20));
 			h.Tap(OpenRow(h, "01pororo", "ico_play_pororo"), "Execute");
 			Assert.True(Shown(Tip));
+			// A call screen piece rising 0.1 in 5 steps ends where it is set to.
+			CalnovexAnimator ani = new GameObject("ani").AddComponent<CalnovexAnimator>();
+			ani.transform.parent = GameObject.Find("UI Root").GetComponentsInChildren<CalnovexManager>(true)[0].transform;
+			ani.to = new Vector3(0, 0.1f, 0);
+			ani.frame = 5;
 			h.Tap(Tip, "CommonOk");
 			Assert.True(h.Until(() => Shown(CallScreen), 10), h.Log());
 			Assert.Equal(30, AppData.Instance.Coin);
 			Assert.True(Object.FindObjectOfType<CalnovexManager>().callend.target.atlas != null);
 			Transform cam = Object.FindObjectOfType<Camera>().transform;
 			Assert.True(h.Until(() => cam.localPosition.z < -13.9f && Shown("UI Root/AppManager/callTexture"), 10));
+			Assert.Equal(ani.to, ani.transform.localPosition);
 			Assert.True(h.Until(() => !Shown(CallScreen), 20));
 			h.Wait(0.1f);
 			Assert.Equal(0, GameObject.Find("Models").transform.childCount);
