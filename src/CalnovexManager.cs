@@ -96,11 +96,12 @@ public class CalnovexManager : BasePanelManager {
 	
 	IEnumerator DelayActive()
 	{
-		// The end button appears 2 s after the call starts and gains 0.05 alpha per frame, so it
-		// reaches full opacity after about 20 frames.
+		// The end button appears 2 s after the call starts, from transparent, and gains 0.05 alpha
+		// per frame, so it reaches full opacity after about 20 frames.
 		yield return new WaitForSeconds(2f);
 		Util.SetActive(callend, true);
 		UISprite sprite = callend.GetComponentInChildren<UISprite>();
+		sprite.alpha = 0f;
 		while(sprite.alpha < 1f)
 		{
 			yield return null;
@@ -130,7 +131,6 @@ public class CalnovexManager : BasePanelManager {
 	
 	public override void HangUp(MenuType menuType)
 	{
-		callend.GetComponentInChildren<UISprite>().alpha = 0f;
 		Util.SetActive(callend, false);
 		isHangUp = true;
 		AnimationPlay(false);
