@@ -35,7 +35,7 @@ public class CalnovexManager : BasePanelManager {
 		if(globalId == "SG"){
 			globalId = "EN";
 		}
-		atlasConnection = Resources.Load("Atlas/Connection_"+globalId) as UIAtlas;
+		atlasConnection = Resources.Load<UIAtlas>("Atlas/Connection_"+globalId);
 		
 		
         callend.target.atlas = atlasConnection;
@@ -96,11 +96,12 @@ public class CalnovexManager : BasePanelManager {
 	
 	IEnumerator DelayActive()
 	{
-		// The end button appears 2 s after the call starts and gains 0.05 alpha per frame, so it
-		// reaches full opacity after about 20 frames.
+		// The end button appears 2 s after the call starts, from transparent, and gains 0.05 alpha
+		// per frame, so it reaches full opacity after about 20 frames.
 		yield return new WaitForSeconds(2f);
 		Util.SetActive(callend, true);
 		UISprite sprite = callend.GetComponentInChildren<UISprite>();
+		sprite.alpha = 0f;
 		while(sprite.alpha < 1f)
 		{
 			yield return null;

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -31,11 +32,18 @@ public class CallTests
 			Assert.True(h.Until(() => AppData.Instance.Coin == 35, 20));
 			h.Tap(OpenRow(h, "01pororo", "ico_play_pororo"), "Execute");
 			Assert.True(Shown(Tip));
+			// A call screen piece rising 0.1 in 5 steps ends where it is set to.
+			CalnovexAnimator ani = new GameObject("ani").AddComponent<CalnovexAnimator>();
+			ani.transform.parent = GameObject.Find("UI Root").GetComponentsInChildren<CalnovexManager>(true)[0].transform;
+			ani.to = new Vector3(0, 0.1f, 0);
+			ani.frame = 5;
 			h.Tap(Tip, "CommonOk");
 			Assert.True(h.Until(() => Shown(CallScreen), 10), h.Log());
 			Assert.Equal(30, AppData.Instance.Coin);
+			Assert.True(Object.FindObjectOfType<CalnovexManager>().callend.target.atlas != null);
 			Transform cam = Object.FindObjectOfType<Camera>().transform;
 			Assert.True(h.Until(() => cam.localPosition.z < -13.9f && Shown("UI Root/AppManager/callTexture"), 10));
+			Assert.Equal(ani.to, ani.transform.localPosition);
 			Assert.True(h.Until(() => !Shown(CallScreen), 20));
 			h.Wait(0.1f);
 			Assert.Equal(0, GameObject.Find("Models").transform.childCount);
@@ -96,12 +104,17 @@ public class CallTests
 			Phone.PlaySeconds = 0.5f;
 			string row = OpenRow(h, "04song", "ico_play_song");
 			Assert.True(Shown(row + "#2") && !Shown(row + "#3"));
+			// A lyrics delay with a decimal point, on a phone whose language writes a decimal comma.
+			File.WriteAllText(Application.persistentDataPath + "/pororo/.pororoPhone/SONG/song_1_1/lyrics.txt", "0.5^la la la\n2^la la la la");
+			CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
 			h.Tap(row, "Execute");
 			h.Tap(Tip, "CommonOk");
 			Assert.True(h.Until(() => Phone.Calls.Any(c => c.StartsWith("angelPlayerStart ") && c.EndsWith("/.pororoPhone/SONG/song_1_1/song_1_1.mp4")), 20), h.Log());
 			Assert.True(AppManager.UnuseMenu);
 			UILabel lyrics = Shell.Named()["UI Root/AppManager/label"].GetComponent<UILabel>();
 			Assert.True(h.Until(() => h.Screen().Contains("UI Root/AppManager/label  label=\"la la la la\"") && lyrics.enabled, 5));
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+			Assert.DoesNotContain(Directory.GetFiles("/proc/self/fd"), f => ("" + new FileInfo(f).LinkTarget).EndsWith("lyrics.txt"));
 			Assert.True(h.Until(() => !AppManager.UnuseMenu && !Shown("UI Root/VodIndicator"), 20));
 			Assert.Equal(30, AppData.Instance.Coin);
 		}
@@ -119,6 +132,20 @@ public class CallTests
 			h.Tap(row, "Execute");
 			Assert.True(h.Until(() => Shown(CallScreen), 10), h.Log());
 			Assert.Equal(35, AppData.Instance.Coin);
+		}
+	}
+
+	[Fact]
+	public void ACallLeavingTwoCoinsShowsTheCoinIcons()
+	{
+		using (Harness h = new Harness("--points 2")) {
+			h.StartToMain();
+			UISprite icon = new GameObject("coin").AddComponent<UISprite>();
+			icon.gameObject.SetActive(false);
+			Object.FindObjectOfType<CoinManager>().coinStatus.Add(icon);
+			PlayerPrefs.SetInt(SimpleTipPopup.SIMPLE_TIP_KEY, SimpleTipPopup.SIMPLE_TIP_SHOW);
+			h.Tap(Rows + "01pororo", "RandomPlay");
+			Assert.True(h.Until(() => AppData.Instance.Coin == 2 && icon.gameObject.activeSelf, 10), h.Log());
 		}
 	}
 
@@ -151,7 +178,8 @@ public class CallTests
 			Call(h, 100, "loopy_1_2");
 			Assert.True(h.Until(() => Shown(Popups + "pointPurchasePopup(Clone)"), 10), h.Log());
 			Assert.False(AppManager.UnuseMenu || AppData.Instance.IsPlayContents);
-			Assert.True(Object.FindObjectOfType<AppManager>().coinPurchaseBtn.collider.enabled);
+			AppManager app = Object.FindObjectOfType<AppManager>();
+			Assert.True(app.coinPurchaseBtn.collider.enabled && app.audio.isPlaying);
 			h.Back();
 			Assert.DoesNotContain("ShowMessage " + InfoMessage.Instance.BACK_BUTTON_DOUBLE_CLICK, Phone.Calls);
 			AppData.Instance.PeriodDayCount = 3;

@@ -129,7 +129,10 @@ public class NewsTests
 		using (Harness h = new Harness()) {
 			h.StartToMain();
 			h.Tap(Popups + "giftJarPopup(Clone)", "CommonOk");
+			h.Tap(Popups + "giftJarPopup(Clone)", "Close");
 			Assert.True(h.Until(() => AppData.Instance.Coin == 65 && !h.Screen().Contains("[GitfJarPopup]"), 10), h.Screen());
+			h.Wait(1);
+			Assert.DoesNotContain("already rewarded", h.Log());
 			Assert.Contains("CoinManager/label  label=\"65\"", h.Screen());
 			// Next start that day: no day's point; the pass guide is done, the free point event is still due.
 			h.Start();
@@ -237,6 +240,10 @@ public class NewsTests
 			h.Tap(menu + "/recommendAppList/grid/RA_00", "GoAppLink");
 			h.Tap("UI Root/MainUIManager/freePointCharge", "OpenPororoTV");
 			Assert.Equal(new[] { "GoMarketLink market://details?id=com.example.tales", "OpenApp kr.co.obsavel.pororotv%market://details?id=kr.co.obsavel.pororotv" }, Phone.Calls.ToArray());
+			// The main screen's own button opens the panel too.
+			Object.FindObjectOfType<RecommendAppPopup>().gameObject.SetActive(false);
+			Assert.Equal("ok", h.Tap("UI Root/MainUIManager", "OpenRecommendPopup"));
+			Assert.True(Harness.Shown("UI Root/RecommendAppPopup"));
 		}
 	}
 }
