@@ -44,7 +44,7 @@ public class InfoBtn : MonoBehaviour {
 		if(globalId == "SG"){
 			globalId = "EN";
 		}
-		Util.SetSprite(Resources.Load("Atlas/Connection_"+globalId) as UIAtlas, info, "check_end");
+		Util.SetSprite(Resources.Load<UIAtlas>("Atlas/Connection_"+globalId), info, "check_end");
 		info.gameObject.SetActive(true);
 		yield return new WaitForSeconds(1f);
 		info.gameObject.SetActive(false);

@@ -55,7 +55,7 @@ public class Toggle : MonoBehaviour {
 		{
 			MenuButton mb = sprite.GetComponent<MenuButton>();
 			UISprite bg = sprite.GetComponent<MenuButton>().background;
-			bg.atlas = Resources.Load("Atlas/Contents") as UIAtlas;
+			bg.atlas = Resources.Load<UIAtlas>("Atlas/Contents");
 			// Menu types other than these three keep their current sprite name but still get the
 			// Contents atlas and pixel-perfect sizing.
 			if(mb.menuType == MenuType.Contacts){

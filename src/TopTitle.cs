@@ -86,9 +86,9 @@ public class TopTitle : MonoBehaviour {
 		// parents must be assigned before OnEnable, because its name is read without a null check.
 		Debug.Log("Title Parents Name : "+ parents.name);
 		
-		Util.SetSprite(Resources.Load("Atlas/EnvSetting") as UIAtlas, title, "title_bg");
+		Util.SetSprite(Resources.Load<UIAtlas>("Atlas/EnvSetting"), title, "title_bg");
 	
-		Util.SetSprite(Resources.Load("Atlas/Alarm") as UIAtlas, backBtn, "bt_back");
+		Util.SetSprite(Resources.Load<UIAtlas>("Atlas/Alarm"), backBtn, "bt_back");
 
 		// The name comparison is exact. A parent name not listed here leaves titleText unchanged.
 		if(parents.name == "Account"){
@@ -104,7 +104,7 @@ public class TopTitle : MonoBehaviour {
 			Util.SetSprite(AtlasConfig.Instance.AsAlarm, editButton, "bt_alarm_save");
 	
 		}else if(parents.name == "FAQ"){
-			Util.SetSprite(Resources.Load("Atlas/Alarm") as UIAtlas, titleText, "title_faq");
+			Util.SetSprite(Resources.Load<UIAtlas>("Atlas/Alarm"), titleText, "title_faq");
 		}else if(parents.name == "Notice"){
 			Util.SetSprite(AtlasConfig.Instance.AsPurchasePopup, titleText, "title_notice");
 			
