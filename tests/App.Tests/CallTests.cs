@@ -95,11 +95,7 @@ public class CallTests
 	{
 		using (Harness h = new Harness(serverUp: false)) {
 			// RANGE with range 2 from today's song, song_1_1 on every day: two song rows.
-			string src = Path.Combine(Harness.Root, "stubs", "Server", "data"), data = Directory.CreateDirectory(Path.Combine(h.Data, "server")).FullName;
-			foreach (string f in Directory.GetFileSystemEntries(src)) File.CreateSymbolicLink(Path.Combine(data, Path.GetFileName(f)), f);
-			File.Delete(Path.Combine(data, "config.json"));
-			File.WriteAllText(Path.Combine(data, "config.json"), File.ReadAllText(Path.Combine(src, "config.json")).Replace("\"MANY\"", "\"RANGE\"").Replace("song_1_2,song_1_3", "song_1_1,song_1_1"));
-			h.StartServer("--data " + data);
+			h.StartServerOver("config.json", t => t.Replace("\"MANY\"", "\"RANGE\"").Replace("song_1_2,song_1_3", "song_1_1,song_1_1"));
 			h.StartToMain();
 			Phone.PlaySeconds = 0.5f;
 			string row = OpenRow(h, "04song", "ico_play_song");

@@ -44,6 +44,18 @@ public sealed class Harness : IDisposable
 		throw new Exception("server stand-in did not start");
 	}
 
+	/// <summary>Starts the server over its own data, linked, with one file written anew by edit and one left out.</summary>
+	public void StartServerOver(string file, Func<string, string> edit, string skip = null)
+	{
+		string src = Path.Combine(Root, "stubs", "Server", "data"), data = Directory.CreateDirectory(Path.Combine(Data, "server")).FullName;
+		foreach (string f in Directory.GetFileSystemEntries(src)) {
+			string name = Path.GetFileName(f), to = Path.Combine(data, name);
+			if (name == file) File.WriteAllText(to, edit(File.ReadAllText(f)));
+			else if (name != skip) File.CreateSymbolicLink(to, f);
+		}
+		StartServer("--data \"" + data + "\"");
+	}
+
 	public void StopServer()
 	{
 		if (server != null && !server.HasExited) { server.Kill(); server.WaitForExit(); }

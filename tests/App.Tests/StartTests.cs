@@ -87,15 +87,7 @@ public class StartTests
 	{
 		using (Harness h = new Harness(serverUp: false)) {
 			// The server's data with the package id "daily" and no asset bundle to download.
-			string from = Path.Combine(Harness.Root, "stubs", "Server", "data"), data = Path.Combine(h.Data, "server");
-			foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories)) {
-				string to = Path.Combine(data, Path.GetRelativePath(from, f));
-				Directory.CreateDirectory(Path.GetDirectoryName(to));
-				if (Path.GetFileName(f) != "assetbundle.unity3d") File.Copy(f, to);
-			}
-			string catalog = Path.Combine(data, "catalog.json");
-			File.WriteAllText(catalog, File.ReadAllText(catalog).Replace("\"id\": \"daily_pack\"", "\"id\": \"daily\""));
-			h.StartServer("--data \"" + data + "\"");
+			h.StartServerOver("catalog.json", t => t.Replace("\"id\": \"daily_pack\"", "\"id\": \"daily\""), "assetbundle.unity3d");
 			h.StartToMain();
 			Assert.Equal("ok", h.Tap(Daily + "/plusBtn", "OnClick"));
 			h.Wait(1);
