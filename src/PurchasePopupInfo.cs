@@ -1,6 +1,6 @@
 /// <summary>
-/// One promotion of E2 "eventPurchase": the popup id, its image and the in-app product it sells
-/// (an id of the in-app product list).
+/// One promotion of the app info's "eventPurchase": the popup id, its image and the in-app product
+/// it sells (an id of the in-app product list).
 /// </summary>
 public class PurchasePopupInfo {
 	public PurchasePopupInfo(JSONObject json) {
