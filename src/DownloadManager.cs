@@ -226,7 +226,7 @@ public class DownloadManager : MonoBehaviour
 	{
 		foreach(KeyValuePair<string, Downloader> dInfo in downloaderDic)
 		{
-			if(((Downloader)dInfo.Value).IsDownloading())
+			if(dInfo.Value.IsDownloading())
 			{
 				return true;
 			}

@@ -706,7 +706,7 @@ public class InstanceDB : MonoBehaviour
 		
 		for (int i = 0; i < jsonList.list.Count; i++)
 		{
-			JSONObject json = jsonList.list[i] as JSONObject;
+			JSONObject json = jsonList.list[i];
 
 			AddListData(contList, NewContents(json, key));
 		}
@@ -720,7 +720,7 @@ public class InstanceDB : MonoBehaviour
 
 		for (int i = 0; i < json.list.Count; i++)
 		{
-			JSONObject pakcageData = json.list[i] as JSONObject;
+			JSONObject pakcageData = json.list[i];
 			Package package = new Package(pakcageData);
 			
 			if (packageDic.ContainsKey(package.Id))
