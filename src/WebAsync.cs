@@ -23,11 +23,11 @@ public class WebAsync {
 		}
 
 		public bool OnValidationCallback(object sender,
-			System.Security.Cryptography.X509Certificates.X509Certificate cert,
-			System.Security.Cryptography.X509Certificates.X509Chain chain,
-			System.Net.Security.SslPolicyErrors errors)
+			X509Certificate cert,
+			X509Chain chain,
+			SslPolicyErrors errors)
 		{
-			if (errors == System.Net.Security.SslPolicyErrors.None)
+			if (errors == SslPolicyErrors.None)
 				return true;
 
 			if (cert == null || Util.cert == null)
@@ -97,7 +97,7 @@ public class WebAsync {
 
 	#region UrlValidation check
 
-	public static IEnumerator CheckForMissingURL(string url, System.Action<bool> result)
+	public static IEnumerator CheckForMissingURL(string url, Action<bool> result)
 	{
 		Uri httpSite = new Uri(url);
 		
