@@ -218,9 +218,8 @@ public class DownloadInfo
 	private bool NoIcoud()
 	{
 		DirectoryInfo directoryInfo = new DirectoryInfo(localPath);
-		FileInfo[] files = directoryInfo.GetFiles();
 		
-		foreach(FileInfo file in files)
+		foreach(FileInfo file in directoryInfo.GetFiles())
 		{
 			localIcloudFile = file.FullName;
 			Debug.Log(localIcloudFile);

@@ -134,9 +134,7 @@ public class InstanceDB : MonoBehaviour
 			return null;
 		}
 		
-		DirectoryInfo[] Dif = di.GetDirectories();
-		
-		return Dif;
+		return di.GetDirectories();
 	}
 	
 	public List<CTPororoPhone> GetCharacters()
@@ -285,8 +283,7 @@ public class InstanceDB : MonoBehaviour
 		if (AppData.IsOfflineMode)
 		{
 			OpenNetworkWarningPopup(networkPopup);
-			string value = ReadFIle(NET_INFO_CHARACTER);
-			LoadCharacter(value, networkPopup);
+			LoadCharacter(ReadFIle(NET_INFO_CHARACTER), networkPopup);
 		}
 		else
 		{
@@ -545,8 +542,7 @@ public class InstanceDB : MonoBehaviour
 	public void SetSubsEvent(string value)
 	{
 		Debug.Log ("SetSubsEvent : " + value);
-		string[] valList = value.Split('^');
-		foreach(string val in valList)
+		foreach(string val in value.Split('^'))
 		{
 			string[] subVal = val.Split (',');
 			if (subVal[0] == "reset")
@@ -1005,9 +1001,7 @@ public class InstanceDB : MonoBehaviour
 			throw new Exception(CalnovexConfig.KeypadFolder + " : Directory not found!!");
 		}
 		
-		DirectoryInfo[] Dif = di.GetDirectories();
-		
-		return Dif;
+		return di.GetDirectories();
 	}
 	private FileInfo[] GetKeypadAudioDirectorys(string dirPath)
 	{
@@ -1016,8 +1010,7 @@ public class InstanceDB : MonoBehaviour
 		{
 			throw new Exception(CalnovexConfig.KeypadFolder + dirPath + "/" + " : Directory not found!!");
 		}
-		FileInfo[] Fif = di.GetFiles();
-		return Fif;
+		return di.GetFiles();
 	}
 	#endregion
 
@@ -1169,8 +1162,7 @@ public class InstanceDB : MonoBehaviour
 	
 	private UIAtlas SetAssetToAtlas(AssetBundle asset, string prefabName)
 	{
-		UIAtlas atlas = Instantiate(asset.Load(prefabName, typeof(UIAtlas))) as UIAtlas;
-		return atlas;
+		return Instantiate(asset.Load(prefabName, typeof(UIAtlas))) as UIAtlas;
 	}
 
 	private string MakeDownloadPath(string webPath)

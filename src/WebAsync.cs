@@ -52,9 +52,7 @@ public class WebAsync {
 
     private static void LoadUrl()
     {
-        List<string> list = Util.GetTableInfos("UrlInfo");
-
-        foreach(string info in list)
+        foreach(string info in Util.GetTableInfos("UrlInfo"))
         {
             string[] data = info.Split(",".ToCharArray());
 
