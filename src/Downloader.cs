@@ -83,17 +83,17 @@ public class Downloader : MonoBehaviour
 		}
 	}
 	
-	public void DownloadProgress(int Dper)
+	public void DownloadProgress(int percent)
 	{
 		// A 0% report is skipped so the label does not flash "0 %" at start.
-		if(Dper == 0)return;
+		if(percent == 0)return;
 		if(downInfo.Progress != null)
 		{
-			downInfo.Progress.value = ((float)Dper/100);
+			downInfo.Progress.value = ((float)percent/100);
 		}
 		if(downInfo.StatusInfo != null)
 		{
-			downInfo.StatusInfo.text = Dper + " %";
+			downInfo.StatusInfo.text = percent + " %";
 		}
 	}
 	

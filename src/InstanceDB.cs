@@ -114,15 +114,15 @@ public class InstanceDB : MonoBehaviour
 
 	public CTPororoPhone GetRandomCharacter(CTPororoPhone pororoPhone)
 	{
-		DirectoryInfo[] Dif = GetCharacterDirectorys (pororoPhone);
+		DirectoryInfo[] dirs = GetCharacterDirectorys (pororoPhone);
 
-		if (Dif == null || Dif.Length == 0) {
+		if (dirs == null || dirs.Length == 0) {
 			return null;
 		}
 
-		int imgSelectid = UnityEngine.Random.Range(0,Dif.Length);
+		int imgSelectid = UnityEngine.Random.Range(0,dirs.Length);
 		
-		return (CTPororoPhone)GetPhoneContents(Dif[imgSelectid].Name);
+		return (CTPororoPhone)GetPhoneContents(dirs[imgSelectid].Name);
 	}
 
 	private DirectoryInfo[] GetCharacterDirectorys(CTPororoPhone pororoPhone)
@@ -510,18 +510,18 @@ public class InstanceDB : MonoBehaviour
 
 		// When the value is empty the call cost defaults to 5. Otherwise it must parse as an int,
 		// or int.Parse throws.
-		string temptxt1 = Util.ToStringJSon(configlist, "");
-		if (temptxt1 == string.Empty)
+		string callCoinText = Util.ToStringJSon(configlist, "");
+		if (callCoinText == string.Empty)
 		{
 			AppData.Instance.CallCoin = 5;
 		} else
 		{
-			AppData.Instance.CallCoin = int.Parse(temptxt1);
+			AppData.Instance.CallCoin = int.Parse(callCoinText);
 		}
 
-		string temptxt2 = Util.ToStringJSon(configlist, "in_app_exception_list");
+		string exceptionListText = Util.ToStringJSon(configlist, "in_app_exception_list");
 		// Parsing stops at the first empty entry. For "a,,b" only "a" is added.
-		foreach(string temp in temptxt2.Split(','))
+		foreach(string temp in exceptionListText.Split(','))
 		{
 			if (temp == string.Empty)
 			{
@@ -716,8 +716,8 @@ public class InstanceDB : MonoBehaviour
 
 		for (int i = 0; i < json.list.Count; i++)
 		{
-			JSONObject pakcageData = json.list[i];
-			Package package = new Package(pakcageData);
+			JSONObject packageData = json.list[i];
+			Package package = new Package(packageData);
 			
 			if (packageDic.ContainsKey(package.Id))
 			{
@@ -963,8 +963,8 @@ public class InstanceDB : MonoBehaviour
 	#region Keypad
 	private List<string> audioListName = new List<string>();
 	private List<AudioClip> audioList = new List<AudioClip>();
-	DirectoryInfo[] Dif;
-	FileInfo[] Fif;
+	DirectoryInfo[] keypadDirs;
+	FileInfo[] keypadFiles;
 
 	/// <summary>
 	/// Each call appends to the same lists, so repeated calls return lists that have grown, with
@@ -972,10 +972,10 @@ public class InstanceDB : MonoBehaviour
 	/// </summary>
 	public List<string> GetKeypadLists()
 	{
-		Dif = GetKeypadDirectorys ();
-		for (int i = 0; i < Dif.Length; i++)
+		keypadDirs = GetKeypadDirectorys ();
+		for (int i = 0; i < keypadDirs.Length; i++)
 		{
-			audioListName.Add (Dif [i].Name);
+			audioListName.Add (keypadDirs [i].Name);
 		}
 		Debug.Log ("audioLISTNAMEadd"+audioListName[0]);
 		return audioListName;
@@ -983,10 +983,10 @@ public class InstanceDB : MonoBehaviour
 	}
 	public List<AudioClip> GetKeypadAudioList(string dirPath)
 	{
-		Fif = GetKeypadAudioDirectorys (dirPath);
-		for (int i = 0; i < Fif.Length; i++)
+		keypadFiles = GetKeypadAudioDirectorys (dirPath);
+		for (int i = 0; i < keypadFiles.Length; i++)
 		{
-			WWW www = new WWW("file://" + Fif.GetValue(i));
+			WWW www = new WWW("file://" + keypadFiles.GetValue(i));
 			audioList.Add(www.audioClip);
 		}
 		return audioList;
