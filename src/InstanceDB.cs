@@ -868,19 +868,19 @@ public class InstanceDB : MonoBehaviour
 	{
 		// Categories 1 to 4 map to edu, tale, play and ani. Any other value falls back to the edu
 		// list.
-		if (category == 1)
+		if (category == RecommendAppPopup.RA_CATEGORY_EDUCATION)
 		{
 			return raEduList;
 		}
-		else if (category == 2)
+		else if (category == RecommendAppPopup.RA_CATEGORY_TALE)
 		{
 			return raTaleList;
 		}
-		else if (category == 3)
+		else if (category == RecommendAppPopup.RA_CATEGORY_PLAY)
 		{
 			return raPlayList;
 		}
-		else if (category == 4)
+		else if (category == RecommendAppPopup.RA_CATEGORY_ANIMATION)
 		{
 			return raAniList;
 		}
