@@ -136,9 +136,7 @@ public class CalnovexConfig {
 	/// assetType is not used, so every asset type maps to the same link folder.
 	/// </summary>
 	public static string GetCharacterLinkFolder(string character, AssetType assetType){
-		string linkFolder = "/link/";
-
-		return characterFolder + character + linkFolder;
+		return characterFolder + character + "/link/";
 	}
 
 	//Friend Character

@@ -33,9 +33,7 @@ public class RecentItem : MonoBehaviour {
 	}
 	
 	private string GetCharacterSprite () {
-		string spriteName = "list_1";
-
-		return spriteName;
+		return "list_1";
 	}
 	
 	private string GetCallIcon (MenuType menuType) {
