@@ -29,8 +29,7 @@ public class MainPanelHeightManager : MonoBehaviour
 		// Items are re-read from the table each time, so rows added since the last call are
 		// included.
 		this.mainList = base.gameObject.GetComponentInChildren<UITable>().GetComponentsInChildren<MainItem>();
-		MainItem[] array = this.mainList;
-		foreach (MainItem mainItem in array)
+		foreach (MainItem mainItem in this.mainList)
 		{
 			RollingCircle rc = mainItem.GetComponentInChildren<RollingCircle>();
 			// The tapped item's circle toggles; any other circle that is open is closed and its
