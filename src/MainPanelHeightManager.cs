@@ -82,8 +82,8 @@ public class MainPanelHeightManager : MonoBehaviour
 	/// </summary>
 	private float GetHeight(int talkIndex)
 	{
-		float y = 850f;
-		y += (float)talkIndex * 285f;
+		float y = DEFAULT_HEIGHT;
+		y += (float)talkIndex * ADD_HEIGHT;
 		return y;
 	}
 }
