@@ -83,7 +83,7 @@ public class MainPanelHeightManager : MonoBehaviour
 	private float GetHeight(int talkIndex)
 	{
 		float y = DEFAULT_HEIGHT;
-		y += (float)talkIndex * ADD_HEIGHT;
+		y += talkIndex * ADD_HEIGHT;
 		return y;
 	}
 }
