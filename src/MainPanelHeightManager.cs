@@ -19,16 +19,16 @@ public class MainPanelHeightManager : MonoBehaviour
 		// Polls every 0.1s until the panel's y holds still between two samples, so item lookup and
 		// resizing wait for any scroll to settle. If y is already 0 at start, the loop does not
 		// run.
-		float curY = base.transform.localPosition.y;
+		float curY = transform.localPosition.y;
 		while (beforeY != curY)
 		{
 			yield return new WaitForSeconds(0.1f);
 			beforeY = curY;
-			curY = base.transform.localPosition.y;
+			curY = transform.localPosition.y;
 		}
 		// Items are re-read from the table each time, so rows added since the last call are
 		// included.
-		this.mainList = base.gameObject.GetComponentInChildren<UITable>().GetComponentsInChildren<MainItem>();
+		this.mainList = gameObject.GetComponentInChildren<UITable>().GetComponentsInChildren<MainItem>();
 		foreach (MainItem mainItem in this.mainList)
 		{
 			RollingCircle rc = mainItem.GetComponentInChildren<RollingCircle>();
@@ -66,12 +66,12 @@ public class MainPanelHeightManager : MonoBehaviour
 		UIPanel panel = GetComponent<UIPanel>();
 		// Sets the position and shifts the clip centre by the same amount, so the visible area
 		// follows the panel. Repeats every 0.1s until the position reads back as y.
-		while (y != base.transform.localPosition.y)
+		while (y != transform.localPosition.y)
 		{
-			base.transform.localPosition = new Vector3(base.transform.localPosition.x, y, 0f);
+			transform.localPosition = new Vector3(transform.localPosition.x, y, 0f);
 			Vector4 v = panel.clipRange;
 			// Clip centre y is -y + 40; for y = 1135 that is -1095.
-			panel.clipRange = new Vector4(v.x, 0f - y + 40f, v.z, v.w);
+			panel.clipRange = new Vector4(v.x, -y + 40f, v.z, v.w);
 			yield return new WaitForSeconds(0.1f);
 		}
 	}
