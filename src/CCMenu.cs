@@ -31,7 +31,7 @@ public class CCMenu : MonoBehaviour
     /// true shows the select-mode objects and false the play-mode ones. Switching is refused with a
     /// message while a download runs, so items are never re-moded mid-download.
     /// </summary>
-    void ChangeMode(bool isPlayMode)
+    void ChangeMode(bool isSelectMode)
     {
         if (DownloadManager.Instance.IsDownloading())
         {
@@ -40,12 +40,12 @@ public class CCMenu : MonoBehaviour
         }
         else
         {
-            playMode.SetActive(!isPlayMode);
-            selectMode.SetActive(isPlayMode);
+            playMode.SetActive(!isSelectMode);
+            selectMode.SetActive(isSelectMode);
 
-            manager.SetSelectMode(isPlayMode);
+            manager.SetSelectMode(isSelectMode);
             // The checked sprite marks that select mode is on.
-            selectSprite.spriteName = isPlayMode ? "bt_play_check_on" : "bt_play_check";
+            selectSprite.spriteName = isSelectMode ? "bt_play_check_on" : "bt_play_check";
         }
     }
 }

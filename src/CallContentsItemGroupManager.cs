@@ -16,11 +16,11 @@ public class CallContentsItemGroupManager : SongItemGroupManager, ICallContentsI
     /// <summary>
     /// Forwards the flag unchanged to every group; true means select or edit mode.
     /// </summary>
-    public void SetPlaySelectMode(bool isPlayMode)
+    public void SetPlaySelectMode(bool isSelectMode)
     {
         foreach (CallContentsItemGroup group in itemGroupList)
         {
-            group.SelectMode(isPlayMode);
+            group.SelectMode(isSelectMode);
         }
     }
 

@@ -206,9 +206,9 @@ public class CallContentsManager : MonoBehaviour
 		StartCoroutine(LoadingStart(false));
 	}
 
-	public void SetSelectMode(bool isPlayMode)
+	public void SetSelectMode(bool isSelectMode)
 	{
-		ccItemManager.SetPlaySelectMode(isPlayMode);
+		ccItemManager.SetPlaySelectMode(isSelectMode);
 	}
 
 	void DownlaodCancel()

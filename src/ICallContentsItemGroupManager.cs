@@ -4,5 +4,5 @@ public interface ICallContentsItemGroupManager {
 	void SetItems(string key);
 	void SetItemList(PlaySubMenu subMenu, Dictionary<string, List<Contents>> dic);
 	void DownloadCancel();
-	void SetPlaySelectMode(bool isPlayMode);
+	void SetPlaySelectMode(bool isSelectMode);
 }
