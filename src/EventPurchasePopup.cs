@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Promotion of one in-app product, queued from E2 "eventPurchase" and shown after the event popup.
+/// Promotion of one in-app product, queued from the app info's "eventPurchase" and shown after the
+/// event popup.
 /// </summary>
 public class EventPurchasePopup : CommonPopup {
 	/// <summary>
