@@ -13,7 +13,7 @@ public class CancelSubsItem : MonoBehaviour
 
 	public void SetInfos(MainPurchasFreePassMenu mainPurchaseFreePassMenu, MainPurchaseItem mainPurchaseItem)
 	{
-		UnityEngine.Debug.Log((object)"CANCELSUBSITEM");
+		Debug.Log("CANCELSUBSITEM");
 		this.mainPurchaseFreePassMenu = mainPurchaseFreePassMenu;
 		this.mainPurchaseItem = mainPurchaseItem;
 		NGUITools.SetActive(base.gameObject, true);
@@ -23,14 +23,14 @@ public class CancelSubsItem : MonoBehaviour
 		{
 			if (this.texture.hasDynamicMaterial)
 			{
-				NGUITools.Destroy((UnityEngine.Object)this.texture.mainTexture);
+				NGUITools.Destroy(this.texture.mainTexture);
 			}
 			this.texture.mainTexture = value;
 			Util.SetImage(this.texture);
 			this.texture.MakePixelPerfect();
 			Util.SetActive(this.texture, true);
 			this.texture.alpha = 1f;
-			((Component)this).GetComponent<UIButtonColor>().defaultColor = ((UIWidget)this.texture).color;
+			GetComponent<UIButtonColor>().defaultColor = this.texture.color;
 		});
 	}
 
@@ -152,7 +152,7 @@ public class KidslockBall : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		manager.SetCount(3);
 		yield return new WaitForSeconds(1f);
-		UnityEngine.Debug.Log((object)locktype);
+		Debug.Log(locktype);
 		switch (locktype)
 		{
 		case "purchase":
@@ -210,13 +210,13 @@ public class KidslockManager : MonoBehaviour
 			switch (i)
 			{
 			case 0:
-				Util.SetSprite(AtlasConfig.Instance.AsCommonPopup, ((Component)this.balls[i]).GetComponent<UISprite>(), "bt_blue");
+				Util.SetSprite(AtlasConfig.Instance.AsCommonPopup, this.balls[i].GetComponent<UISprite>(), "bt_blue");
 				break;
 			case 1:
-				Util.SetSprite(AtlasConfig.Instance.AsCommonPopup, ((Component)this.balls[i]).GetComponent<UISprite>(), "bt_red");
+				Util.SetSprite(AtlasConfig.Instance.AsCommonPopup, this.balls[i].GetComponent<UISprite>(), "bt_red");
 				break;
 			case 2:
-				Util.SetSprite(AtlasConfig.Instance.AsCommonPopup, ((Component)this.balls[i]).GetComponent<UISprite>(), "bt_yellow");
+				Util.SetSprite(AtlasConfig.Instance.AsCommonPopup, this.balls[i].GetComponent<UISprite>(), "bt_yellow");
 				break;
 			}
 		}
@@ -256,7 +256,7 @@ public class KidslockManager : MonoBehaviour
 		{
 			aSPurchasePopup = AtlasConfig.Instance.AsCommonPopup;
 		}
-		UnityEngine.Debug.Log((object)("SetQuestion : " + KidslockBallType.Red + answer));
+		Debug.Log("SetQuestion : " + KidslockBallType.Red + answer);
 		switch (answer)
 		{
 		case KidslockBallType.Red:
@@ -279,10 +279,10 @@ public class KidslockManager : MonoBehaviour
 	{
 		if (count == 0)
 		{
-			((Component)lockCount).gameObject.SetActive(false);
+			lockCount.gameObject.SetActive(false);
 			return;
 		}
-		((Component)lockCount).gameObject.SetActive(true);
+		lockCount.gameObject.SetActive(true);
 		lockCount.atlas = AtlasConfig.Instance.AsCommonPopup;
 		lockCount.spriteName = "lock_count_" + count;
 	}
@@ -305,7 +305,7 @@ public class KidslockManager : MonoBehaviour
 
 	public void Purchase()
 	{
-		UnityEngine.Debug.Log((object)("popup purchase" + purKey));
+		Debug.Log("popup purchase" + purKey);
 		ExternalInterface.Instance.Purchase(purKey);
 		isPurchase = false;
 		Close();
@@ -366,7 +366,7 @@ public class KidslockManager : MonoBehaviour
 		popupManager.OpenedPopupCount--;
 		popupManager.RemovePopup(gameObject);
 		UnityEngine.Object.DestroyObject(gameObject);
-		UnityEngine.Resources.UnloadUnusedAssets();
+		Resources.UnloadUnusedAssets();
 	}
 
 	public void SetAccountManager(AccountManager accountManager)
@@ -657,7 +657,7 @@ public class PurchaseSubMenu : MonoBehaviour
 							UITexture uITexture = textureList[slot];
 							if (uITexture.hasDynamicMaterial)
 							{
-								NGUITools.Destroy((UnityEngine.Object)uITexture.mainTexture);
+								NGUITools.Destroy(uITexture.mainTexture);
 							}
 							uITexture.mainTexture = value;
 							Util.SetImage(uITexture);
@@ -743,7 +743,7 @@ public class PurchaseTabManager : Toggle
 	public override void Select(MonoBehaviour m)
 	{
 		base.Select(m);
-		manager.SetPurchaseMenu(((Component)m).GetComponent<PurchaseTabItem>());
+		manager.SetPurchaseMenu(m.GetComponent<PurchaseTabItem>());
 	}
 }
 public class PointRewardItem : MonoBehaviour
@@ -793,7 +793,7 @@ public class PointRewardItem : MonoBehaviour
 		if (base.gameObject.activeSelf)
 		{
 			bool useReward = GetUseReward();
-			((Collider)GetComponent<Collider>()).enabled = useReward;
+			GetComponent<Collider>().enabled = useReward;
 			if (!useReward)
 			{
 				StartCoroutine(RewardSuccess());
@@ -858,13 +858,13 @@ public class RecommendAppItem : MonoBehaviour
 	{
 		if (!flag && !(InstanceDB.Instance.tmp_reward_recommend != itemInfo.Id))
 		{
-			UnityEngine.Debug.Log((object)itemInfo.Id);
+			Debug.Log(itemInfo.Id);
 			if (!ExternalInterface.Instance.IsInstalledApp(itemInfo.StoreAppId))
 			{
 			}
 			else
 			{
-				UnityEngine.Debug.Log((object)itemInfo.StoreAppId);
+				Debug.Log(itemInfo.StoreAppId);
 				rewardManager.SendRewardServer("RECOMMEND_APP", itemInfo.Id);
 				itemInfo.IsClosed = true;
 				itemInfo.IsInstalled = true;
@@ -885,7 +885,7 @@ public class RecommendAppItem : MonoBehaviour
 			icon.MakePixelPerfect();
 		});
 		appName.text = itemInfo.Name;
-		((Component)appName).transform.localScale = new Vector3(1f, 1.2f, 1f);
+		appName.transform.localScale = new Vector3(1f, 1.2f, 1f);
 		SetPointInfo();
 	}
 
@@ -894,7 +894,7 @@ public class RecommendAppItem : MonoBehaviour
 		if (!itemInfo.IsClosed)
 		{
 			point.text = itemInfo.Point.ToString();
-			((Component)point).transform.localScale = new Vector3(1.2f, 1.2f, 1f);
+			point.transform.localScale = new Vector3(1.2f, 1.2f, 1f);
 			pointBg.spriteName = "check_reward_1";
 		}
 		else
@@ -918,7 +918,7 @@ public class RecommendAppItem : MonoBehaviour
 	/// </summary>
 	public void SetName(int idx)
 	{
-		((UnityEngine.Object)base.gameObject).name = "RA_" + idx.ToString("00");
+		base.gameObject.name = "RA_" + idx.ToString("00");
 		background.spriteName = ((idx % 2 == 0) ? "recommend_list_1" : "recommend_list_2");
 	}
 
@@ -966,15 +966,15 @@ public class RecommendAppList : MonoBehaviour
 		nonexistentList.AddRange(appList);
 		for (int i = 0; i < grid.transform.childCount; i++)
 		{
-			RecommendAppItem raAppItem = ((Component)grid.transform.GetChild(i)).GetComponent<RecommendAppItem>();
+			RecommendAppItem raAppItem = grid.transform.GetChild(i).GetComponent<RecommendAppItem>();
 			if (appList.Contains(raAppItem.GetId()))
 			{
-				((Component)raAppItem).gameObject.SetActive(true);
+				raAppItem.gameObject.SetActive(true);
 				nonexistentList.Remove(raAppItem.GetId());
 			}
 			else
 			{
-				((Component)raAppItem).gameObject.SetActive(false);
+				raAppItem.gameObject.SetActive(false);
 			}
 		}
 		// Waits a frame so the activation changes apply before new rows are added.
@@ -990,14 +990,14 @@ public class RecommendAppList : MonoBehaviour
 		// the same way.
 		for (int i = 0; i < grid.transform.childCount; i++)
 		{
-			RecommendAppItem raAppItem3 = ((Component)grid.transform.GetChild(i)).GetComponent<RecommendAppItem>();
-			if (((Component)raAppItem3).gameObject.activeSelf)
+			RecommendAppItem raAppItem3 = grid.transform.GetChild(i).GetComponent<RecommendAppItem>();
+			if (raAppItem3.gameObject.activeSelf)
 			{
 				raAppItem3.SetName(appList.IndexOf(raAppItem3.GetId()));
 			}
 		}
 		grid.GetComponent<UIGrid>().Reposition();
-		((Component)this).GetComponent<UIDraggablePanel>().ResetPosition();
+		GetComponent<UIDraggablePanel>().ResetPosition();
 	}
 }
 public class RecommendAppMenu : MonoBehaviour
@@ -1068,7 +1068,7 @@ public class RecommendAppMenu : MonoBehaviour
 		topImage.spriteName = ((idx == 0) ? "recommend_top_1" : "recommend_top_2");
 		for (int i = 0; i < 5; i++)
 		{
-			((Behaviour)menuList[i]).enabled = (i == idx);
+			menuList[i].enabled = (i == idx);
 		}
 	}
 }
