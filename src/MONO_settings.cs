@@ -53,9 +53,9 @@ public class FreePassInfo : MonoBehaviour
 	/// </summary>
 	public void SetInfos(string freeDate)
 	{
-		bool flag = freeDate != string.Empty;
-		Util.SetActive(this.freePassDate, flag);
-		Util.SetActive(this.untilMark, flag);
+		bool hasFreePass = freeDate != string.Empty;
+		Util.SetActive(this.freePassDate, hasFreePass);
+		Util.SetActive(this.untilMark, hasFreePass);
 		if (freeDate == string.Empty)
 		{
 			useMark.spriteName = "star_off";
@@ -245,28 +245,28 @@ public class KidslockManager : MonoBehaviour
 
 	private void SetQuestion()
 	{
-		UIAtlas aSPurchasePopup;
+		UIAtlas questionAtlas;
 		// English uses the purchase popup atlas for the question sprite; all other locales use the
 		// common popup atlas.
 		if (AppData.Instance.LocaleInfo == "EN")
 		{
-			aSPurchasePopup = AtlasConfig.Instance.AsPurchasePopup;
+			questionAtlas = AtlasConfig.Instance.AsPurchasePopup;
 		}
 		else
 		{
-			aSPurchasePopup = AtlasConfig.Instance.AsCommonPopup;
+			questionAtlas = AtlasConfig.Instance.AsCommonPopup;
 		}
 		Debug.Log("SetQuestion : " + KidslockBallType.Red + answer);
 		switch (answer)
 		{
 		case KidslockBallType.Red:
-			Util.SetSprite(aSPurchasePopup, question, "q_red");
+			Util.SetSprite(questionAtlas, question, "q_red");
 			break;
 		case KidslockBallType.Yellow:
-			Util.SetSprite(aSPurchasePopup, question, "q_yellow");
+			Util.SetSprite(questionAtlas, question, "q_yellow");
 			break;
 		case KidslockBallType.Blue:
-			Util.SetSprite(aSPurchasePopup, question, "q_blue");
+			Util.SetSprite(questionAtlas, question, "q_blue");
 			break;
 		}
 	}
@@ -403,17 +403,17 @@ public class PaymentItem : MonoBehaviour
 	/// </summary>
 	private void SetInfos(string type, string title, string date)
 	{
-		string text;
+		string icon;
 		switch (type)
 		{
 		case "PERIOD":
-			text = "ticket";
+			icon = "ticket";
 			break;
 		default:
-			text = "coin";
+			icon = "coin";
 			break;
 		}
-		SetPaymentTexture(purchaseType, "shop_list_" + text + ".png");
+		SetPaymentTexture(purchaseType, "shop_list_" + icon + ".png");
 		if (i == 2)
 		{
 			i = 1;
@@ -463,20 +463,19 @@ public class PaymentItemMenu : PurchaseSubMenu
 		// next update, once the old rows are gone.
 		HttpInstance.Instance.GetHttpContent(CalnovexConfig.GetApiPurchase(), false, delegate(string value)
 		{
-			if (value == "error" || !(value != string.Empty))
+			if (value == "error" || value == string.Empty)
 			{
 				return;
 			}
-			JSONObject jSONObject = new JSONObject(value);
+			JSONObject json = new JSONObject(value);
 			for (int i = 0; i < grid.transform.childCount; i++)
 			{
 				UnityEngine.Object.Destroy(grid.transform.GetChild(i).gameObject);
 			}
-			foreach (JSONObject item in jSONObject.list)
+			foreach (JSONObject item in json.list)
 			{
-				GameObject obj = NGUITools.AddChild(grid, paymentItem);
-				PaymentItem itemComponent = obj.GetComponent<PaymentItem>();
-				itemComponent.SetInfos(item);
+				GameObject row = NGUITools.AddChild(grid, paymentItem);
+				row.GetComponent<PaymentItem>().SetInfos(item);
 			}
 			grid.GetComponent<UIGrid>().repositionNow = true;
 		});
@@ -545,7 +544,7 @@ public class PurchaseManager : BasePanelManager
 		}
 		HttpInstance.Instance.GetHttpContent(CalnovexConfig.GetApiInAppProduct(), false, delegate(string value)
 		{
-			if (value == "error" || !(value != string.Empty))
+			if (value == "error" || value == string.Empty)
 			{
 			}
 			else
@@ -644,7 +643,7 @@ public class PurchaseSubMenu : MonoBehaviour
 				{
 					// Only entries whose "type" equals uiKey belong to this tab; each item's image
 					// goes to the texture slot of its place, and an item past the slots shows none.
-					if (!(uiKey != Util.ToStringJSon(item, "type")))
+					if (uiKey == Util.ToStringJSon(item, "type"))
 					{
 						itemList.Add(new PurchaseItem(item));
 						int slot = idx++;
@@ -654,15 +653,15 @@ public class PurchaseSubMenu : MonoBehaviour
 							{
 								return;
 							}
-							UITexture uITexture = textureList[slot];
-							if (uITexture.hasDynamicMaterial)
+							UITexture texture = textureList[slot];
+							if (texture.hasDynamicMaterial)
 							{
-								NGUITools.Destroy(uITexture.mainTexture);
+								NGUITools.Destroy(texture.mainTexture);
 							}
-							uITexture.mainTexture = value;
-							Util.SetImage(uITexture);
-							uITexture.MakePixelPerfect();
-							Util.SetActive(uITexture, true);
+							texture.mainTexture = value;
+							Util.SetImage(texture);
+							texture.MakePixelPerfect();
+							Util.SetActive(texture, true);
 						});
 						dataloadSuccess = true;
 					}
@@ -854,9 +853,9 @@ public class RecommendAppItem : MonoBehaviour
 	/// On resume only, and only for the item that sent the user to the store. If that app is now
 	/// installed, the reward is sent once: the marker is cleared so later resumes don't repeat it.
 	/// </summary>
-	private void OnApplicationPause(bool flag)
+	private void OnApplicationPause(bool pauseStatus)
 	{
-		if (!flag && !(InstanceDB.Instance.tmp_reward_recommend != itemInfo.Id))
+		if (!pauseStatus && InstanceDB.Instance.tmp_reward_recommend == itemInfo.Id)
 		{
 			Debug.Log(itemInfo.Id);
 			if (!ExternalInterface.Instance.IsInstalledApp(itemInfo.StoreAppId))
@@ -983,17 +982,16 @@ public class RecommendAppList : MonoBehaviour
 		{
 			GameObject child = NGUITools.AddChild(grid, recommendItem);
 			child.transform.localPosition = new Vector3(0f, 0f, -2f);
-			RecommendAppItem raAppItem2 = child.GetComponent<RecommendAppItem>();
-			raAppItem2.SetInfos(rewardManager, InstanceDB.Instance.GetRAItemInfo(nonexistentList[i]));
+			child.GetComponent<RecommendAppItem>().SetInfos(rewardManager, InstanceDB.Instance.GetRAItemInfo(nonexistentList[i]));
 		}
 		// Each active row is named by its position in the category list, so the grid orders rows
 		// the same way.
 		for (int i = 0; i < grid.transform.childCount; i++)
 		{
-			RecommendAppItem raAppItem3 = grid.transform.GetChild(i).GetComponent<RecommendAppItem>();
-			if (raAppItem3.gameObject.activeSelf)
+			RecommendAppItem raAppItem = grid.transform.GetChild(i).GetComponent<RecommendAppItem>();
+			if (raAppItem.gameObject.activeSelf)
 			{
-				raAppItem3.SetName(appList.IndexOf(raAppItem3.GetId()));
+				raAppItem.SetName(appList.IndexOf(raAppItem.GetId()));
 			}
 		}
 		grid.GetComponent<UIGrid>().Reposition();
@@ -1059,9 +1057,9 @@ public class RecommendAppMenu : MonoBehaviour
 	private void SetMenu(int idx)
 	{
 		pointRewardList.SetActive(idx == 0);
-		bool flag = idx != 0;
-		recommendAppList.SetActive(flag);
-		if (flag)
+		bool showAppList = idx != 0;
+		recommendAppList.SetActive(showAppList);
+		if (showAppList)
 		{
 			recommendAppList.GetComponent<RecommendAppList>().SetList(rewardManager, idx);
 		}
