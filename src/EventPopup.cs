@@ -12,7 +12,6 @@ public class EventPopup : CommonPopup {
     /// </summary>
     public static bool CloseFlag;
     private EventInfo eventInfo;
-    private static Dictionary<string, int> jr;
 
     public void SetInfos(PopupManager popupManager, EventInfo eventInfo) {
 
