@@ -94,7 +94,7 @@ public class GitfJarPopup : CommonMessagePopup {
     }
 
     /// <summary>
-    /// Not started from the shown code; if started, it pulses the coin scale between 1.0 and 1.1
+    /// Nothing in the app starts it; if started, it pulses the coin scale between 1.0 and 1.1
     /// forever.
     /// </summary>
     IEnumerator CoinPangPang() {
