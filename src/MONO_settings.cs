@@ -13,7 +13,7 @@ public class CancelSubsItem : MonoBehaviour
 
 	public void SetInfos(MainPurchasFreePassMenu mainPurchaseFreePassMenu, MainPurchaseItem mainPurchaseItem)
 	{
-		UnityEngine.Debug.Log((object)"CANCELSUBSITEM");
+		Debug.Log("CANCELSUBSITEM");
 		this.mainPurchaseFreePassMenu = mainPurchaseFreePassMenu;
 		this.mainPurchaseItem = mainPurchaseItem;
 		NGUITools.SetActive(base.gameObject, true);
@@ -23,14 +23,14 @@ public class CancelSubsItem : MonoBehaviour
 		{
 			if (this.texture.hasDynamicMaterial)
 			{
-				NGUITools.Destroy((UnityEngine.Object)this.texture.mainTexture);
+				NGUITools.Destroy(this.texture.mainTexture);
 			}
 			this.texture.mainTexture = value;
 			Util.SetImage(this.texture);
 			this.texture.MakePixelPerfect();
 			Util.SetActive(this.texture, true);
 			this.texture.alpha = 1f;
-			((Component)this).GetComponent<UIButtonColor>().defaultColor = ((UIWidget)this.texture).color;
+			GetComponent<UIButtonColor>().defaultColor = this.texture.color;
 		});
 	}
 
@@ -53,9 +53,9 @@ public class FreePassInfo : MonoBehaviour
 	/// </summary>
 	public void SetInfos(string freeDate)
 	{
-		bool flag = freeDate != string.Empty;
-		Util.SetActive(this.freePassDate, flag);
-		Util.SetActive(this.untilMark, flag);
+		bool hasFreePass = freeDate != string.Empty;
+		Util.SetActive(this.freePassDate, hasFreePass);
+		Util.SetActive(this.untilMark, hasFreePass);
 		if (freeDate == string.Empty)
 		{
 			useMark.spriteName = "star_off";
@@ -152,7 +152,7 @@ public class KidslockBall : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		manager.SetCount(3);
 		yield return new WaitForSeconds(1f);
-		UnityEngine.Debug.Log((object)locktype);
+		Debug.Log(locktype);
 		switch (locktype)
 		{
 		case "purchase":
@@ -210,13 +210,13 @@ public class KidslockManager : MonoBehaviour
 			switch (i)
 			{
 			case 0:
-				Util.SetSprite(AtlasConfig.Instance.AsCommonPopup, ((Component)this.balls[i]).GetComponent<UISprite>(), "bt_blue");
+				Util.SetSprite(AtlasConfig.Instance.AsCommonPopup, this.balls[i].GetComponent<UISprite>(), "bt_blue");
 				break;
 			case 1:
-				Util.SetSprite(AtlasConfig.Instance.AsCommonPopup, ((Component)this.balls[i]).GetComponent<UISprite>(), "bt_red");
+				Util.SetSprite(AtlasConfig.Instance.AsCommonPopup, this.balls[i].GetComponent<UISprite>(), "bt_red");
 				break;
 			case 2:
-				Util.SetSprite(AtlasConfig.Instance.AsCommonPopup, ((Component)this.balls[i]).GetComponent<UISprite>(), "bt_yellow");
+				Util.SetSprite(AtlasConfig.Instance.AsCommonPopup, this.balls[i].GetComponent<UISprite>(), "bt_yellow");
 				break;
 			}
 		}
@@ -245,28 +245,28 @@ public class KidslockManager : MonoBehaviour
 
 	private void SetQuestion()
 	{
-		UIAtlas aSPurchasePopup;
+		UIAtlas questionAtlas;
 		// English uses the purchase popup atlas for the question sprite; all other locales use the
 		// common popup atlas.
 		if (AppData.Instance.LocaleInfo == "EN")
 		{
-			aSPurchasePopup = AtlasConfig.Instance.AsPurchasePopup;
+			questionAtlas = AtlasConfig.Instance.AsPurchasePopup;
 		}
 		else
 		{
-			aSPurchasePopup = AtlasConfig.Instance.AsCommonPopup;
+			questionAtlas = AtlasConfig.Instance.AsCommonPopup;
 		}
-		UnityEngine.Debug.Log((object)("SetQuestion : " + KidslockBallType.Red + answer));
+		Debug.Log("SetQuestion : " + KidslockBallType.Red + answer);
 		switch (answer)
 		{
 		case KidslockBallType.Red:
-			Util.SetSprite(aSPurchasePopup, question, "q_red");
+			Util.SetSprite(questionAtlas, question, "q_red");
 			break;
 		case KidslockBallType.Yellow:
-			Util.SetSprite(aSPurchasePopup, question, "q_yellow");
+			Util.SetSprite(questionAtlas, question, "q_yellow");
 			break;
 		case KidslockBallType.Blue:
-			Util.SetSprite(aSPurchasePopup, question, "q_blue");
+			Util.SetSprite(questionAtlas, question, "q_blue");
 			break;
 		}
 	}
@@ -279,10 +279,10 @@ public class KidslockManager : MonoBehaviour
 	{
 		if (count == 0)
 		{
-			((Component)lockCount).gameObject.SetActive(false);
+			lockCount.gameObject.SetActive(false);
 			return;
 		}
-		((Component)lockCount).gameObject.SetActive(true);
+		lockCount.gameObject.SetActive(true);
 		lockCount.atlas = AtlasConfig.Instance.AsCommonPopup;
 		lockCount.spriteName = "lock_count_" + count;
 	}
@@ -305,7 +305,7 @@ public class KidslockManager : MonoBehaviour
 
 	public void Purchase()
 	{
-		UnityEngine.Debug.Log((object)("popup purchase" + purKey));
+		Debug.Log("popup purchase" + purKey);
 		ExternalInterface.Instance.Purchase(purKey);
 		isPurchase = false;
 		Close();
@@ -366,7 +366,7 @@ public class KidslockManager : MonoBehaviour
 		popupManager.OpenedPopupCount--;
 		popupManager.RemovePopup(gameObject);
 		UnityEngine.Object.DestroyObject(gameObject);
-		UnityEngine.Resources.UnloadUnusedAssets();
+		Resources.UnloadUnusedAssets();
 	}
 
 	public void SetAccountManager(AccountManager accountManager)
@@ -403,17 +403,17 @@ public class PaymentItem : MonoBehaviour
 	/// </summary>
 	private void SetInfos(string type, string title, string date)
 	{
-		string text;
+		string icon;
 		switch (type)
 		{
 		case "PERIOD":
-			text = "ticket";
+			icon = "ticket";
 			break;
 		default:
-			text = "coin";
+			icon = "coin";
 			break;
 		}
-		SetPaymentTexture(purchaseType, "shop_list_" + text + ".png");
+		SetPaymentTexture(purchaseType, "shop_list_" + icon + ".png");
 		if (i == 2)
 		{
 			i = 1;
@@ -463,20 +463,19 @@ public class PaymentItemMenu : PurchaseSubMenu
 		// next update, once the old rows are gone.
 		HttpInstance.Instance.GetHttpContent(CalnovexConfig.GetApiPurchase(), false, delegate(string value)
 		{
-			if (value == "error" || !(value != string.Empty))
+			if (value == "error" || value == string.Empty)
 			{
 				return;
 			}
-			JSONObject jSONObject = new JSONObject(value);
+			JSONObject json = new JSONObject(value);
 			for (int i = 0; i < grid.transform.childCount; i++)
 			{
 				UnityEngine.Object.Destroy(grid.transform.GetChild(i).gameObject);
 			}
-			foreach (JSONObject item in jSONObject.list)
+			foreach (JSONObject item in json.list)
 			{
-				GameObject obj = NGUITools.AddChild(grid, paymentItem);
-				PaymentItem itemComponent = obj.GetComponent<PaymentItem>();
-				itemComponent.SetInfos(item);
+				GameObject row = NGUITools.AddChild(grid, paymentItem);
+				row.GetComponent<PaymentItem>().SetInfos(item);
 			}
 			grid.GetComponent<UIGrid>().repositionNow = true;
 		});
@@ -545,7 +544,7 @@ public class PurchaseManager : BasePanelManager
 		}
 		HttpInstance.Instance.GetHttpContent(CalnovexConfig.GetApiInAppProduct(), false, delegate(string value)
 		{
-			if (value == "error" || !(value != string.Empty))
+			if (value == "error" || value == string.Empty)
 			{
 			}
 			else
@@ -644,7 +643,7 @@ public class PurchaseSubMenu : MonoBehaviour
 				{
 					// Only entries whose "type" equals uiKey belong to this tab; each item's image
 					// goes to the texture slot of its place, and an item past the slots shows none.
-					if (!(uiKey != Util.ToStringJSon(item, "type")))
+					if (uiKey == Util.ToStringJSon(item, "type"))
 					{
 						itemList.Add(new PurchaseItem(item));
 						int slot = idx++;
@@ -654,15 +653,15 @@ public class PurchaseSubMenu : MonoBehaviour
 							{
 								return;
 							}
-							UITexture uITexture = textureList[slot];
-							if (uITexture.hasDynamicMaterial)
+							UITexture texture = textureList[slot];
+							if (texture.hasDynamicMaterial)
 							{
-								NGUITools.Destroy((UnityEngine.Object)uITexture.mainTexture);
+								NGUITools.Destroy(texture.mainTexture);
 							}
-							uITexture.mainTexture = value;
-							Util.SetImage(uITexture);
-							uITexture.MakePixelPerfect();
-							Util.SetActive(uITexture, true);
+							texture.mainTexture = value;
+							Util.SetImage(texture);
+							texture.MakePixelPerfect();
+							Util.SetActive(texture, true);
 						});
 						dataloadSuccess = true;
 					}
@@ -743,7 +742,7 @@ public class PurchaseTabManager : Toggle
 	public override void Select(MonoBehaviour m)
 	{
 		base.Select(m);
-		manager.SetPurchaseMenu(((Component)m).GetComponent<PurchaseTabItem>());
+		manager.SetPurchaseMenu(m.GetComponent<PurchaseTabItem>());
 	}
 }
 public class PointRewardItem : MonoBehaviour
@@ -793,7 +792,7 @@ public class PointRewardItem : MonoBehaviour
 		if (base.gameObject.activeSelf)
 		{
 			bool useReward = GetUseReward();
-			((Collider)GetComponent<Collider>()).enabled = useReward;
+			GetComponent<Collider>().enabled = useReward;
 			if (!useReward)
 			{
 				StartCoroutine(RewardSuccess());
@@ -854,17 +853,17 @@ public class RecommendAppItem : MonoBehaviour
 	/// On resume only, and only for the item that sent the user to the store. If that app is now
 	/// installed, the reward is sent once: the marker is cleared so later resumes don't repeat it.
 	/// </summary>
-	private void OnApplicationPause(bool flag)
+	private void OnApplicationPause(bool pauseStatus)
 	{
-		if (!flag && !(InstanceDB.Instance.tmp_reward_recommend != itemInfo.Id))
+		if (!pauseStatus && InstanceDB.Instance.tmp_reward_recommend == itemInfo.Id)
 		{
-			UnityEngine.Debug.Log((object)itemInfo.Id);
+			Debug.Log(itemInfo.Id);
 			if (!ExternalInterface.Instance.IsInstalledApp(itemInfo.StoreAppId))
 			{
 			}
 			else
 			{
-				UnityEngine.Debug.Log((object)itemInfo.StoreAppId);
+				Debug.Log(itemInfo.StoreAppId);
 				rewardManager.SendRewardServer("RECOMMEND_APP", itemInfo.Id);
 				itemInfo.IsClosed = true;
 				itemInfo.IsInstalled = true;
@@ -885,7 +884,7 @@ public class RecommendAppItem : MonoBehaviour
 			icon.MakePixelPerfect();
 		});
 		appName.text = itemInfo.Name;
-		((Component)appName).transform.localScale = new Vector3(1f, 1.2f, 1f);
+		appName.transform.localScale = new Vector3(1f, 1.2f, 1f);
 		SetPointInfo();
 	}
 
@@ -894,7 +893,7 @@ public class RecommendAppItem : MonoBehaviour
 		if (!itemInfo.IsClosed)
 		{
 			point.text = itemInfo.Point.ToString();
-			((Component)point).transform.localScale = new Vector3(1.2f, 1.2f, 1f);
+			point.transform.localScale = new Vector3(1.2f, 1.2f, 1f);
 			pointBg.spriteName = "check_reward_1";
 		}
 		else
@@ -918,7 +917,7 @@ public class RecommendAppItem : MonoBehaviour
 	/// </summary>
 	public void SetName(int idx)
 	{
-		((UnityEngine.Object)base.gameObject).name = "RA_" + idx.ToString("00");
+		base.gameObject.name = "RA_" + idx.ToString("00");
 		background.spriteName = ((idx % 2 == 0) ? "recommend_list_1" : "recommend_list_2");
 	}
 
@@ -966,15 +965,15 @@ public class RecommendAppList : MonoBehaviour
 		nonexistentList.AddRange(appList);
 		for (int i = 0; i < grid.transform.childCount; i++)
 		{
-			RecommendAppItem raAppItem = ((Component)grid.transform.GetChild(i)).GetComponent<RecommendAppItem>();
+			RecommendAppItem raAppItem = grid.transform.GetChild(i).GetComponent<RecommendAppItem>();
 			if (appList.Contains(raAppItem.GetId()))
 			{
-				((Component)raAppItem).gameObject.SetActive(true);
+				raAppItem.gameObject.SetActive(true);
 				nonexistentList.Remove(raAppItem.GetId());
 			}
 			else
 			{
-				((Component)raAppItem).gameObject.SetActive(false);
+				raAppItem.gameObject.SetActive(false);
 			}
 		}
 		// Waits a frame so the activation changes apply before new rows are added.
@@ -983,21 +982,20 @@ public class RecommendAppList : MonoBehaviour
 		{
 			GameObject child = NGUITools.AddChild(grid, recommendItem);
 			child.transform.localPosition = new Vector3(0f, 0f, -2f);
-			RecommendAppItem raAppItem2 = child.GetComponent<RecommendAppItem>();
-			raAppItem2.SetInfos(rewardManager, InstanceDB.Instance.GetRAItemInfo(nonexistentList[i]));
+			child.GetComponent<RecommendAppItem>().SetInfos(rewardManager, InstanceDB.Instance.GetRAItemInfo(nonexistentList[i]));
 		}
 		// Each active row is named by its position in the category list, so the grid orders rows
 		// the same way.
 		for (int i = 0; i < grid.transform.childCount; i++)
 		{
-			RecommendAppItem raAppItem3 = ((Component)grid.transform.GetChild(i)).GetComponent<RecommendAppItem>();
-			if (((Component)raAppItem3).gameObject.activeSelf)
+			RecommendAppItem raAppItem = grid.transform.GetChild(i).GetComponent<RecommendAppItem>();
+			if (raAppItem.gameObject.activeSelf)
 			{
-				raAppItem3.SetName(appList.IndexOf(raAppItem3.GetId()));
+				raAppItem.SetName(appList.IndexOf(raAppItem.GetId()));
 			}
 		}
 		grid.GetComponent<UIGrid>().Reposition();
-		((Component)this).GetComponent<UIDraggablePanel>().ResetPosition();
+		GetComponent<UIDraggablePanel>().ResetPosition();
 	}
 }
 public class RecommendAppMenu : MonoBehaviour
@@ -1059,16 +1057,16 @@ public class RecommendAppMenu : MonoBehaviour
 	private void SetMenu(int idx)
 	{
 		pointRewardList.SetActive(idx == 0);
-		bool flag = idx != 0;
-		recommendAppList.SetActive(flag);
-		if (flag)
+		bool showAppList = idx != 0;
+		recommendAppList.SetActive(showAppList);
+		if (showAppList)
 		{
 			recommendAppList.GetComponent<RecommendAppList>().SetList(rewardManager, idx);
 		}
 		topImage.spriteName = ((idx == 0) ? "recommend_top_1" : "recommend_top_2");
 		for (int i = 0; i < 5; i++)
 		{
-			((Behaviour)menuList[i]).enabled = (i == idx);
+			menuList[i].enabled = (i == idx);
 		}
 	}
 }
