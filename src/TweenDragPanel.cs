@@ -15,8 +15,8 @@ public class TweenDragPanel : MonoBehaviour
 		// Runs for i = 1..4, so four clones are added.
 		for (int i = 1; i < 5; i++)
 		{
-			((Component)this.cloneObject).transform.localPosition = new Vector3(0f, -200f, 0f);
-			GameObject childObj = NGUITools.AddChild(this.tween, ((Component)this.cloneObject).gameObject);
+			this.cloneObject.transform.localPosition = new Vector3(0f, -200f, 0f);
+			GameObject childObj = NGUITools.AddChild(this.tween, this.cloneObject.gameObject);
 		}
 	}
 }
