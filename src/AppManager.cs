@@ -111,7 +111,7 @@ public class AppManager : MonoBehaviour
     {
         // The Christmas skin and music are used during the whole of December ("12"). One of the
         // first three bgmList clips is picked at random, so the list needs at least three entries.
-        string month = System.DateTime.Now.ToString("MM");
+        string month = DateTime.Now.ToString("MM");
         Util.Log("XMAS-BGM : " + month);
         if (month == XMAS_FLAG)
         {
@@ -125,7 +125,7 @@ public class AppManager : MonoBehaviour
 
     private string GetOriginOrXmasFG()
     {
-        string month = System.DateTime.Now.ToString("MM");
+        string month = DateTime.Now.ToString("MM");
         Util.Log("XMAS-BG : " + month);
         if (month == XMAS_FLAG)
         {
@@ -1030,7 +1030,7 @@ public class AppManager : MonoBehaviour
         moreSub.WallOff();
     }
 
-    private DateTime before = System.DateTime.Now;
+    private DateTime before = DateTime.Now;
     private bool callingBackClick = false;
     /// <summary>
     /// Handles Escape. During a call, a second press within 2.5 seconds hangs up, and the first
@@ -1047,7 +1047,7 @@ public class AppManager : MonoBehaviour
                 //통화중일때 전화끊기로 전환
                 if (unuseMenu)
                 {
-                    DateTime now = System.DateTime.Now;
+                    DateTime now = DateTime.Now;
                     if (callingBackClick && before.AddSeconds(2.5) >= now)
                     {
                         callingBackClick = false;
@@ -1057,7 +1057,7 @@ public class AppManager : MonoBehaviour
                     }
                     else
                     {
-                        before = System.DateTime.Now;
+                        before = DateTime.Now;
                         callingBackClick = true;
                         ExternalInterface.Instance.ShowMessage(InfoMessage.Instance.BACK_BUTTON_DOUBLE_CLICK);
                         yield return new WaitForSeconds(0.1f);

@@ -99,7 +99,7 @@ public class FreePointCharge : MonoBehaviour {
 	}
 
 	IEnumerator SetAtalsImage(){
-		Util.SetSprite (UnityEngine.Resources.Load<UIAtlas> ("Atlas/Contents"), pororoLink, "bt_link_tv");
+		Util.SetSprite (Resources.Load<UIAtlas> ("Atlas/Contents"), pororoLink, "bt_link_tv");
 		yield return null;
 	}
 }
