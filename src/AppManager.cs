@@ -51,9 +51,7 @@ public class AppManager : MonoBehaviour
     private float GetResolution(int width, int height)
     {
         float x = (float)width / (float)height;
-        float val = Mathf.Round(x * 100);
-
-        return val;
+        return Mathf.Round(x * 100);
     }
 
     private MenuType prevMenuType;

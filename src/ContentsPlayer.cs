@@ -126,9 +126,7 @@ public class ContentsPlayer : MonoBehaviour
 		List<string> fileNames = new List<string>(dic.Keys);
 		
 		// Picks one of the id's background files at random for each call.
-		AnimationBGInfo bgInfo = dic[fileNames[UnityEngine.Random.Range(0, fileNames.Count)]];
-
-		return bgInfo;
+		return dic[fileNames[UnityEngine.Random.Range(0, fileNames.Count)]];
 	}
 
 	AnimationBGInfo GetAnimationBGInfo(string id, string fileName) {
@@ -142,9 +140,7 @@ public class ContentsPlayer : MonoBehaviour
 			return null;
 		}
 
-		AnimationBGInfo bgInfo = dic[fileName];
-
-		return bgInfo;
+		return dic[fileName];
 	}
 
 	/// <summary>
@@ -617,9 +613,7 @@ public class ContentsPlayer : MonoBehaviour
 	}
 
 	private int GetAssetIndex(List<ASSETDATA> list) {
-		int randomNum = UnityEngine.Random.Range(0, list.Count);
-
-		return randomNum;
+		return UnityEngine.Random.Range(0, list.Count);
 	}
 
 }

@@ -397,8 +397,7 @@ public class IntroManager : MonoBehaviour {
 	/// </summary>
 	float GetResolution(int width, int height) {
 		float screenRatio = (float)(width) / (float)(height);
-		float roundRatio = Mathf.Round (screenRatio * 100);
-		return roundRatio;
+		return Mathf.Round (screenRatio * 100);
 	}
 
 	IEnumerator CheckBackButton() {

@@ -16,7 +16,7 @@ public class TweenDragPanel : MonoBehaviour
 		for (int i = 1; i < 5; i++)
 		{
 			this.cloneObject.transform.localPosition = new Vector3(0f, -200f, 0f);
-			GameObject childObj = NGUITools.AddChild(this.tween, this.cloneObject.gameObject);
+			NGUITools.AddChild(this.tween, this.cloneObject.gameObject);
 		}
 	}
 }

@@ -221,9 +221,7 @@ public class XcodeBinding : MonoBehaviour
 			return "alarm";
 		}
 		Debug.Log("GetCallType : " + _GetCallType());
-		string result = _GetCallType();
-
-		return result;
+		return _GetCallType();
 	}
 
 	public static bool GetStartState()
