@@ -61,7 +61,7 @@ public class AppManager : MonoBehaviour
         InstanceDB.Instance.GetAtlasAssetBundle();
         ExternalInterface.Instance.NonSleepPhone(true);
 
-        coinManager.SetUICoin(PlayerPrefs.GetInt("lastCoin", 0));
+        coinManager.SetUICoin(PlayerPrefs.GetInt(CoinManager.LAST_COIN, 0));
 
         SetResolution();
 

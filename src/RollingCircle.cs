@@ -38,13 +38,13 @@ public class RollingCircle : MonoBehaviour
 	{
 		if (!this.rollingOnOff)
 		{
-			this.plusButtonBG.spriteName = "bt_close_0";
+			this.plusButtonBG.spriteName = PLUS_BTN_CLOSE;
 			this.rollingcircle.transform.localRotation = Quaternion.Euler(0f, 0f, 45f);
 			this.rollingOnOff = true;
 		}
 		else
 		{
-			this.plusButtonBG.spriteName = "bt_more_0";
+			this.plusButtonBG.spriteName = PLUS_BTN_OPEN;
 			this.rollingcircle.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
 			this.rollingOnOff = false;
 		}
