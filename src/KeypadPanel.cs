@@ -130,8 +130,8 @@ public class KeypadPanel : MonoBehaviour
     {
         for (int i = 0; i < setterList.Count; i ++)
         {
-            KeypadSetter ksl = setterList[i];
-            if (ksl.GetKeypadSoundType() == stype)
+            KeypadSetter setter = setterList[i];
+            if (setter.GetKeypadSoundType() == stype)
             {
                 audioList = soundList[i].soundList;
                 break;
@@ -206,9 +206,9 @@ public class KeypadPanel : MonoBehaviour
     /// <summary>
     /// Unknown sound types fall back to the piano image.
     /// </summary>
-    private string GetKeyPadSoundType(KeypadSetter ksl)
+    private string GetKeyPadSoundType(KeypadSetter setter)
     {
-        switch (ksl.SoundType)
+        switch (setter.SoundType)
         {
             case KeypadSoundType.Piano:
                 return "keypad_3.png";

@@ -24,7 +24,7 @@ public class LoadingManager: MonoBehaviour {
 		string localInfo = AppData.Instance.LocaleInfo;
 		progressText.spriteName = "progress_loading_txt_" + localInfo;
 
-		int loadingTextAlpha = 1;
+		int loadingTextFrame = 1;
 		
 		// Counts 1..9 forever: resetting i to 0 at 9 makes the loop increment back to 1, so this
 		// coroutine never ends on its own.
@@ -35,11 +35,11 @@ public class LoadingManager: MonoBehaviour {
 
 
 			// Alternates between two text frames each tick.
-			loadingText.spriteName = "ani_loading_" + loadingTextAlpha;
-			if (loadingTextAlpha == 1) {
-				loadingTextAlpha = 2;
+			loadingText.spriteName = "ani_loading_" + loadingTextFrame;
+			if (loadingTextFrame == 1) {
+				loadingTextFrame = 2;
 			} else {
-				loadingTextAlpha = 1;
+				loadingTextFrame = 1;
 			}
 
 			if (i == 9) {

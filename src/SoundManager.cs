@@ -101,11 +101,11 @@ public class SoundManager : MonoBehaviour {
 	/// </summary>
 	Transform GetCurLocaleTransform() {
 		for(int i = 0; i < this.transform.childCount; i++) {
-			Transform catchImg = this.transform.GetChild(i);
+			Transform child = this.transform.GetChild(i);
 			
-			if(catchImg.name == AppData.Instance.LocaleInfo) {
+			if(child.name == AppData.Instance.LocaleInfo) {
 				
-				return catchImg;
+				return child;
 			}
 		}
 		
