@@ -44,28 +44,28 @@ public class ContentsPlayer : MonoBehaviour
 	/// entries, which attach to them.
 	/// </summary>
 	void Awake() {
-		foreach (string temp in Util.GetTableInfos("AnimationInfo")) {
-			if (temp.StartsWith("#")) {
+		foreach (string line in Util.GetTableInfos("AnimationInfo")) {
+			if (line.StartsWith("#")) {
 				continue;
 			}
 
-			AddContentsAniDic(temp);
+			AddContentsAniDic(line);
 		}
 
-		foreach (string temp in Util.GetTableInfos("AnimationBGInfo")) {
-			if (temp.StartsWith("#")) {
+		foreach (string line in Util.GetTableInfos("AnimationBGInfo")) {
+			if (line.StartsWith("#")) {
 				continue;
 			}
 
-			AddAniBGDic(new AnimationBGInfo(temp));
+			AddAniBGDic(new AnimationBGInfo(line));
 		}
 
-		foreach (string temp in Util.GetTableInfos("AnimationBGInfoMap")) {
-			if (temp.StartsWith("#")) {
+		foreach (string line in Util.GetTableInfos("AnimationBGInfoMap")) {
+			if (line.StartsWith("#")) {
 				continue;
 			}
 
-			AddAniBGInfoMap(new AnimationBGMapInfo(temp));
+			AddAniBGInfoMap(new AnimationBGMapInfo(line));
 		}
 		
 		models = GameObject.Find("Models");
