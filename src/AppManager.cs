@@ -51,9 +51,7 @@ public class AppManager : MonoBehaviour
     private float GetResolution(int width, int height)
     {
         float x = (float)width / (float)height;
-        float val = Mathf.Round(x * 100);
-
-        return val;
+        return Mathf.Round(x * 100);
     }
 
     private MenuType prevMenuType;
@@ -63,7 +61,7 @@ public class AppManager : MonoBehaviour
         InstanceDB.Instance.GetAtlasAssetBundle();
         ExternalInterface.Instance.NonSleepPhone(true);
 
-        coinManager.SetUICoin(PlayerPrefs.GetInt("lastCoin", 0));
+        coinManager.SetUICoin(PlayerPrefs.GetInt(CoinManager.LAST_COIN, 0));
 
         SetResolution();
 
@@ -111,7 +109,7 @@ public class AppManager : MonoBehaviour
     {
         // The Christmas skin and music are used during the whole of December ("12"). One of the
         // first three bgmList clips is picked at random, so the list needs at least three entries.
-        string month = System.DateTime.Now.ToString("MM");
+        string month = DateTime.Now.ToString("MM");
         Util.Log("XMAS-BGM : " + month);
         if (month == XMAS_FLAG)
         {
@@ -125,7 +123,7 @@ public class AppManager : MonoBehaviour
 
     private string GetOriginOrXmasFG()
     {
-        string month = System.DateTime.Now.ToString("MM");
+        string month = DateTime.Now.ToString("MM");
         Util.Log("XMAS-BG : " + month);
         if (month == XMAS_FLAG)
         {
@@ -1030,7 +1028,7 @@ public class AppManager : MonoBehaviour
         moreSub.WallOff();
     }
 
-    private DateTime before = System.DateTime.Now;
+    private DateTime before = DateTime.Now;
     private bool callingBackClick = false;
     /// <summary>
     /// Handles Escape. During a call, a second press within 2.5 seconds hangs up, and the first
@@ -1047,7 +1045,7 @@ public class AppManager : MonoBehaviour
                 //통화중일때 전화끊기로 전환
                 if (unuseMenu)
                 {
-                    DateTime now = System.DateTime.Now;
+                    DateTime now = DateTime.Now;
                     if (callingBackClick && before.AddSeconds(2.5) >= now)
                     {
                         callingBackClick = false;
@@ -1057,7 +1055,7 @@ public class AppManager : MonoBehaviour
                     }
                     else
                     {
-                        before = System.DateTime.Now;
+                        before = DateTime.Now;
                         callingBackClick = true;
                         ExternalInterface.Instance.ShowMessage(InfoMessage.Instance.BACK_BUTTON_DOUBLE_CLICK);
                         yield return new WaitForSeconds(0.1f);

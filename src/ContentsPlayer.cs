@@ -44,28 +44,28 @@ public class ContentsPlayer : MonoBehaviour
 	/// entries, which attach to them.
 	/// </summary>
 	void Awake() {
-		foreach (string temp in Util.GetTableInfos("AnimationInfo")) {
-			if (temp.StartsWith("#")) {
+		foreach (string line in Util.GetTableInfos("AnimationInfo")) {
+			if (line.StartsWith("#")) {
 				continue;
 			}
 
-			AddContentsAniDic(temp);
+			AddContentsAniDic(line);
 		}
 
-		foreach (string temp in Util.GetTableInfos("AnimationBGInfo")) {
-			if (temp.StartsWith("#")) {
+		foreach (string line in Util.GetTableInfos("AnimationBGInfo")) {
+			if (line.StartsWith("#")) {
 				continue;
 			}
 
-			AddAniBGDic(new AnimationBGInfo(temp));
+			AddAniBGDic(new AnimationBGInfo(line));
 		}
 
-		foreach (string temp in Util.GetTableInfos("AnimationBGInfoMap")) {
-			if (temp.StartsWith("#")) {
+		foreach (string line in Util.GetTableInfos("AnimationBGInfoMap")) {
+			if (line.StartsWith("#")) {
 				continue;
 			}
 
-			AddAniBGInfoMap(new AnimationBGMapInfo(temp));
+			AddAniBGInfoMap(new AnimationBGMapInfo(line));
 		}
 		
 		models = GameObject.Find("Models");
@@ -126,9 +126,7 @@ public class ContentsPlayer : MonoBehaviour
 		List<string> fileNames = new List<string>(dic.Keys);
 		
 		// Picks one of the id's background files at random for each call.
-		AnimationBGInfo bgInfo = dic[fileNames[UnityEngine.Random.Range(0, fileNames.Count)]];
-
-		return bgInfo;
+		return dic[fileNames[UnityEngine.Random.Range(0, fileNames.Count)]];
 	}
 
 	AnimationBGInfo GetAnimationBGInfo(string id, string fileName) {
@@ -142,9 +140,7 @@ public class ContentsPlayer : MonoBehaviour
 			return null;
 		}
 
-		AnimationBGInfo bgInfo = dic[fileName];
-
-		return bgInfo;
+		return dic[fileName];
 	}
 
 	/// <summary>
@@ -617,9 +613,7 @@ public class ContentsPlayer : MonoBehaviour
 	}
 
 	private int GetAssetIndex(List<ASSETDATA> list) {
-		int randomNum = UnityEngine.Random.Range(0, list.Count);
-
-		return randomNum;
+		return UnityEngine.Random.Range(0, list.Count);
 	}
 
 }
